@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ProjectOutPosList : MonoBehaviour
+{
+    public Transform[] OutPutPos;
+    public Animator[] outSpriteAnimator;
+}
