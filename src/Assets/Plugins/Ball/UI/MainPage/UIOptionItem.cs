@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using CommonWorkFlow;
 using UnityEngine.EventSystems;
-using System.Numerics;
 public class UIOptionItem : BaseCell<OptionData>
 {
     protected Vector3 _scalevalue = new Vector3(1.2f, 1f, 1f);

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using CommonWorkFlow;
 using UnityEngine.EventSystems;
-using System.Numerics;
 public class UIPartsOptionItem : UIOptionItem
 {
 

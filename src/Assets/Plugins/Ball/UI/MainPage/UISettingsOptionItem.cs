@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using CommonWorkFlow;
 using UnityEngine.EventSystems;
-using System.Numerics;
 
 public class UISettingsOptionItem : UIOptionItem {
 

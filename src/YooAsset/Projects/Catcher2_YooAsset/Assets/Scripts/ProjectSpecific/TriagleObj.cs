@@ -6,14 +6,14 @@ public class TrianglesObj : MonoBehaviour
     {
         if (other.collider.transform.parent.name.Equals("NormalProject(Clone)"))
         {
-            var nBall = other.collider.transform.parent.GetComponent<NorProductsBall>();
+            var nBall = other.collider.transform.parent.GetComponent<ProductsBall>();
             if (nBall.isHasTrigger)
             {
                 return;
             }
             if (nBall._productsBallType == ProductsBallType.Normal)
             {
-                nBall.SetisHasTrigger(true);
+                nBall.isHasTrigger = true;
             }
         }
     }

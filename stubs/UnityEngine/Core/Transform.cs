@@ -1,0 +1,297 @@
+// A plain stand-in for Unity's Transform and RectTransform (not Unity's code): the parent/children tree, local and
+// world position/rotation/scale, sibling order, and the rect values of UI objects. Find conjures missing paths.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    /// <summary>Position, rotation and scale of an object, and its place in the tree.</summary>
+    public class Transform : Component, IEnumerable
+    {
+        [NonSerialized] internal Transform _parent;
+        [NonSerialized] internal readonly List<Transform> _children = new List<Transform>();
+        private Vector3 _mLocalPosition = Vector3.zero;
+        private Quaternion _mLocalRotation = Quaternion.identity;
+        private Vector3 _mLocalScale = Vector3.one;
+
+        internal Transform() { }
+
+        // ---------------------------------------------------------------- tree
+
+        public Transform parent
+        {
+            get { return _parent; }
+            set { SetParent(value, true); }
+        }
+
+        public Transform root
+        {
+            get
+            {
+                Transform t = this;
+                while ((object)t._parent != null) t = t._parent;
+                return t;
+            }
+        }
+
+        public int childCount { get { return _children.Count; } }
+
+        public Transform GetChild(int index) { return _children[index]; }
+
+        public IEnumerator GetEnumerator() { return _children.ToArray().GetEnumerator(); }
+
+        public void SetParent(Transform p) { SetParent(p, true); }
+
+        public void SetParent(Transform p, bool worldPositionStays)
+        {
+            if ((object)p == _parent) return;
+            Vector3 pos = position;
+            Quaternion rot = rotation;
+            Vector3 scale = lossyScale;
+            var before = GameObject.ActiveStates(gameObject);
+            bool wasInScene = gameObject._inScene;
+            AttachTo(p);
+            if (worldPositionStays)
+            {
+                position = pos;
+                rotation = rot;
+                Vector3 ps = (object)p == null ? Vector3.one : p.lossyScale;
+                _mLocalScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+            }
+            if ((object)p == null && wasInScene) Host.Roots.Add(this);
+            if (!wasInScene && (object)p != null && p.gameObject._inScene) GameObject.EnterScene(gameObject, false);
+            else GameObject.ApplyActiveChanges(before);
+        }
+
+        /// <summary>Moves this node under p (or out of the tree when p is null), keeping the local values.</summary>
+        internal void AttachTo(Transform p, bool unused = false)
+        {
+            Detach();
+            _parent = p;
+            if ((object)p != null) p._children.Add(this);
+        }
+
+        /// <summary>Takes this node out of its parent (or out of the scene's roots).</summary>
+        internal void Detach()
+        {
+            if ((object)_parent != null) _parent._children.Remove(this);
+            else Host.Roots.Remove(this);
+            _parent = null;
+        }
+
+        public int GetSiblingIndex() { return Siblings.IndexOf(this); }
+
+        public void SetSiblingIndex(int index)
+        {
+            List<Transform> list = Siblings;
+            list.Remove(this);
+            list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
+        }
+
+        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
+
+        public void SetAsFirstSibling() { SetSiblingIndex(0); }
+
+        private List<Transform> Siblings { get { return (object)_parent != null ? _parent._children : Host.Roots; } }
+
+        public bool IsChildOf(Transform p)
+        {
+            for (Transform t = this; (object)t != null; t = t._parent)
+                if ((object)t == p) return true;
+            return false;
+        }
+
+        /// <summary>
+        /// The descendant at "a/b/c". Scenes are not written here, so the missing objects of the path are made
+        /// (active, on the parent's layer) and the last one is returned.
+        /// </summary>
+        public Transform Find(string n)
+        {
+            Transform t = this;
+            foreach (string part in n.Split('/'))
+            {
+                if (part.Length == 0) continue;
+                Transform next = t.FindChildExact(part);
+                if ((object)next == null)
+                {
+                    var go = new GameObject(part, false);
+                    go.layer = t.gameObject.layer;
+                    next = go.transform;
+                    if (t.gameObject._inScene) next.SetParent(t, false);
+                    else next.AttachTo(t);
+                }
+                t = next;
+            }
+            return t;
+        }
+
+        internal Transform FindChildExact(string part)
+        {
+            foreach (Transform c in _children)
+                if (!c._destroyed && c.gameObject.name == part) return c;
+            return null;
+        }
+
+        public Transform FindChild(string n) { return Find(n); }
+
+        // ---------------------------------------------------------------- local values
+
+        public Vector3 localPosition { get { return _mLocalPosition; } set { _mLocalPosition = value; } }
+
+        public Quaternion localRotation { get { return _mLocalRotation; } set { _mLocalRotation = value; } }
+
+        public Vector3 localScale { get { return _mLocalScale; } set { _mLocalScale = value; } }
+
+        public Vector3 localEulerAngles
+        {
+            get { return _mLocalRotation.eulerAngles; }
+            set { _mLocalRotation = Quaternion.Euler(value); }
+        }
+
+        internal virtual void CopyLocalFrom(Transform src)
+        {
+            _mLocalPosition = src._mLocalPosition;
+            _mLocalRotation = src._mLocalRotation;
+            _mLocalScale = src._mLocalScale;
+        }
+
+        // ---------------------------------------------------------------- world values
+
+        public Vector3 position
+        {
+            get { return (object)_parent == null ? _mLocalPosition : _parent.TransformPoint(_mLocalPosition); }
+            set { _mLocalPosition = (object)_parent == null ? value : _parent.InverseTransformPoint(value); }
+        }
+
+        public Quaternion rotation
+        {
+            get { return (object)_parent == null ? _mLocalRotation : _parent.rotation * _mLocalRotation; }
+            set { _mLocalRotation = (object)_parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
+        }
+
+        public Vector3 eulerAngles
+        {
+            get { return rotation.eulerAngles; }
+            set { rotation = Quaternion.Euler(value); }
+        }
+
+        public Vector3 lossyScale
+        {
+            get
+            {
+                Vector3 s = _mLocalScale;
+                return (object)_parent == null ? s : Vector3.Scale(_parent.lossyScale, s);
+            }
+        }
+
+        public Vector3 right { get { return rotation * Vector3.right; } }
+
+        public Vector3 up { get { return rotation * Vector3.up; } }
+
+        public Vector3 forward { get { return rotation * Vector3.forward; } }
+
+        /// <summary>A point in this transform's space to world space.</summary>
+        public Vector3 TransformPoint(Vector3 p)
+        {
+            Vector3 v = _mLocalPosition + _mLocalRotation * Vector3.Scale(_mLocalScale, p);
+            return (object)_parent == null ? v : _parent.TransformPoint(v);
+        }
+
+        /// <summary>A world point to this transform's space.</summary>
+        public Vector3 InverseTransformPoint(Vector3 p)
+        {
+            Vector3 q = (object)_parent == null ? p : _parent.InverseTransformPoint(p);
+            Vector3 v = Quaternion.Inverse(_mLocalRotation) * (q - _mLocalPosition);
+            return new Vector3(Div(v.x, _mLocalScale.x), Div(v.y, _mLocalScale.y), Div(v.z, _mLocalScale.z));
+        }
+
+        private static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
+
+        public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
+
+        public void Translate(Vector3 translation, Space relativeTo)
+        {
+            position += relativeTo == Space.World ? translation : rotation * translation;
+        }
+
+        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
+
+        public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
+
+        public void Rotate(Vector3 eulers, Space relativeTo)
+        {
+            Quaternion q = Quaternion.Euler(eulers);
+            if (relativeTo == Space.Self) _mLocalRotation = _mLocalRotation * q;
+            else rotation = q * rotation;
+        }
+
+        public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle)); }
+    }
+
+    public enum Space { World = 0, Self = 1 }
+
+    /// <summary>
+    /// The transform of every object here. anchoredPosition is kept as the local x/y (the anchors' reference
+    /// point is the parent's origin); rect's size is sizeDelta plus the parent's size times the anchors' spread.
+    /// </summary>
+    public sealed class RectTransform : Transform
+    {
+        private Vector2 _mAnchorMin = new Vector2(0.5f, 0.5f);
+        private Vector2 _mAnchorMax = new Vector2(0.5f, 0.5f);
+        private Vector2 _mPivot = new Vector2(0.5f, 0.5f);
+        private Vector2 _mSizeDelta = new Vector2(100f, 100f);
+
+        public Vector2 anchoredPosition
+        {
+            get { return new Vector2(localPosition.x, localPosition.y); }
+            set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
+        }
+
+        public Vector3 anchoredPosition3D
+        {
+            get { return localPosition; }
+            set { localPosition = value; }
+        }
+
+        public Vector2 anchorMin { get { return _mAnchorMin; } set { _mAnchorMin = value; } }
+
+        public Vector2 anchorMax { get { return _mAnchorMax; } set { _mAnchorMax = value; } }
+
+        public Vector2 pivot { get { return _mPivot; } set { _mPivot = value; } }
+
+        public Vector2 sizeDelta { get { return _mSizeDelta; } set { _mSizeDelta = value; } }
+
+        public Rect rect
+        {
+            get
+            {
+                Vector2 parentSize = _parent is RectTransform p ? p.rect.size : new Vector2(Screen.width, Screen.height);
+                Vector2 size = _mSizeDelta + Vector2.Scale(parentSize, _mAnchorMax - _mAnchorMin);
+                return new Rect(-_mPivot.x * size.x, -_mPivot.y * size.y, size.x, size.y);
+            }
+        }
+
+        public void SetSizeWithCurrentAnchors(RectTransform.Axis axis, float size)
+        {
+            Vector2 parentSize = _parent is RectTransform p ? p.rect.size : new Vector2(Screen.width, Screen.height);
+            Vector2 spread = Vector2.Scale(parentSize, _mAnchorMax - _mAnchorMin);
+            if (axis == Axis.Horizontal) _mSizeDelta.x = size - spread.x;
+            else _mSizeDelta.y = size - spread.y;
+        }
+
+        public enum Axis { Horizontal = 0, Vertical = 1 }
+
+        internal override void CopyLocalFrom(Transform src)
+        {
+            base.CopyLocalFrom(src);
+            if (src is RectTransform r)
+            {
+                _mAnchorMin = r._mAnchorMin;
+                _mAnchorMax = r._mAnchorMax;
+                _mPivot = r._mPivot;
+                _mSizeDelta = r._mSizeDelta;
+            }
+        }
+    }
+}

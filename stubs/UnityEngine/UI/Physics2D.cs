@@ -1,0 +1,247 @@
+// A plain stand-in for Unity's 2D physics: bodies fall and move by their velocity, colliders are circles and
+// axis-aligned boxes in world coordinates, and two colliders that start to overlap get OnCollisionEnter2D.
+// There is no collision response: the game splits and collects its cars by height, not by resting them.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum ForceMode2D { Force = 0, Impulse = 1 }
+
+    public class Rigidbody2D : Component
+    {
+        public Vector2 velocity;
+        public float angularVelocity;
+        public float gravityScale = 1f;
+        public float mass = 1f;
+        public float drag;
+        public bool isKinematic;
+        public bool simulated = true;
+        private Vector2 _mForce;
+
+        internal bool IsDynamic { get { return simulated && !isKinematic; } }
+
+        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
+        {
+            if (mode == ForceMode2D.Impulse) velocity += force / mass;
+            else _mForce += force;
+        }
+
+        /// <summary>
+        /// One step: a dynamic body gets gravity and the forces added since the last step; every simulated
+        /// body (kinematic ones too, as in Unity) moves by its velocity.
+        /// </summary>
+        internal void Integrate(float dt)
+        {
+            if (!simulated) return;
+            if (!isKinematic)
+            {
+                velocity += (Physics2D.gravity * gravityScale + _mForce / mass) * dt;
+                if (drag > 0) velocity *= 1f / (1f + dt * drag);
+            }
+            _mForce = Vector2.zero;
+            transform.position += (Vector3)(velocity * dt);
+            if (angularVelocity != 0)
+                transform.rotation = Quaternion.AngleAxis(angularVelocity * dt, Vector3.forward) * transform.rotation;
+        }
+    }
+
+    public abstract class Collider2D : Behaviour
+    {
+        public bool isTrigger;
+        public Vector2 offset;
+
+        /// <summary>
+        /// The Rigidbody2D on this object or the nearest parent holding one (null for a static collider).
+        /// </summary>
+        public Rigidbody2D attachedRigidbody
+        {
+            get
+            {
+                for (Transform t = transform; t != null; t = t.parent)
+                {
+                    Rigidbody2D body = Physics2D.Existing<Rigidbody2D>(t.gameObject);
+                    if (body != null) return body;
+                }
+                return null;
+            }
+        }
+
+        // the world centre and the scale of the parent chain, taken once per query or step (rotation is ignored)
+        internal Vector2 _mCenter, _mScale;
+
+        internal void Refresh()
+        {
+            Vector3 s = Vector3.one;
+            for (Transform t = transform; t != null; t = t.parent)
+                s = new Vector3(s.x * t.localScale.x, s.y * t.localScale.y, 1f);
+            _mScale = new Vector2(Mathf.Abs(s.x), Mathf.Abs(s.y));
+            Vector3 p = transform.position;
+            _mCenter = new Vector2(p.x + offset.x * s.x, p.y + offset.y * s.y);
+        }
+
+        /// <summary>
+        /// The distance from the point to this shape (0 inside).
+        /// </summary>
+        internal abstract float Distance(Vector2 point);
+
+        internal abstract bool Overlaps(Collider2D other);
+    }
+
+    public class CircleCollider2D : Collider2D
+    {
+        public float radius = 0.5f;
+
+        private float WorldRadius { get { return radius * Mathf.Max(_mScale.x, _mScale.y); } }
+
+        internal override float Distance(Vector2 point)
+        {
+            return Mathf.Max(0f, (point - _mCenter).magnitude - WorldRadius);
+        }
+
+        internal override bool Overlaps(Collider2D other)
+        {
+            return other.Distance(_mCenter) <= WorldRadius;
+        }
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size = Vector2.one;
+
+        private Vector2 WorldHalf { get { return new Vector2(size.x * _mScale.x * 0.5f, size.y * _mScale.y * 0.5f); } }
+
+        internal override float Distance(Vector2 point)
+        {
+            Vector2 h = WorldHalf;
+            float dx = Mathf.Max(0f, Mathf.Abs(point.x - _mCenter.x) - h.x);
+            float dy = Mathf.Max(0f, Mathf.Abs(point.y - _mCenter.y) - h.y);
+            return new Vector2(dx, dy).magnitude;
+        }
+
+        internal override bool Overlaps(Collider2D other)
+        {
+            if (!(other is BoxCollider2D box)) return other.Overlaps(this);
+            Vector2 h = WorldHalf, oh = box.WorldHalf;
+            return Mathf.Abs(_mCenter.x - box._mCenter.x) <= h.x + oh.x && Mathf.Abs(_mCenter.y - box._mCenter.y) <= h.y + oh.y;
+        }
+    }
+
+    /// <summary>
+    /// What OnCollisionEnter2D receives: `collider` is the other one.
+    /// </summary>
+    public class Collision2D
+    {
+        public Collider2D collider { get; }
+        public Collider2D otherCollider { get; }
+
+        internal Collision2D(Collider2D other, Collider2D self)
+        {
+            collider = other;
+            otherCollider = self;
+        }
+
+        public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
+        public Rigidbody2D otherRigidbody { get { return otherCollider.attachedRigidbody; } }
+        public Transform transform { get { return rigidbody != null ? rigidbody.transform : collider.transform; } }
+        public GameObject gameObject { get { return transform.gameObject; } }
+    }
+
+    public static class Physics2D
+    {
+        public const int DefaultRaycastLayers = ~(1 << 2);
+        public static Vector2 gravity = new Vector2(0f, -9.81f);
+
+        /// <summary>
+        /// The pairs that overlapped at the end of the last step (a pair is new when it is not in here).
+        /// </summary>
+        private static HashSet<(Collider2D, Collider2D)> _touching = new HashSet<(Collider2D, Collider2D)>();
+
+        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers)
+        {
+            List<Collider2D> found = new List<Collider2D>();
+            foreach (Collider2D col in LiveColliders())
+            {
+                if ((layerMask & (1 << col.gameObject.layer)) != 0 && col.Distance(point) <= radius) found.Add(col);
+            }
+            return found.ToArray();
+        }
+
+        /// <summary>
+        /// The collider under a world point nearest the camera (smallest z), or null.
+        /// </summary>
+        internal static Collider2D TopmostAt(Vector2 point)
+        {
+            Collider2D top = null;
+            foreach (Collider2D col in LiveColliders())
+            {
+                if (col.Distance(point) <= 0f && (top == null || col.transform.position.z < top.transform.position.z)) top = col;
+            }
+            return top;
+        }
+
+        /// <summary>
+        /// Called by the player loop after the behaviours' FixedUpdate: moves the bodies, then sends
+        /// OnCollisionEnter2D (OnTriggerEnter2D when one is a trigger) for each pair that started to overlap.
+        /// </summary>
+        internal static void Step(float dt)
+        {
+            foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>()) body.Integrate(dt);
+
+            Collider2D[] cols = LiveColliders();
+            Rigidbody2D[] bodies = System.Array.ConvertAll(cols, c => c.attachedRigidbody);
+            HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+            List<(Collider2D, Collider2D)> entered = new List<(Collider2D, Collider2D)>();
+            for (int i = 0; i < cols.Length; i++)
+            {
+                for (int j = i + 1; j < cols.Length; j++)
+                {
+                    Rigidbody2D a = bodies[i], b = bodies[j];
+                    bool oneMoves = (a != null && a.IsDynamic) || (b != null && b.IsDynamic);
+                    if (!oneMoves || a == b || !cols[i].Overlaps(cols[j])) continue;
+                    var pair = (cols[i], cols[j]);
+                    touching.Add(pair);
+                    if (!_touching.Contains(pair) && !_touching.Contains((cols[j], cols[i]))) entered.Add(pair);
+                }
+            }
+            _touching = touching;
+
+            foreach (var (a, b) in entered)
+            {
+                Enter(a, b);
+                Enter(b, a);
+            }
+        }
+
+        /// <summary>
+        /// As Unity: to the collider's object and to its body's object.
+        /// </summary>
+        private static void Enter(Collider2D self, Collider2D other)
+        {
+            bool trigger = self.isTrigger || other.isTrigger;
+            string message = trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D";
+            object arg = trigger ? other : new Collision2D(other, self);
+            self.gameObject.SendMessage(message, arg);
+            Rigidbody2D body = self.attachedRigidbody;
+            if (body != null && body.gameObject != self.gameObject) body.gameObject.SendMessage(message, arg);
+        }
+
+        /// <summary>
+        /// The enabled colliders of active objects in the scene, their shapes taken now.
+        /// </summary>
+        private static Collider2D[] LiveColliders()
+        {
+            Collider2D[] cols = Object.FindObjectsOfType<Collider2D>();
+            foreach (Collider2D col in cols) col.Refresh();
+            return cols;
+        }
+
+        /// <summary>
+        /// The component of type T the object holds, or null (GetComponent would conjure one).
+        /// </summary>
+        internal static T Existing<T>(GameObject go) where T : Component
+        {
+            T[] all = go.GetComponents<T>();
+            return all.Length > 0 ? all[0] : null;
+        }
+    }
+}

@@ -1,0 +1,57 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text.Json;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Runs the built game as a player would: a fresh folder, the host's commands on standard input,
+    /// and what it printed and saved back.
+    /// </summary>
+    public sealed class GameRun
+    {
+        public string Dir { get; } = Directory.CreateTempSubdirectory("idlecar").FullName;
+        public string Lang = "en_US.UTF-8";
+        public string Output { get; private set; } = "";
+
+        /// <summary>Plays the commands (one per line) and returns what the game printed.</summary>
+        public string Play(string commands)
+        {
+            var psi = new ProcessStartInfo("dotnet", "\"" + typeof(GameController).Assembly.Location + "\"")
+            {
+                WorkingDirectory = Dir,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            };
+            psi.Environment["LANG"] = Lang;
+            using var p = Process.Start(psi);
+            var err = p.StandardError.ReadToEndAsync();
+            var outp = p.StandardOutput.ReadToEndAsync();
+            p.StandardInput.Write(commands.Replace("; ", "\n") + "\nquit\n");
+            p.StandardInput.Close();
+            if (!p.WaitForExit(240000)) { p.Kill(true); throw new TimeoutException(commands); }
+            Output = outp.Result + err.Result;
+            return Output;
+        }
+
+        /// <summary>The save the game left: PlayerPrefs.json's key, or "" when it is absent.</summary>
+        public string Pref(string key)
+        {
+            string path = Path.Combine(Dir, "PlayerPrefs.json");
+            if (!File.Exists(path)) return "";
+            using var doc = JsonDocument.Parse(File.ReadAllText(path));
+            return doc.RootElement.TryGetProperty(key, out var v) ? v.ToString() : "";
+        }
+
+        /// <summary>The text shown at PATH by the last `show` lines of the output ("" when absent).</summary>
+        public string Shown(string path)
+        {
+            string found = "";
+            foreach (var line in Output.Split('\n'))
+                if (line.StartsWith(path + " = ")) found = line.Substring(path.Length + 3).TrimEnd('\r');
+            return found;
+        }
+    }
+}
