@@ -36,12 +36,6 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
 
-        public T GetComponentInParent<T>() { return _gameObject.GetComponentInParent<T>(); }
-
-        public T[] GetComponentsInParent<T>() { return _gameObject.GetComponentsInParent<T>(); }
-
-        public void SendMessage(string methodName) { _gameObject.SendMessage(methodName); }
-
         public void SendMessage(string methodName, object value) { _gameObject.SendMessage(methodName, value); }
     }
 
@@ -149,7 +143,6 @@ namespace UnityEngine
         {
             if (_destroyed) return;
             StopAllCoroutines();
-            CancelInvoke();
             if (_enableSent) { _enableSent = false; Send("OnDisable"); }
             if (_awoken) Send("OnDestroy");
         }
@@ -163,12 +156,6 @@ namespace UnityEngine
             _coroutines.Add(co);
             Host.StartCoroutineNow(co);
             return co;
-        }
-
-        public Coroutine StartCoroutine(string methodName)
-        {
-            MethodInfo m = FindMessage(GetType(), methodName, 0);
-            return StartCoroutine((IEnumerator)m.Invoke(this, null));
         }
 
         public void StopCoroutine(Coroutine routine)
@@ -189,20 +176,6 @@ namespace UnityEngine
             foreach (Coroutine co in _coroutines) co.finished = true;
             _coroutines.Clear();
         }
-
-        // ---------------------------------------------------------------- Invoke
-
-        public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time, -1f); }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.AddInvoke(this, methodName, time, repeatRate); }
-
-        public void CancelInvoke() { Host.CancelInvoke(this, null); }
-
-        public void CancelInvoke(string methodName) { Host.CancelInvoke(this, methodName); }
-
-        public bool IsInvoking(string methodName) { return Host.IsInvoking(this, methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     /// <summary>A running coroutine; it may wait on another one.</summary>
@@ -236,12 +209,5 @@ namespace UnityEngine
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
-
-    /// <summary>Resumes the coroutine after that many seconds of unscaled time.</summary>
-    public sealed class WaitForSecondsRealtime : YieldInstruction
-    {
-        internal readonly float seconds;
-        public WaitForSecondsRealtime(float time) { seconds = time; }
     }
 }

@@ -78,9 +78,6 @@ namespace UnityEngine
             if (type == typeof(Transform) || type == typeof(RectTransform)) return _mTransform;
             if (type.IsAbstract || !typeof(Component).IsAssignableFrom(type))
                 throw new ArgumentException("AddComponent: " + type.Name + " is not a concrete Component type");
-            foreach (RequireComponent req in type.GetCustomAttributes<RequireComponent>(true))
-                foreach (Type r in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (r != null && GetExisting(r) == null && !r.IsAbstract) AddComponent(r);
             Component c = (Component)Activator.CreateInstance(type, true);
             c._gameObject = this;
             _components.Add(c);
@@ -136,24 +133,6 @@ namespace UnityEngine
             foreach (GameObject go in Walk(this, includeInactive))
                 foreach (Component c in go._components)
                     if (!c._destroyed && c is T t) list.Add(t);
-            return list.ToArray();
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = _mTransform; (object)t != null; t = t._parent)
-            {
-                Component c = t.gameObject.GetExisting(typeof(T));
-                if (c != null) return (T)(object)c;
-            }
-            return default(T);
-        }
-
-        public T[] GetComponentsInParent<T>()
-        {
-            var list = new List<T>();
-            for (Transform t = _mTransform; (object)t != null; t = t._parent)
-                list.AddRange(t.gameObject._components.Where(c => !c._destroyed).OfType<T>());
             return list.ToArray();
         }
 

@@ -12,8 +12,8 @@ namespace UnityEngine
 {
     /// <summary>
     /// Runs the scene: each Update frame is 1/30 s of unscaled time. Order in a frame: Start of new behaviours,
-    /// fixed steps (FixedUpdate then Physics2D.Step, every 0.02 s of scaled time), Update, Invokes, coroutines,
-    /// LateUpdate, <see cref="OnFrame"/>, end-of-frame coroutines, then the destroys of the frame.
+    /// fixed steps (FixedUpdate then Physics2D.Step, every 0.02 s of scaled time), Update, coroutines,
+    /// <see cref="OnFrame"/>, end-of-frame coroutines, then the destroys of the frame.
     /// </summary>
     public static class Host
     {
@@ -26,16 +26,7 @@ namespace UnityEngine
         private static readonly List<MonoBehaviour> _mBehaviours = new List<MonoBehaviour>();
         private static readonly List<Coroutine> _mCoroutines = new List<Coroutine>();
         private static readonly List<(Object obj, double time)> _mDestroys = new List<(Object, double)>();
-        private static readonly List<InvokeTask> _mInvokes = new List<InvokeTask>();
         private static bool _mInEndOfFrame;
-
-        private sealed class InvokeTask
-        {
-            public MonoBehaviour target;
-            public string method;
-            public double time;
-            public float repeat;
-        }
 
         // ---------------------------------------------------------------- scene lists
 
@@ -119,11 +110,7 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in Live())
                 if (mb._started && mb.isActiveAndEnabled) mb.Send("Update");
 
-            RunInvokes();
             RunCoroutines(false);
-
-            foreach (MonoBehaviour mb in Live())
-                if (mb._started && mb.isActiveAndEnabled) mb.Send("LateUpdate");
 
             if (OnFrame != null) Safe(() => OnFrame());
 
@@ -161,35 +148,6 @@ namespace UnityEngine
             foreach (var d in due) Safe(() => Object.DestroyNow(d.obj));
         }
 
-        // ---------------------------------------------------------------- Invoke
-
-        internal static void AddInvoke(MonoBehaviour target, string method, float delay, float repeat)
-        {
-            _mInvokes.Add(new InvokeTask { target = target, method = method, time = Time.timeD + delay, repeat = repeat });
-        }
-
-        internal static void CancelInvoke(MonoBehaviour target, string method)
-        {
-            _mInvokes.RemoveAll(t => t.target == (object)target && (method == null || t.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return _mInvokes.Any(t => t.target == (object)target && t.method == method);
-        }
-
-        private static void RunInvokes()
-        {
-            foreach (InvokeTask task in _mInvokes.ToArray())
-            {
-                if (task.time > Time.timeD + 1e-9 || !_mInvokes.Contains(task)) continue;
-                if (task.target._destroyed) { _mInvokes.Remove(task); continue; }
-                if (task.repeat > 0f) task.time += task.repeat;
-                else _mInvokes.Remove(task);
-                if (task.target.isActiveAndEnabled || task.repeat <= 0f) task.target.Send(task.method);
-            }
-        }
-
         // ---------------------------------------------------------------- coroutines
 
         internal static void StartCoroutineNow(Coroutine co)
@@ -205,7 +163,7 @@ namespace UnityEngine
                 if (co.finished || co.owner._destroyed) { co.finished = true; continue; }
                 if (co.endOfFrame != endOfFrame) continue;
                 if (co.waitingOn is Coroutine other && !other.finished) continue;
-                if (co.resumeFrame > Time.frameCount || co.resumeTime > Time.timeD + 1e-9 || co.resumeTime < 0 && -co.resumeTime > Time.unscaledTimeD + 1e-9) continue;
+                if (co.resumeFrame > Time.frameCount || co.resumeTime > Time.timeD + 1e-9) continue;
                 Step(co);
             }
             _mCoroutines.RemoveAll(c => c.finished);
@@ -244,7 +202,6 @@ namespace UnityEngine
                     co.resumeFrame = _mInEndOfFrame ? Time.frameCount + 1 : Time.frameCount;
                 }
                 else if (y is WaitForSeconds w) { co.resumeTime = Time.timeD + w.seconds; co.resumeFrame = 0; }
-                else if (y is WaitForSecondsRealtime wr) { co.resumeTime = -(Time.unscaledTimeD + wr.seconds); co.resumeFrame = 0; }
                 else if (y is Coroutine other) { co.waitingOn = other; co.resumeFrame = 0; }
                 return;
             }

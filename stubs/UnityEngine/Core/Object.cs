@@ -20,8 +20,6 @@ namespace UnityEngine
 
         public virtual string name { get { return _mName; } set { _mName = value; } }
 
-        public int GetInstanceID() { return _mInstanceId; }
-
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
         internal static bool IsNull(Object o) { return (object)o == null || o._destroyed; }
@@ -145,8 +143,6 @@ namespace UnityEngine
             Host.ScheduleDestroy(obj, t);
         }
 
-        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) DestroyNow(obj); }
-
         internal static void DestroyNow(Object obj)
         {
             if (IsNull(obj)) return;
@@ -161,14 +157,7 @@ namespace UnityEngine
             else obj._destroyed = true;
         }
 
-        public static void DontDestroyOnLoad(Object target) { }
-
         // ---------------------------------------------------------------- Find
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return FindObjectsOfType<T>().FirstOrDefault();
-        }
 
         public static T[] FindObjectsOfType<T>() where T : Object
         {

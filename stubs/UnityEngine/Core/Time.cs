@@ -15,7 +15,7 @@ namespace UnityEngine
 
         public static float fixedDeltaTime = 0.02f;
 
-        public static int frameCount { get; private set; }
+        internal static int frameCount;
 
         /// <summary>Scaled seconds of the last frame (the fixed step inside FixedUpdate).</summary>
         public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : _mDeltaTime; } }
@@ -23,12 +23,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get { return _mUnscaledDeltaTime; } }
 
         public static float time { get { return inFixedStep ? (float)fixedTimeD : (float)timeD; } }
-
-        public static float fixedTime { get { return (float)fixedTimeD; } }
-
-        public static float unscaledTime { get { return (float)unscaledTimeD; } }
-
-        public static float realtimeSinceStartup { get { return (float)unscaledTimeD; } }
 
         internal static void BeginFrame(float unscaledDt)
         {
@@ -66,7 +60,5 @@ namespace UnityEngine
         public static float Range(float min, float max) { return min + (float)Rng.NextDouble() * (max - min); }
 
         public static float value { get { return (float)Rng.NextDouble(); } }
-
-        public static void InitState(int seed) { _mRandom = new System.Random(seed); }
     }
 }

@@ -25,16 +25,6 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while ((object)t._parent != null) t = t._parent;
-                return t;
-            }
-        }
-
         public int childCount { get { return _children.Count; } }
 
         public Transform GetChild(int index) { return _children[index]; }
@@ -95,13 +85,6 @@ namespace UnityEngine
 
         private List<Transform> Siblings { get { return (object)_parent != null ? _parent._children : Host.Roots; } }
 
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; (object)t != null; t = t._parent)
-                if ((object)t == p) return true;
-            return false;
-        }
-
         /// <summary>
         /// The descendant at "a/b/c". Scenes are not written here, so the missing objects of the path are made
         /// (active, on the parent's layer) and the last one is returned.
@@ -132,8 +115,6 @@ namespace UnityEngine
                 if (!c._destroyed && c.gameObject.name == part) return c;
             return null;
         }
-
-        public Transform FindChild(string n) { return Find(n); }
 
         // ---------------------------------------------------------------- local values
 
@@ -185,12 +166,6 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 right { get { return rotation * Vector3.right; } }
-
-        public Vector3 up { get { return rotation * Vector3.up; } }
-
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
-
         /// <summary>A point in this transform's space to world space.</summary>
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -207,29 +182,7 @@ namespace UnityEngine
         }
 
         private static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
-
-        public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            position += relativeTo == Space.World ? translation : rotation * translation;
-        }
-
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-
-        public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) _mLocalRotation = _mLocalRotation * q;
-            else rotation = q * rotation;
-        }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle)); }
     }
-
-    public enum Space { World = 0, Self = 1 }
 
     /// <summary>
     /// The transform of every object here. anchoredPosition is kept as the local x/y (the anchors' reference
@@ -246,12 +199,6 @@ namespace UnityEngine
         {
             get { return new Vector2(localPosition.x, localPosition.y); }
             set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        }
-
-        public Vector3 anchoredPosition3D
-        {
-            get { return localPosition; }
-            set { localPosition = value; }
         }
 
         public Vector2 anchorMin { get { return _mAnchorMin; } set { _mAnchorMin = value; } }
@@ -271,16 +218,6 @@ namespace UnityEngine
                 return new Rect(-_mPivot.x * size.x, -_mPivot.y * size.y, size.x, size.y);
             }
         }
-
-        public void SetSizeWithCurrentAnchors(RectTransform.Axis axis, float size)
-        {
-            Vector2 parentSize = _parent is RectTransform p ? p.rect.size : new Vector2(Screen.width, Screen.height);
-            Vector2 spread = Vector2.Scale(parentSize, _mAnchorMax - _mAnchorMin);
-            if (axis == Axis.Horizontal) _mSizeDelta.x = size - spread.x;
-            else _mSizeDelta.y = size - spread.y;
-        }
-
-        public enum Axis { Horizontal = 0, Vertical = 1 }
 
         internal override void CopyLocalFrom(Transform src)
         {

@@ -15,7 +15,7 @@ namespace UnityEngine.EventSystems
         protected virtual void OnDisable() { }
         protected virtual void OnDestroy() { }
 
-        public virtual bool IsActive() { return enabled && gameObject.activeInHierarchy; }
+        public virtual bool IsActive() { return isActiveAndEnabled; }
     }
 
     /// <summary>
@@ -33,7 +33,6 @@ namespace UnityEngine.EventSystems
                 if (_current == null) _current = new GameObject("EventSystem").AddComponent<EventSystem>();
                 return _current;
             }
-            set { _current = value; }
         }
 
         public GameObject currentSelectedGameObject { get { return _mSelected; } }
@@ -41,13 +40,7 @@ namespace UnityEngine.EventSystems
         public void SetSelectedGameObject(GameObject selected) { _mSelected = selected; }
     }
 
-    public abstract class AbstractEventData
-    {
-        public bool used { get; private set; }
-        public void Use() { used = true; }
-    }
-
-    public class BaseEventData : AbstractEventData
+    public class BaseEventData
     {
         private readonly EventSystem _mEventSystem;
 

@@ -5,7 +5,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     /// <summary>
     /// The listener list both event kinds share; Invoke runs over a copy, so a listener may remove itself.

@@ -13,7 +13,6 @@ namespace UnityEngine
         public float angularVelocity;
         public float gravityScale = 1f;
         public float mass = 1f;
-        public float drag;
         public bool isKinematic;
         public bool simulated = true;
         private Vector2 _mForce;
@@ -36,7 +35,6 @@ namespace UnityEngine
             if (!isKinematic)
             {
                 velocity += (Physics2D.gravity * gravityScale + _mForce / mass) * dt;
-                if (drag > 0) velocity *= 1f / (1f + dt * drag);
             }
             _mForce = Vector2.zero;
             transform.position += (Vector3)(velocity * dt);
@@ -141,7 +139,6 @@ namespace UnityEngine
         }
 
         public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
-        public Rigidbody2D otherRigidbody { get { return otherCollider.attachedRigidbody; } }
         public Transform transform { get { return rigidbody != null ? rigidbody.transform : collider.transform; } }
         public GameObject gameObject { get { return transform.gameObject; } }
     }

@@ -14,10 +14,7 @@ namespace UnityEngine.UI
         public RectTransform rectTransform { get { return transform as RectTransform; } }
     }
 
-    public abstract class MaskableGraphic : Graphic
-    {
-        public bool maskable = true;
-    }
+    public abstract class MaskableGraphic : Graphic { }
 
     public class Image : MaskableGraphic
     {
@@ -39,7 +36,6 @@ namespace UnityEngine.UI
     public class Text : MaskableGraphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
 
     public class Selectable : UIBehaviour
@@ -81,18 +77,14 @@ namespace UnityEngine.UI
     }
 
     /// <summary>
-    /// The content moves only when set: by the host's scroll or by the game; onValueChanged fires in the
-    /// frame after a move by the game (Unity's LateUpdate check) and at once on the host's scroll.
+    /// The content moves only when set: by the host's scroll or by the game; onValueChanged fires in
+    /// LateUpdate after a move by the game (as Unity checks) and at once on the host's scroll.
     /// </summary>
     public class ScrollRect : UIBehaviour
     {
         public class ScrollRectEvent : UnityEvent<Vector2> { }
 
         public RectTransform content;
-        public RectTransform viewport;
-        public bool horizontal = true;
-        public bool vertical = true;
-        public Vector2 velocity;
 
         private ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
         private Vector2 _mPrevPosition;
@@ -100,23 +92,18 @@ namespace UnityEngine.UI
         public ScrollRectEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 
         /// <summary>
-        /// 0 at the bottom, 1 at the top, from how far the content is pushed up beyond the view.
+        /// (0, y): y is 0 at the bottom, 1 at the top, from how far the content is pushed up beyond the view.
         /// </summary>
-        public float verticalNormalizedPosition
+        public Vector2 normalizedPosition
         {
             get
             {
-                RectTransform view = viewport != null ? viewport : transform as RectTransform;
-                float hidden = content.rect.height - view.rect.height;
-                return hidden <= 0 ? 0f : Mathf.Clamp01(1f - content.anchoredPosition.y / hidden);
+                float hidden = content.rect.height - ((RectTransform)transform).rect.height;
+                return new Vector2(0f, hidden <= 0 ? 0f : Mathf.Clamp01(1f - content.anchoredPosition.y / hidden));
             }
         }
 
-        public Vector2 normalizedPosition { get { return new Vector2(0f, verticalNormalizedPosition); } }
-
-        public void StopMovement() { velocity = Vector2.zero; }
-
-        private void Update()
+        private void LateUpdate()
         {
             if (content != null && content.anchoredPosition != _mPrevPosition) ContentMoved();
         }
