@@ -9,14 +9,6 @@ using SimpleJson;
 /// </summary>
 public static class GameDataUtils
 {
-    static GameDataUtils()
-    {
-        // The configs write their numbers with '.', and DBManager reads them with float.Parse,
-        // which follows the current culture: keep it invariant whatever LANG says.
-        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
-        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-    }
-
     #region 玩家数据 (UserData)
     /// <summary>当前语言列 (CN, EN, JP, DE, KR, FR, NED, AR, RU)</summary>
     public static string CurrentLanguage = "EN";
