@@ -45,6 +45,15 @@ namespace Game.Tests
             return doc.RootElement.TryGetProperty(key, out var v) ? v.ToString() : "";
         }
 
+        /// <summary>Changes one key of the save (as the device clock or an older save would).</summary>
+        public void SetPref(string key, string value)
+        {
+            string path = Path.Combine(Dir, "PlayerPrefs.json");
+            var prefs = JsonSerializer.Deserialize<System.Collections.Generic.Dictionary<string, string>>(File.ReadAllText(path));
+            prefs[key] = value;
+            File.WriteAllText(path, JsonSerializer.Serialize(prefs));
+        }
+
         /// <summary>The text shown at PATH by the last `show` lines of the output ("" when absent).</summary>
         public string Shown(string path)
         {

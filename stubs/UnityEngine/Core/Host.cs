@@ -112,6 +112,9 @@ namespace UnityEngine
 
             RunCoroutines(false);
 
+            foreach (MonoBehaviour mb in Live())
+                if (mb._started && mb.isActiveAndEnabled) mb.Send("LateUpdate");
+
             if (OnFrame != null) Safe(() => OnFrame());
 
             _mInEndOfFrame = true;
@@ -228,6 +231,14 @@ namespace UnityEngine
                 if (hash >= 0) line = line.Substring(0, hash);
                 string[] a = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
                 if (a.Length == 0) continue;
+                // A PATH or NAME may hold spaces ("greyStar (1)"): it runs to the end of the line
+                // (for scroll, up to its last word).
+                int words = a[0] == "tap" ? 3 : 1;
+                if (a.Length > words + 1 && a[0] != "wait")
+                {
+                    string rest = string.Join(" ", a, words, a[0] == "scroll" ? a.Length - words - 1 : a.Length - words);
+                    a = a.Take(words).Append(rest).Concat(a[0] == "scroll" ? new[] { a[a.Length - 1] } : new string[0]).ToArray();
+                }
                 if (a[0] == "quit") break;
                 try { Command(a); }
                 catch (Exception e) { PrintException(e); }
