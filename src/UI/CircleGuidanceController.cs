@@ -19,7 +19,6 @@ public class CircleGuidanceController : BaseView
     private RectTransform _hand;
     private Animation _handAnim;
 
-    private Image _target;
     private EventTrigger _targetTrigger;
     private List<EventTrigger.Entry> _targetEntries = new List<EventTrigger.Entry>();
     //每次指向新目标加一，旧目标的监听不再生效
@@ -39,7 +38,6 @@ public class CircleGuidanceController : BaseView
     {
         RemoveTargetListener();
         hasClick = null;
-        _target = target;
         if (target == null)
         {
             return;

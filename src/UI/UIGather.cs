@@ -52,6 +52,7 @@ public class UIGather : BaseView
         {
             //UIMainFactory 清空收集栏并刷新金钱
             CommonFlowEventMonitor._ins.DispatchDBEvent("GatherMoney", cEvent);
+            CommonFlowEventMonitor._ins.DispatchDBEvent("UpdateTextMoney", null);
         }
         else
         {

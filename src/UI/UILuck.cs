@@ -57,7 +57,7 @@ public class UILuck : BaseView
                 _rewardText.text = "X8";
                 break;
             case "FreeMoney":
-                _rewardText.text = "$" + GameDataUtils.getUnitOnePointString(FreeMoney(), 1);
+                _rewardText.text = "$" + GameDataUtils.getUnitOnePointString(FreeMoney(true), 1);
                 break;
             case "FreeGem":
                 _rewardText.text = "X" + (int)GameDataUtils._randomContent.GemCount;
@@ -70,12 +70,14 @@ public class UILuck : BaseView
     }
 
     /// <summary>
-    /// 免费金钱：每秒收益 x FreeMoneyTime(秒) x FreeMoneyMulti
+    /// 免费金钱：每秒收益 x FreeMoneyTime(秒) x 倍数(看广告 FreeMoneyMulti1，不看 FreeMoneyMulti)
     /// </summary>
-    BigInteger FreeMoney()
+    BigInteger FreeMoney(bool byAds)
     {
+        RandomContent rc = GameDataUtils._randomContent;
+        float multi = byAds && rc.FreeMoneyMulti1 > 0 ? rc.FreeMoneyMulti1 : rc.FreeMoneyMulti;
         BigInteger money = GameController._instance.caculateUnLuckType();
-        money *= (BigInteger)(int)(GameDataUtils._randomContent.FreeMoneyTime * GameDataUtils._randomContent.FreeMoneyMulti);
+        money *= (BigInteger)(int)(rc.FreeMoneyTime * multi);
         return money;
     }
 
@@ -96,7 +98,7 @@ public class UILuck : BaseView
                     GameController._instance._mapRoot.AddDefineBuff(strID);
                     break;
                 case "FreeMoney":
-                    GameController._instance.OpenUIGather(FreeMoney());
+                    GameController._instance.OpenUIGather(FreeMoney(true));
                     break;
                 case "FreeGem":
                     GameDataUtils._currentDiamond += (int)GameDataUtils._randomContent.GemCount;
@@ -109,9 +111,16 @@ public class UILuck : BaseView
         });
     }
 
+    /// <summary>
+    /// 不看广告：关闭(免费金钱则领取不加倍的一份)
+    /// </summary>
     void OnCloseBtn()
     {
         PanelManager.instance.CloseCurrentPanel();
         GameController._instance._mapRoot.RandomComeAgain();
+        if ((object)_content != null && "FreeMoney".Equals(_content.StrID))
+        {
+            GameController._instance.OpenUIGather(FreeMoney(false));
+        }
     }
 }
