@@ -50,7 +50,16 @@ public class UIDashboard : BaseView
     void Refresh()
     {
         BaseBuff cashBuff = GameDataUtils._AllBuffsList[2];
-        int level = cashBuff.duration > 0 ? cashBuff.mlevel : 0;
+        //等级 = 当前倍率在仪表盘表中的档位(mlevel 最高为4, 第五档 x6 也停在4)
+        int level = 0;
+        if (cashBuff.duration > 0)
+        {
+            level = cashBuff.mlevel;
+            for (int i = 0; i < GameDataUtils._dashboardData.Count; i++)
+            {
+                if ((int)GameDataUtils._dashboardData[i].Multiple == cashBuff.Multi) level = i + 1;
+            }
+        }
         _titleText.text = GameDataUtils.GetUnitLanguageStr("PRICE");
         _levelText.text = "LV " + level + "/" + _levelMarks.Length;
         for (int i = 0; i < _levelMarks.Length; i++)
@@ -68,7 +77,7 @@ public class UIDashboard : BaseView
             _timeText.text = string.Empty;
         }
         //下一次看广告获得的倍率与时间(与 MapRoot.AddDefineBuff("CashX2") 一致)
-        int next = Mathf.Clamp(cashBuff.mlevel, 0, GameDataUtils._dashboardData.Count - 1);
+        int next = Mathf.Clamp(level, 0, GameDataUtils._dashboardData.Count - 1);
         DashboardData nextData = GameDataUtils._dashboardData[next];
         _nextText.text = "x" + nextData.Multiple + "  +" + (nextData.Duration / 60) + "min";
         _adsBtnText.text = GameDataUtils.GetUnitLanguageStr("FREE");

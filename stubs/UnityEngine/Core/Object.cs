@@ -229,6 +229,7 @@ namespace UnityEngine
             foreach (FieldInfo f in SerializedFields(src.GetType()))
             {
                 object v = f.GetValue(src);
+                if (v == null && f.FieldType == typeof(string)) v = ""; // Unity serializes a null string as ""
                 if (!TryCopyValue(v, f.FieldType, map, out object copy)) continue;
                 f.SetValue(dst, copy);
             }
