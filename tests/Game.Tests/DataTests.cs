@@ -18,6 +18,14 @@ namespace Game.Tests
                 + "click Canvas/UIMainFactory/UITop/UILevelUp/LevelUpbtn; wait 1; show Canvas/UIMainFactory/UITop/UILevelUp");
             Assert.Equal("LEVEL 2", run.Shown(DataTests.Top + "Text_CurrentLevel"));
         }
+
+        /// <summary>A new game played past its tutorial: level 2, $297.2, car 1 unlocked, no gems.</summary>
+        public static GameRun Done()
+        {
+            var run = new GameRun();
+            Play(run);
+            return run;
+        }
     }
 
     /// <summary>Jobs 22 (save and load) and 26 (first-start language), through the start.</summary>

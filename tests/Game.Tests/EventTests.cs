@@ -42,21 +42,12 @@ namespace Game.Tests
 
         static int Lines(GameRun run, string start) => run.Output.Split('\n').Count(l => l.StartsWith(start));
 
-        /// <summary>"$1.94K" in thousandths.</summary>
-        static long Dollars(string shown) => (long)(double.Parse(shown.TrimStart('$').TrimEnd('K'), System.Globalization.CultureInfo.InvariantCulture)
-            * (shown.EndsWith("K") ? 1_000_000 : 1000));
 
-        static GameRun AfterTutorial()
-        {
-            var run = new GameRun();
-            Tutorial.Play(run);   // level 2, $297.2, car 1 unlocked, no gems
-            return run;
-        }
 
         [Fact]
         public void Job12_AchievementsShowProgressAndGatherGemsOnceThriceAndAllTwiceAfterAnAd()
         {
-            var run = AfterTutorial();   // "Income Gathered" is 1/1 after the tutorial
+            var run = Tutorial.Done();   // "Income Gathered" is 1/1 after the tutorial
             EditUser(run, u => { u["jachievement"]["_CurshedNum"] = "10"; u["jachievement"]["_TapAndBreak"] = "10"; });
             const string A = "Canvas/UIAchievements/Panel/", C = A + "ScrollView/Viewport/Content/UIAchievementsItem";
             string show = "; wait 1; show " + A.TrimEnd('/') + "; show " + Top.TrimEnd('/');
@@ -77,7 +68,7 @@ namespace Game.Tests
         [Fact]
         public void Job13_TappingTheRandomCarOffersABuffOrFreeMoneyByAd()
         {
-            var run = AfterTutorial();
+            var run = Tutorial.Done();
             run.Play("wait 31; find BigProjectSpecific; " + TapCar + "; wait 0.5; show Canvas/UILuck; click Canvas/UILuck/Panel/Button_ADS; wait 1; show " + List + "RandomEvent");
             Assert.Contains("MapRoot/WorldBallList/BigProjectSpecific (0, 9.", run.Output);   // it comes 30 s in
             string offer = run.Shown("Canvas/UILuck/Panel/RewardText");
@@ -88,15 +79,15 @@ namespace Game.Tests
                 + "show Canvas/UIGather; show " + Top + "Text_CurrentMoney; click Canvas/UIGather/Panel_Gather/Button_Gather");
             Assert.Equal("Get x3", run.Shown("Canvas/UILuck/Panel/Button_ADS/com/Text"));
             string gather = run.Shown("Canvas/UIGather/Panel_Gather/Text_Money");
-            Assert.InRange(Dollars(gather), Dollars(run.Shown("Canvas/UILuck/Panel/RewardText")), Dollars(run.Shown("Canvas/UILuck/Panel/RewardText")) + 100_000);
-            long before = Dollars(run.Shown(Top + "Text_CurrentMoney"));
-            Assert.InRange(Money(run) - before - Dollars(gather), -25_000, 25_000);   // Gather added it
+            Assert.InRange(GameRun.Dollars(gather), GameRun.Dollars(run.Shown("Canvas/UILuck/Panel/RewardText")), GameRun.Dollars(run.Shown("Canvas/UILuck/Panel/RewardText")) + 100_000);
+            long before = GameRun.Dollars(run.Shown(Top + "Text_CurrentMoney"));
+            Assert.InRange(Money(run) - before - GameRun.Dollars(gather), -25_000, 25_000);   // Gather added it
         }
 
         [Fact]
         public void Job14_TheSpBuffIconIsFreeWhileNewThenItsBuffSpeedsTimeAndRecovers()
         {
-            var run = AfterTutorial();
+            var run = Tutorial.Done();
             EditUser(run, u => u["randomFreetime"] = 1);
             long inApp = InApp(run);
             run.Play("wait 59; find RandomEventSP; wait 2; find RandomEventSP; click " + Ui + "RandomEventSP; wait 0.1; show Canvas/UIRandomEventSP; "
@@ -114,7 +105,7 @@ namespace Game.Tests
         [Fact]
         public void Job15_TheBuffListShowsEachBuffAndItsTipWhilePressed()
         {
-            var run = AfterTutorial();
+            var run = Tutorial.Done();
             EditUser(run, u => u["_totalStarCount"] = 1);
             SetBuff(run, 0, "8Multi", 8, 12);
             SetBuff(run, 1, "CashX4", 4, 0);
@@ -139,7 +130,7 @@ namespace Game.Tests
         [Fact]
         public void Job16_EachDashboardAdRaisesThePriceLevelAndAddsHalfAnHourUpToTheTop()
         {
-            var run = AfterTutorial();
+            var run = Tutorial.Done();
             const string D = "Canvas/UIDashboard/Panel/";
             run.Play("wait 1; click " + Ui + "Dashboard; wait 0.1; show Canvas/UIDashboard"
                 + string.Concat(Enumerable.Repeat("; click " + D + "Button_ADS; wait 0.1; show Canvas/UIDashboard", 6)) + "; find On; show " + Ui + "Dashboard");
@@ -155,7 +146,7 @@ namespace Game.Tests
         [Fact]
         public void Job17_TheDailyGiftTurnsToTheNextOfferEachDayAndItsPurchaseAnswersUnpaid()
         {
-            var run = AfterTutorial();
+            var run = Tutorial.Done();
             EditUser(run, u => { u["giftID"] = 2; u["giftDateTime"] = "2000101"; u["hasGoneGift"] = true; });
             var cars = JsonNode.Parse(run.Pref("LevelData")).AsArray();
             cars[1]["isLock"] = false;   // the gift shows with three cars
@@ -174,7 +165,7 @@ namespace Game.Tests
         [Fact]
         public void Job18_TheTruckLoadedByAdsArrivesAfterEightHoursWithItsRewardsThenIsEmpty()
         {
-            var run = AfterTutorial();
+            var run = Tutorial.Done();
             const string T = "Canvas/UITruckPanel/Panel/";
             run.Play("wait 1; click " + Ui + "TruckButton; wait 0.1" + string.Concat(Enumerable.Repeat("; click " + T + "Button_Load; wait 0.1; show Canvas/UITruckPanel", 5)));
             Assert.Equal(new[] { "1/4", "2/4", "3/4", "4/4" }, All(run, T + "LevelText").Distinct());
@@ -188,7 +179,7 @@ namespace Game.Tests
             Assert.Contains("ARRIVED", All(run, Ui + "TruckButton/Window/Text")[0]);
             Assert.Equal("ARRIVED", All(run, T + "TimeText")[0]);
             var money = All(run, Top + "Text_CurrentMoney");
-            Assert.InRange(Dollars(money[1]) - Dollars(money[0]), 46_500_000, 46_700_000);   // four hours of car 1 at $3.24 a second
+            Assert.InRange(GameRun.Dollars(money[1]) - GameRun.Dollars(money[0]), 46_500_000, 46_700_000);   // four hours of car 1 at $3.24 a second
             Assert.Equal(new[] { "0", "20" }, All(run, Gems));
             Assert.Equal(new[] { "LV1", "LV6" }, All(run, Vehicle + "Panel_Settings/Viewport/Content/ItemCell0/Level/Text"));
             Assert.Equal("X2", run.Shown(List + "Buff/MultipleText"));
@@ -200,7 +191,7 @@ namespace Game.Tests
         [Fact]
         public void Job19_UnlockingCar4AsksForARatingWhoseStarsChooseTheAnswerAndCloseCounts()
         {
-            var run = AfterTutorial();
+            var run = Tutorial.Done();
             EditUser(run, u => { u["_currentLevel"] = 5; u["_currentMoney"] = "100000000"; });
             const string S = "Canvas/UIGuidedScore/Panel_Scores/";
             run.Play("wait 1; click " + Vehicle + "Button_Settings; wait 1; click " + Vehicle + "Panel_Settings/Viewport/Content/ItemCell3/Button_Buy; wait 1; "
@@ -219,7 +210,7 @@ namespace Game.Tests
         [Fact]
         public void Job20_TheAdConfirmDialogRunsTheRewardOnConfirmAndNothingOnClose()
         {
-            var run = AfterTutorial();
+            var run = Tutorial.Done();
             EditUser(run, u => u["randomFreetime"] = 2);   // the SP buff asks for an ad now
             run.Play("wait 61; click " + Ui + "RandomEventSP; wait 0.1; show Canvas/UIAdsSure; click " + Sure + "CloseButton/Image; wait 0.5; "
                 + "find UIRandomEventSP; find UIAdsSure; wait 120; find RandomEventSP; click " + Ui + "RandomEventSP; wait 0.1; click " + Sure + "Button_Gather; wait 0.1; "

@@ -54,6 +54,10 @@ namespace Game.Tests
             File.WriteAllText(path, JsonSerializer.Serialize(prefs));
         }
 
+        /// <summary>A shown amount ("$1.94K") in thousandths.</summary>
+        public static long Dollars(string shown) => (long)(double.Parse(shown.TrimStart('$').TrimEnd('K'), System.Globalization.CultureInfo.InvariantCulture)
+            * (shown.EndsWith("K") ? 1_000_000 : 1000));
+
         /// <summary>The text shown at PATH by the last `show` lines of the output ("" when absent).</summary>
         public string Shown(string path)
         {

@@ -27,8 +27,7 @@ namespace Game.Tests
 
         static GameRun AfterTutorial(string user = null)
         {
-            var run = new GameRun();
-            Tutorial.Play(run);   // level 2, $297.2, car 1 at LV1 (cost $5.6, worth $1.08)
+            var run = Tutorial.Done();   // car 1 at LV1 (cost $5.6, worth $1.08)
             if (user != null)
             {
                 var u = JsonSerializer.Deserialize<System.Collections.Generic.Dictionary<string, JsonElement>>(run.Pref("UserData"));
@@ -168,25 +167,7 @@ namespace Game.Tests
     [Collection("InProcess")]
     public class PanelTestsInProcess
     {
-        static string _dir;
-
-        static void Play(string commands)
-        {
-            string old = Directory.GetCurrentDirectory();
-            Directory.SetCurrentDirectory(_dir ??= Directory.CreateTempSubdirectory("idlecar-panel").FullName);
-            try
-            {
-                if (Camera.main == null || GameController._instance == null || GameController._instance._mapRoot == null)
-                {
-                    GameObject camera = new GameObject("Main Camera");
-                    camera.AddComponent<Camera>();
-                    camera.AddComponent<CommonWorkFlow.ShakeCamera>();
-                    new GameObject("GameController").AddComponent<GameController>();
-                }
-                Host.Run(new StringReader(commands.Replace("; ", "\n")));
-            }
-            finally { Directory.SetCurrentDirectory(old); }
-        }
+        static void Play(string commands) => InProcessGame.Play(commands);
 
         /// <summary>Opens the panel for car 1 with its prices ten levels on (as MapRoot.FreetoUpgradeBall does).</summary>
         static (BigInteger sell, BigInteger cost) Open()
@@ -207,11 +188,7 @@ namespace Game.Tests
         public void Job24_TenLevelsByAdOrByTenGemsTooFewGemsOpensTheShop()
         {
             const string P = "Canvas/UILevelUpgrade/Panel/", V = "Canvas/UIMainFactory/UIRL/CommodityPanelGroup/PropertyPanel/Vehicle/";
-            Play("wait 1");
-            if (GameDataUtils.IsinGuidance)
-                Play("click " + V + "Button_Settings; wait 1; click " + V + "Panel_Settings/Viewport/Content/ItemCell0/Button_Buy; wait 8; "
-                    + "tap 0 4 Canvas/UIMainFactory/DropImage/DropContent; wait 6; click Canvas/UIMainFactory/UITop/UILevelUp/LevelUpbtn; wait 1");
-            Assert.False(GameDataUtils.IsinGuidance);
+            InProcessGame.Started();
 
             var (sell, cost) = Open();
             GameDataUtils._currentDiamond = 5;

@@ -20,27 +20,18 @@ namespace Game.Tests
         static long Count(GameRun run, string key) => long.Parse(User(run).GetProperty("jachievement").GetProperty(key).GetString());
         static int Lines(GameRun run, string name) => Regex.Matches(run.Output, "^PoolManager/" + Regex.Escape(name) + " ", RegexOptions.Multiline).Count;
 
-        /// <summary>"$1.94K" in thousandths.</summary>
-        static long Dollars(string shown) => (long)(double.Parse(shown.TrimStart('$').TrimEnd('K'), System.Globalization.CultureInfo.InvariantCulture)
-            * (shown.EndsWith("K") ? 1_000_000 : 1000));
 
-        static GameRun AfterTutorial()
-        {
-            var run = new GameRun();
-            Tutorial.Play(run);   // level 2, $297.2, car 1 unlocked
-            return run;
-        }
 
         [Fact]
         public void Job3_CarsDropAreCrushedIntoPiecesAndScrapsForMoneyAndExperience()
         {
-            var run = AfterTutorial();
+            var run = Tutorial.Done();
             long money = Money(run), exp = long.Parse(User(run).GetProperty("_currentExp").GetString()), crushed = Count(run, "_CurshedNum");
             run.Play("wait 5; find NormalProject(Clone); wait 1.2; find SmallerProduct(Clone); wait 54; show " + Ui + "UITop/UILevelUp");
             Assert.Equal(3, Lines(run, "NormalProject(Clone)"));   // the press splits a car into three pieces
             Assert.Equal(9, Lines(run, "SmallerProduct(Clone)"));  // the saws cut each piece into three scraps
             Assert.True(Money(run) > money + 100000, "money grows");
-            Assert.InRange(Money(run) - Dollars(run.Shown(Top + "Text_CurrentMoney")), 0, 10);
+            Assert.InRange(Money(run) - GameRun.Dollars(run.Shown(Top + "Text_CurrentMoney")), 0, 10);
             Assert.True(long.Parse(User(run).GetProperty("_currentExp").GetString()) > exp + 100000, "experience grows");
             Assert.True(Count(run, "_CurshedNum") > crushed + 10);
         }
@@ -48,7 +39,7 @@ namespace Game.Tests
         [Fact]
         public void Job4_TappingAFallingCarThroughTheDropAreaSplitsItAndCountsTapAndBreak()
         {
-            var run = AfterTutorial();
+            var run = Tutorial.Done();
             long taps = Count(run, "_TapAndBreak");
             // a car from output 0 is at (-0.4, 10.3) four seconds in, falling: tap where it is one frame later
             run.Play("wait 4; tap -0.35 9.9 " + Drop + "; find NormalProject(Clone); find BigProduct(Clone)");
@@ -60,7 +51,7 @@ namespace Game.Tests
         [Fact]
         public void Job10_BoostRampsTheTimeScaleToTopSpeedThenCoolsDown()
         {
-            var run = AfterTutorial();
+            var run = Tutorial.Done();
             long inApp = Count(run, "_TimeInApp");
             // 21 clicks pass MaxClick (20): top speed (time x2), kept 10 s, then it cools down by 2 clicks a second
             run.Play(string.Concat(Enumerable.Repeat("click " + Ui + "QuckClickBtn/ClickBtn; ", 21)) + "wait 30");
@@ -93,7 +84,7 @@ namespace Game.Tests
         [Fact]
         public void Job21_TimeAwayShowsIncomeOnCollectAndGatherAddsItToTheMoney()
         {
-            var run = AfterTutorial();
+            var run = Tutorial.Done();
             long money = Money(run);
             string file = Path.Combine(run.Dir, "PlayerPrefs.json");
             var save = JsonSerializer.Deserialize<System.Collections.Generic.Dictionary<string, string>>(File.ReadAllText(file));
@@ -105,7 +96,7 @@ namespace Game.Tests
             Assert.Equal(collect, run.Shown("Canvas/UIGather/Panel_Gather/Text_Money"));
             long income = Money(run) - money;
             Assert.InRange(income, 1_800_000, 2_100_000);     // ten minutes of car 1 at $3.24 a second
-            Assert.InRange(income - Dollars(collect), 0, 10_000);
+            Assert.InRange(income - GameRun.Dollars(collect), 0, 10_000);
             Assert.Equal("0", User(run).GetProperty("_collectMoney").GetString());
         }
 
@@ -123,7 +114,7 @@ namespace Game.Tests
         [Fact]
         public void Rule_BuffsAddTheirMultipliersToTheBaseOfCollectedMoney()
         {
-            var plain = AfterTutorial();
+            var plain = Tutorial.Done();
             var boosted = new GameRun();
             File.Copy(Path.Combine(plain.Dir, "PlayerPrefs.json"), Path.Combine(boosted.Dir, "PlayerPrefs.json"));
             long start = Money(plain);
@@ -140,36 +131,8 @@ namespace Game.Tests
     [Collection("InProcess")]
     public class WorldTestsInProcess
     {
-        static string _dir;
-
-        static void Play(string commands)
-        {
-            string old = Directory.GetCurrentDirectory();
-            Directory.SetCurrentDirectory(_dir ??= Directory.CreateTempSubdirectory("idlecar-world").FullName);
-            try
-            {
-                if (Camera.main == null || GameController._instance == null || GameController._instance._mapRoot == null)
-                {
-                    GameObject camera = new GameObject("Main Camera");
-                    camera.AddComponent<Camera>();
-                    camera.AddComponent<CommonWorkFlow.ShakeCamera>();
-                    new GameObject("GameController").AddComponent<GameController>();
-                }
-                Host.Run(new StringReader(commands.Replace("; ", "\n")));
-            }
-            finally { Directory.SetCurrentDirectory(old); }
-        }
-
-        static MapRoot Started()
-        {
-            const string V = "Canvas/UIMainFactory/UIRL/CommodityPanelGroup/PropertyPanel/Vehicle/";
-            Play("wait 1");
-            if (GameDataUtils.IsinGuidance)
-                Play("click " + V + "Button_Settings; wait 1; click " + V + "Panel_Settings/Viewport/Content/ItemCell0/Button_Buy; wait 8; "
-                    + "tap 0 4 Canvas/UIMainFactory/DropImage/DropContent; wait 6; click Canvas/UIMainFactory/UITop/UILevelUp/LevelUpbtn; wait 1");
-            Assert.False(GameDataUtils.IsinGuidance);
-            return GameController._instance._mapRoot;
-        }
+        static void Play(string commands) => InProcessGame.Play(commands);
+        static MapRoot Started() => InProcessGame.Started();
 
         [Fact]
         public void Job23_ScrollingTheDropAreaMovesTheCameraAndUnlockingACarMovesToItsOutput()
