@@ -11,25 +11,6 @@ public class GatherAnimationController : MonoBehaviour
     /// </summary>
     public float _flyTime = 0.8f;
 
-    private bool _isPlaying;
-    private Vector2 _endPos;
-    private int _gatherType;
-
-    public bool IsPlaying
-    {
-        get { return _isPlaying; }
-    }
-
-    public Vector2 EndPos
-    {
-        get { return _endPos; }
-    }
-
-    public int GatherType
-    {
-        get { return _gatherType; }
-    }
-
     /// <summary>
     /// 播放飞行动画, 到达终点后播放终点的特效
     /// </summary>
@@ -38,12 +19,8 @@ public class GatherAnimationController : MonoBehaviour
     /// <param name="gatherType">0 金币, 1 钻石</param>
     public void PlayCoinAnimation(Vector2 endPos, SingleParticleSysCtrl[] endEffects, int gatherType)
     {
-        _endPos = endPos;
-        _gatherType = gatherType;
-        _isPlaying = true;
         GameController._instance.mLogicScheduler.Schedule(() =>
         {
-            _isPlaying = false;
             if (endEffects == null) return;
             for (int i = 0; i < endEffects.Length; i++)
             {

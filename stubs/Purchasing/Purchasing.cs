@@ -116,11 +116,6 @@ namespace UnityEngine.Purchasing
         public string transactionID { get; internal set; }
         public string receipt { get; internal set; }
 
-        public bool hasReceipt
-        {
-            get { return !string.IsNullOrEmpty(receipt); }
-        }
-
         internal Product(ProductDefinition definition)
         {
             this.definition = definition;

@@ -10,8 +10,6 @@ namespace UnityEngine
     {
         private static readonly List<Camera> _mCameras = new List<Camera>();
 
-        public float orthographicSize = 5f;
-
         public Camera() { _mCameras.Add(this); }
 
         public static Camera main
@@ -105,7 +103,6 @@ namespace UnityEngine
     public sealed class Animation : Behaviour
     {
         internal string lastPlayed;
-        internal int playCount;
 
         public bool isPlaying { get { return false; } }
 
@@ -114,11 +111,8 @@ namespace UnityEngine
         public bool Play(string animation)
         {
             lastPlayed = animation;
-            playCount++;
             return true;
         }
-
-        public bool IsPlaying(string name) { return false; }
 
         public void Stop() { }
     }

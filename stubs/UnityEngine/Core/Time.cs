@@ -9,7 +9,7 @@ namespace UnityEngine
     {
         internal static double timeD, unscaledTimeD, fixedTimeD;
         internal static bool inFixedStep;
-        private static float _mDeltaTime, _mUnscaledDeltaTime;
+        private static float _mDeltaTime;
 
         public static float timeScale = 1f;
 
@@ -20,14 +20,11 @@ namespace UnityEngine
         /// <summary>Scaled seconds of the last frame (the fixed step inside FixedUpdate).</summary>
         public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : _mDeltaTime; } }
 
-        public static float unscaledDeltaTime { get { return _mUnscaledDeltaTime; } }
-
         public static float time { get { return inFixedStep ? (float)fixedTimeD : (float)timeD; } }
 
         internal static void BeginFrame(float unscaledDt)
         {
             frameCount++;
-            _mUnscaledDeltaTime = unscaledDt;
             _mDeltaTime = unscaledDt * timeScale;
             unscaledTimeD += unscaledDt;
             timeD += _mDeltaTime;

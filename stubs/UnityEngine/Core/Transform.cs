@@ -70,8 +70,6 @@ namespace UnityEngine
             _parent = null;
         }
 
-        public int GetSiblingIndex() { return Siblings.IndexOf(this); }
-
         public void SetSiblingIndex(int index)
         {
             List<Transform> list = Siblings;
@@ -80,8 +78,6 @@ namespace UnityEngine
         }
 
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
 
         private List<Transform> Siblings { get { return (object)_parent != null ? _parent._children : Host.Roots; } }
 
@@ -123,12 +119,6 @@ namespace UnityEngine
         public Quaternion localRotation { get { return _mLocalRotation; } set { _mLocalRotation = value; } }
 
         public Vector3 localScale { get { return _mLocalScale; } set { _mLocalScale = value; } }
-
-        public Vector3 localEulerAngles
-        {
-            get { return _mLocalRotation.eulerAngles; }
-            set { _mLocalRotation = Quaternion.Euler(value); }
-        }
 
         internal virtual void CopyLocalFrom(Transform src)
         {

@@ -42,15 +42,7 @@ namespace UnityEngine.EventSystems
 
     public class BaseEventData
     {
-        private readonly EventSystem _mEventSystem;
-
-        public BaseEventData(EventSystem eventSystem) { _mEventSystem = eventSystem; }
-
-        public GameObject selectedObject
-        {
-            get { return _mEventSystem.currentSelectedGameObject; }
-            set { _mEventSystem.SetSelectedGameObject(value); }
-        }
+        public BaseEventData(EventSystem eventSystem) { }
     }
 
     public enum EventTriggerType

@@ -7,17 +7,13 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0>(T0 arg0);
 
     /// <summary>
-    /// The listener list both event kinds share; Invoke runs over a copy, so a listener may remove itself.
+    /// The listener list both event kinds share; Invoke runs over a copy.
     /// </summary>
     public abstract class ListenerList<TAction> where TAction : System.Delegate
     {
         protected readonly List<TAction> _mListeners = new List<TAction>();
 
         public void AddListener(TAction call) { _mListeners.Add(call); }
-
-        public void RemoveListener(TAction call) { _mListeners.Remove(call); }
-
-        public void RemoveAllListeners() { _mListeners.Clear(); }
     }
 
     public class UnityEvent : ListenerList<UnityAction>
