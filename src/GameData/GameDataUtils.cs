@@ -210,14 +210,7 @@ public static class GameDataUtils
     /// </summary>
     public static BigInteger MultiplyBigInteger(BigInteger a, BigInteger b)
     {
-        BigInteger product = a * b;
-        string digits = Digits(product);
-        if (digits.Length <= 3)
-        {
-            return new BigInteger("0", 10);
-        }
-        string result = digits.Substring(0, digits.Length - 3);
-        return new BigInteger(IsNegative(product) ? "-" + result : result, 10);
+        return a * b / 1000;
     }
 
     /// <summary>
@@ -241,7 +234,7 @@ public static class GameDataUtils
     /// </summary>
     private static string Digits(BigInteger value)
     {
-        string s = ReferenceEquals(value, null) ? "0" : value.ToString();
+        string s = value.ToString();
         if (s.StartsWith("-"))
         {
             s = s.Substring(1);
@@ -252,7 +245,7 @@ public static class GameDataUtils
 
     private static bool IsNegative(BigInteger value)
     {
-        return !ReferenceEquals(value, null) && value.ToString().StartsWith("-");
+        return value < 0;
     }
     #endregion
 }
