@@ -17,7 +17,6 @@ public class UILuck : BaseView
     private Text _rewardText;
 
     private RandomContentText _content;
-    private CEventObj cEvent = new CEventObj();
 
     private void Awake()
     {
@@ -59,9 +58,6 @@ public class UILuck : BaseView
             case "FreeMoney":
                 _rewardText.text = "$" + GameDataUtils.getUnitOnePointString(FreeMoney(true), 1);
                 break;
-            case "FreeGem":
-                _rewardText.text = "X" + (int)GameDataUtils._randomContent.GemCount;
-                break;
             default:
                 _rewardText.text = string.Empty;
                 break;
@@ -99,13 +95,6 @@ public class UILuck : BaseView
                     break;
                 case "FreeMoney":
                     GameController._instance.OpenUIGather(FreeMoney(true));
-                    break;
-                case "FreeGem":
-                    GameDataUtils._currentDiamond += (int)GameDataUtils._randomContent.GemCount;
-                    CommonFlowEventMonitor._ins.DispatchDBEvent("UpGentext", null);
-                    cEvent.StartPos = Vector2.zero;
-                    cEvent.GatherTypeAnim = 1;
-                    CommonFlowEventMonitor._ins.DispatchDBEvent("ShowCoinAnimation", cEvent);
                     break;
             }
         });
