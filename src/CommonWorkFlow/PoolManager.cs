@@ -45,7 +45,6 @@ namespace CommonWorkFlow
         /// </summary>
         public List<ProductsBall> CurrentBallsInWorld2 = new List<ProductsBall>();
 
-        private readonly Dictionary<string, GameObject> _mPrefabs = new Dictionary<string, GameObject>();
         private readonly Queue<ProductsBall>[] _mBallPools = { new Queue<ProductsBall>(), new Queue<ProductsBall>(), new Queue<ProductsBall>() };
         private readonly Dictionary<int, Queue<DivisionEffect>> _mEffectPools = new Dictionary<int, Queue<DivisionEffect>>();
         private Transform _mPoolRoot;
@@ -170,13 +169,8 @@ namespace CommonWorkFlow
 
         private GameObject LoadPrefab(string path)
         {
-            GameObject prefab;
-            if (!_mPrefabs.TryGetValue(path, out prefab) || prefab == null)
-            {
-                prefab = Resources.Load<GameObject>(path);
-                if (prefab == null) Debug.LogError("PoolManager: no prefab at " + path);
-                _mPrefabs[path] = prefab;
-            }
+            GameObject prefab = Resources.Load<GameObject>(path);
+            if (prefab == null) Debug.LogError("PoolManager: no prefab at " + path);
             return prefab;
         }
 

@@ -93,9 +93,7 @@ public class MotionClip : MonoBehaviour
     /// </summary>
     private void HoldBallsOnBed()
     {
-        if (PoolManager._ins == null) return;
         List<ProductsBall> t_balls = PoolManager._ins.CurrentBallsInWorld0;
-        if (t_balls == null) return;
         float t_bedY = transform.position.y;
         for (int i = 0; i < t_balls.Count; i++)
         {
@@ -124,25 +122,24 @@ public class MotionClip : MonoBehaviour
 
     public void SetColorYellow()
     {
-        for (int i = 0; i < _glowSprites.Length; i++)
-        {
-            _glowSprites[i].color = _myellow;
-        }
+        SetGlowColor(_myellow);
     }
 
     public void SetColorNormal()
     {
-        for (int i = 0; i < _glowSprites.Length; i++)
-        {
-            _glowSprites[i].color = Color.white;
-        }
+        SetGlowColor(Color.white);
     }
 
     public void SetColorAlpha(float _alpha)
     {
+        SetGlowColor(new Color(1, 1, 1, _alpha));
+    }
+
+    private void SetGlowColor(Color color)
+    {
         for (int i = 0; i < _glowSprites.Length; i++)
         {
-            _glowSprites[i].color = new Color(1, 1, 1, _alpha);
+            _glowSprites[i].color = color;
         }
     }
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
@@ -20,9 +19,7 @@ public class CircleGuidanceController : BaseView
     private Animation _handAnim;
 
     private EventTrigger _targetTrigger;
-    private List<EventTrigger.Entry> _targetEntries = new List<EventTrigger.Entry>();
-    //每次指向新目标加一，旧目标的监听不再生效
-    private int _targetVersion;
+    private EventTrigger.Entry _targetEntry;
 
     private void Awake()
     {
@@ -45,31 +42,21 @@ public class CircleGuidanceController : BaseView
         _circle.position = target.transform.position;
         _handAnim.Play();
 
-        _targetVersion++;
-        int version = _targetVersion;
-        _targetTrigger = target.GetComponent<EventTrigger>();
-        if (_targetTrigger.triggers == null)
+        EventTrigger.Entry entry = new EventTrigger.Entry();
+        entry.eventID = EventTriggerType.PointerClick;
+        entry.callback.AddListener((data) =>
         {
-            _targetTrigger.triggers = new List<EventTrigger.Entry>();
-        }
-        List<EventTrigger.Entry> before = new List<EventTrigger.Entry>(_targetTrigger.triggers);
-        GameController._instance.AddEventTrigger(target.transform, EventTriggerType.PointerClick, (data) =>
-        {
-            OnTargetClick(version);
+            OnTargetClick(entry);
         });
-        _targetEntries.Clear();
-        foreach (EventTrigger.Entry entry in _targetTrigger.triggers)
-        {
-            if (!before.Contains(entry))
-            {
-                _targetEntries.Add(entry);
-            }
-        }
+        _targetTrigger = target.GetComponent<EventTrigger>();
+        _targetTrigger.triggers.Add(entry);
+        _targetEntry = entry;
     }
 
-    void OnTargetClick(int version)
+    void OnTargetClick(EventTrigger.Entry entry)
     {
-        if (version != _targetVersion)
+        //旧目标的监听不再生效
+        if (entry != _targetEntry)
         {
             return;
         }
@@ -86,21 +73,11 @@ public class CircleGuidanceController : BaseView
 
     void RemoveTargetListener()
     {
-        _targetVersion++;
-        RemoveEntries(_targetTrigger, _targetEntries);
-        _targetEntries.Clear();
+        if (_targetTrigger != null)
+        {
+            _targetTrigger.triggers.Remove(_targetEntry);
+        }
         _targetTrigger = null;
-    }
-
-    static void RemoveEntries(EventTrigger trigger, List<EventTrigger.Entry> entries)
-    {
-        if (trigger == null)
-        {
-            return;
-        }
-        for (int i = 0; i < entries.Count; i++)
-        {
-            trigger.triggers.Remove(entries[i]);
-        }
+        _targetEntry = null;
     }
 }

@@ -13,7 +13,6 @@ public class UIAchievements : BaseView
     private Text _titleText;
     private Text _collectAllText;
     private Text _collectAllGemText;
-    private AchivementsCustonScrollCtrl _scrollCtrl;
     private bool _isClick;
 
     public override void OnEnter()
@@ -32,7 +31,6 @@ public class UIAchievements : BaseView
         _titleText = transform.Find("Panel/Title").GetComponent<Text>();
         _collectAllText = transform.Find("Panel/Button_CollectAll/Text").GetComponent<Text>();
         _collectAllGemText = transform.Find("Panel/Button_CollectAll/GemText").GetComponent<Text>();
-        _scrollCtrl = transform.Find("Panel/ScrollView").GetComponent<AchivementsCustonScrollCtrl>();
 
         _closeBtn.onClick.AddListener(OnCloseBtn);
         _collectAllBtn.onClick.AddListener(OnCollectAllBtn);

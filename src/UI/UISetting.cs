@@ -24,7 +24,6 @@ public class UISetting : BaseView
     private Text _handBtnText;
     private Text _languageText;
     private Text _rateBtnText;
-    private SettingsCustonScrollCtrl _scrollCtrl;
 
     public override void OnEnter()
     {
@@ -43,7 +42,6 @@ public class UISetting : BaseView
         _handBtnText = transform.Find("Panel/Hand/Button_Hand/Text").GetComponent<Text>();
         _languageText = transform.Find("Panel/Language/Text").GetComponent<Text>();
         _rateBtnText = transform.Find("Panel/Button_Rate/Text").GetComponent<Text>();
-        _scrollCtrl = transform.Find("Panel/ScrollView").GetComponent<SettingsCustonScrollCtrl>();
 
         for (int i = 0; i < _languageCodes.Length; i++)
         {

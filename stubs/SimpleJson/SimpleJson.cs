@@ -266,22 +266,18 @@ namespace SimpleJson
         /// </summary>
         public JsonArray GetJsonArray(string key)
         {
-            object value;
-            if (!TryGetValue(key, out value))
-            {
-                return null;
-            }
-            if (value is string s)
-            {
-                return SimpleJson.DeserializeObject<JsonArray>(s);
-            }
-            return value as JsonArray;
+            return GetJson<JsonArray>(key);
         }
 
         /// <summary>
         /// 对象值（也接受对象的 JSON 文本）；没有该键时为 null
         /// </summary>
         public JsonObject GetJsonObject(string key)
+        {
+            return GetJson<JsonObject>(key);
+        }
+
+        private T GetJson<T>(string key) where T : class
         {
             object value;
             if (!TryGetValue(key, out value))
@@ -290,9 +286,9 @@ namespace SimpleJson
             }
             if (value is string s)
             {
-                return SimpleJson.DeserializeObject<JsonObject>(s);
+                return SimpleJson.DeserializeObject<T>(s);
             }
-            return value as JsonObject;
+            return value as T;
         }
 
         /// <summary>

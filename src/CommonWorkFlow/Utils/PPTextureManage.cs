@@ -1,15 +1,12 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// 图集管理
-/// Sprites by atlas folder and name: LoadAtlasSprite(pack, name) is Resources "pack/name", kept once loaded.
+/// Sprites by atlas folder and name: LoadAtlasSprite(pack, name) is Resources "pack/name".
 /// </summary>
 public class PPTextureManage
 {
     private static PPTextureManage _instance;
-
-    private readonly Dictionary<string, Sprite> _mSprites = new Dictionary<string, Sprite>();
 
     private PPTextureManage()
     {
@@ -29,13 +26,6 @@ public class PPTextureManage
     /// </summary>
     public Sprite LoadAtlasSprite(string pack, string name)
     {
-        string path = pack + "/" + name;
-        Sprite sprite;
-        if (!_mSprites.TryGetValue(path, out sprite) || sprite == null)
-        {
-            sprite = Resources.Load<Sprite>(path);
-            _mSprites[path] = sprite;
-        }
-        return sprite;
+        return Resources.Load<Sprite>(pack + "/" + name);
     }
 }
