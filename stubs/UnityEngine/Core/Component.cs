@@ -18,10 +18,6 @@ namespace UnityEngine
 
         public override string name { get { return _gameObject.name; } set { _gameObject.name = value; } }
 
-        public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
-
-        public bool CompareTag(string tag) { return _gameObject.tag == tag; }
-
         public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
 
         public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }

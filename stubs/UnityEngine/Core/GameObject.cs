@@ -1,4 +1,4 @@
-// A plain stand-in for Unity's GameObject (not Unity's code): active state, layer, tag, components, and the
+// A plain stand-in for Unity's GameObject (not Unity's code): active state, layer, components, and the
 // "conjuring" GetComponent<T>() that adds a concrete T the object lacks (scenes are not written here).
 using System;
 using System.Collections.Generic;
@@ -19,7 +19,6 @@ namespace UnityEngine
         private readonly RectTransform _mTransform;
 
         public int layer;
-        public string tag = "Untagged";
 
         public GameObject() : this("New Game Object") { }
 
@@ -58,8 +57,6 @@ namespace UnityEngine
                 return true;
             }
         }
-
-        public bool CompareTag(string tag) { return this.tag == tag; }
 
         public void SetActive(bool value)
         {

@@ -111,7 +111,6 @@ namespace UnityEngine
         {
             var go = new GameObject(src.name, false);
             go.layer = src.layer;
-            go.tag = src.tag;
             go._activeSelf = src._activeSelf;
             map[src] = go;
             go.transform.CopyLocalFrom(src.transform);
