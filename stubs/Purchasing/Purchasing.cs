@@ -73,13 +73,11 @@ namespace UnityEngine.Purchasing
     public class ProductDefinition
     {
         public string id { get; private set; }
-        public string storeSpecificId { get; private set; }
         public ProductType type { get; private set; }
 
         public ProductDefinition(string id, ProductType type)
         {
             this.id = id;
-            this.storeSpecificId = id;
             this.type = type;
         }
     }
@@ -90,17 +88,13 @@ namespace UnityEngine.Purchasing
     public class ProductMetadata
     {
         public string localizedPriceString { get; private set; }
-        public string localizedTitle { get; private set; }
         public string localizedDescription { get; private set; }
-        public string isoCurrencyCode { get; private set; }
         public decimal localizedPrice { get; private set; }
 
-        public ProductMetadata(string priceString, string title, string description, string currencyCode, decimal price)
+        public ProductMetadata(string priceString, string description, decimal price)
         {
             localizedPriceString = priceString;
-            localizedTitle = title;
             localizedDescription = description;
-            isoCurrencyCode = currencyCode;
             localizedPrice = price;
         }
     }
@@ -119,7 +113,7 @@ namespace UnityEngine.Purchasing
         internal Product(ProductDefinition definition)
         {
             this.definition = definition;
-            this.metadata = new ProductMetadata(string.Empty, string.Empty, string.Empty, string.Empty, 0m);
+            this.metadata = new ProductMetadata(string.Empty, string.Empty, 0m);
             this.availableToPurchase = true;
         }
     }

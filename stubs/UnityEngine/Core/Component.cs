@@ -24,13 +24,7 @@ namespace UnityEngine
 
         public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
 
-        public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(false); }
-
-        public T GetComponentInChildren<T>(bool includeInactive) { return _gameObject.GetComponentInChildren<T>(includeInactive); }
-
         public T[] GetComponentsInChildren<T>() { return _gameObject.GetComponentsInChildren<T>(false); }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
 
         public void SendMessage(string methodName, object value) { _gameObject.SendMessage(methodName, value); }
     }
@@ -154,19 +148,6 @@ namespace UnityEngine
             return co;
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine == null) return;
-            routine.finished = true;
-            _coroutines.Remove(routine);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine co in _coroutines.ToArray())
-                if (co.Root == routine) StopCoroutine(co);
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine co in _coroutines) co.finished = true;
@@ -179,7 +160,6 @@ namespace UnityEngine
     {
         internal readonly MonoBehaviour owner;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal readonly IEnumerator Root;
         internal bool finished;
         internal object waitingOn;
         internal int resumeFrame;
@@ -189,7 +169,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            Root = routine;
             stack.Push(routine);
         }
     }

@@ -86,6 +86,9 @@ namespace UnityEngine
             return c;
         }
 
+        /// <summary>The component of type T the object holds, or null (GetComponent would conjure one).</summary>
+        internal T GetExisting<T>() where T : Component { return (T)GetExisting(typeof(T)); }
+
         internal Component GetExisting(Type type)
         {
             foreach (Component c in _components)
@@ -109,18 +112,6 @@ namespace UnityEngine
         }
 
         public T[] GetComponents<T>() { return _components.Where(c => !c._destroyed).OfType<T>().ToArray(); }
-
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            foreach (GameObject go in Walk(this, includeInactive))
-            {
-                Component c = go.GetExisting(typeof(T));
-                if (c != null) return (T)(object)c;
-            }
-            return GetComponent<T>();
-        }
 
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 

@@ -113,8 +113,6 @@ namespace UnityEngine
             lastPlayed = animation;
             return true;
         }
-
-        public void Stop() { }
     }
 
     /// <summary>Keeps the state played.</summary>
@@ -135,7 +133,5 @@ namespace UnityEngine
         public bool isPlaying { get { return _mPlaying; } }
 
         public void Play() { _mPlaying = true; }
-
-        public void Stop() { _mPlaying = false; }
     }
 }

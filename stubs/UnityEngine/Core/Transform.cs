@@ -7,7 +7,7 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     /// <summary>Position, rotation and scale of an object, and its place in the tree.</summary>
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [NonSerialized] internal Transform _parent;
         [NonSerialized] internal readonly List<Transform> _children = new List<Transform>();
@@ -28,8 +28,6 @@ namespace UnityEngine
         public int childCount { get { return _children.Count; } }
 
         public Transform GetChild(int index) { return _children[index]; }
-
-        public IEnumerator GetEnumerator() { return _children.ToArray().GetEnumerator(); }
 
         public void SetParent(Transform p) { SetParent(p, true); }
 

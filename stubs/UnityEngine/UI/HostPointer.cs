@@ -14,7 +14,7 @@ namespace UnityEngine.EventSystems
             if (!Reachable(ref go)) return;
             EventSystem.current.SetSelectedGameObject(go);
             Send(go, EventTriggerType.PointerEnter, EventTriggerType.PointerDown, EventTriggerType.PointerUp, EventTriggerType.PointerClick);
-            Physics2D.Existing<Button>(go)?.Press();
+            go.GetExisting<Button>()?.Press();
             Send(go, EventTriggerType.PointerExit);
         }
 
@@ -61,7 +61,7 @@ namespace UnityEngine.EventSystems
         /// </summary>
         public static void Scroll(GameObject scrollRectObject, float y)
         {
-            ScrollRect scroll = Physics2D.Existing<ScrollRect>(scrollRectObject);
+            ScrollRect scroll = scrollRectObject.GetExisting<ScrollRect>();
             if (scroll == null || scroll.content == null)
             {
                 System.Console.WriteLine("no scroll rect: " + scrollRectObject.name);
@@ -84,7 +84,7 @@ namespace UnityEngine.EventSystems
             }
             for (Transform t = go.transform; t != null; t = t.parent)
             {
-                if (Physics2D.Existing<EventTrigger>(t.gameObject) != null || Physics2D.Existing<Selectable>(t.gameObject) != null)
+                if (t.gameObject.GetExisting<EventTrigger>() != null || t.gameObject.GetExisting<Selectable>() != null)
                 {
                     go = t.gameObject;
                     break;

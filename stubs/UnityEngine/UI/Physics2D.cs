@@ -57,7 +57,7 @@ namespace UnityEngine
             {
                 for (Transform t = transform; t != null; t = t.parent)
                 {
-                    Rigidbody2D body = Physics2D.Existing<Rigidbody2D>(t.gameObject);
+                    Rigidbody2D body = t.gameObject.GetExisting<Rigidbody2D>();
                     if (body != null) return body;
                 }
                 return null;
@@ -130,12 +130,9 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider { get; }
-        public Collider2D otherCollider { get; }
-
-        internal Collision2D(Collider2D other, Collider2D self)
+        internal Collision2D(Collider2D other)
         {
             collider = other;
-            otherCollider = self;
         }
 
         public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
@@ -216,7 +213,7 @@ namespace UnityEngine
         {
             bool trigger = self.isTrigger || other.isTrigger;
             string message = trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D";
-            object arg = trigger ? other : new Collision2D(other, self);
+            object arg = trigger ? other : new Collision2D(other);
             self.gameObject.SendMessage(message, arg);
             Rigidbody2D body = self.attachedRigidbody;
             if (body != null && body.gameObject != self.gameObject) body.gameObject.SendMessage(message, arg);
@@ -230,15 +227,6 @@ namespace UnityEngine
             Collider2D[] cols = Object.FindObjectsOfType<Collider2D>();
             foreach (Collider2D col in cols) col.Refresh();
             return cols;
-        }
-
-        /// <summary>
-        /// The component of type T the object holds, or null (GetComponent would conjure one).
-        /// </summary>
-        internal static T Existing<T>(GameObject go) where T : Component
-        {
-            T[] all = go.GetComponents<T>();
-            return all.Length > 0 ? all[0] : null;
         }
     }
 }
