@@ -41,45 +41,16 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- Instantiate
 
-        public static Object Instantiate(Object original) { return Instantiate<Object>(original); }
-
         public static T Instantiate<T>(T original) where T : Object
         {
-            return Clone(original, null, false, null, null);
+            return Instantiate(original, null);
         }
 
+        /// <summary>A copy of a GameObject (or of a component's GameObject) under parent, keeping its local place.</summary>
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            return Clone(original, parent, false, null, null);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object
-        {
-            return Clone(original, parent, instantiateInWorldSpace, null, null);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return Clone(original, null, false, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return Clone(original, parent, false, position, rotation);
-        }
-
-        private static T Clone<T>(T original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation) where T : Object
-        {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
-            if ((object)srcGo == null)
-            {
-                // plain assets (Material, Sprite...): a member-wise copy
-                Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
-                Serialization.CopyFields(original, copy, new Dictionary<object, object>());
-                copy.name = original.name + "(Clone)";
-                return (T)copy;
-            }
+            GameObject srcGo = original as GameObject ?? ((Component)(object)original).gameObject;
 
             var map = new Dictionary<object, object>();
             GameObject copyGo = CloneNode(srcGo, map);
@@ -90,16 +61,7 @@ namespace UnityEngine
             }
             copyGo.name = srcGo.name + "(Clone)";
 
-            Transform t = copyGo.transform;
-            if ((object)parent != null)
-            {
-                Vector3 worldPos = srcGo.transform.position;
-                Quaternion worldRot = srcGo.transform.rotation;
-                t.AttachTo(parent);
-                if (worldStays) { t.position = worldPos; t.rotation = worldRot; }
-            }
-            if (position.HasValue) t.position = position.Value;
-            if (rotation.HasValue) t.rotation = rotation.Value;
+            if ((object)parent != null) copyGo.transform.AttachTo(parent);
 
             bool intoScene = (object)parent == null || parent.gameObject._inScene;
             if (intoScene) GameObject.EnterScene(copyGo, (object)parent == null);
@@ -127,7 +89,7 @@ namespace UnityEngine
             {
                 if (child._destroyed) continue;
                 GameObject cc = CloneNode(child.gameObject, map);
-                cc.transform.AttachTo(go.transform, false);
+                cc.transform.AttachTo(go.transform);
             }
             return go;
         }

@@ -29,8 +29,6 @@ namespace UnityEngine
 
         public Transform GetChild(int index) { return _children[index]; }
 
-        public void SetParent(Transform p) { SetParent(p, true); }
-
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if ((object)p == _parent) return;
@@ -53,7 +51,7 @@ namespace UnityEngine
         }
 
         /// <summary>Moves this node under p (or out of the tree when p is null), keeping the local values.</summary>
-        internal void AttachTo(Transform p, bool unused = false)
+        internal void AttachTo(Transform p)
         {
             Detach();
             _parent = p;
