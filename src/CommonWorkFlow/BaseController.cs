@@ -54,7 +54,6 @@ namespace CommonWorkFlow
         public virtual void ReductionContentRectTransform()
         {
             InitContent();
-            if (_mContent == null) return;
             _mContent.anchoredPosition = new Vector2(_mContent.anchoredPosition.x, 0f);
         }
 
@@ -112,7 +111,7 @@ namespace CommonWorkFlow
                 Debug.LogError(GetType().Name + ": no cellObject");
                 return null;
             }
-            GameObject go = Object.Instantiate(cellObject, _mContent != null ? (Transform)_mContent : transform);
+            GameObject go = Object.Instantiate(cellObject, _mContent);
             go.name = cellObject.name + index;
             BaseCell<T> cell = go.GetComponent<BaseCell<T>>();
             if (cell == null) Debug.LogError(GetType().Name + ": " + cellObject.name + " has no " + typeof(BaseCell<T>).Name);
@@ -120,19 +119,13 @@ namespace CommonWorkFlow
         }
 
         /// <summary>
-        /// 找到 ScrollRect 的 content（没有指定时用 Viewport/Content）
+        /// 找到 ScrollRect 的 content
         /// </summary>
         private void InitContent()
         {
             if (_mContent != null) return;
-            if (_mScrollRect == null) _mScrollRect = GetComponent<ScrollRect>();
-            if (_mScrollRect != null && _mScrollRect.content != null)
-            {
-                _mContent = _mScrollRect.content;
-                return;
-            }
-            _mContent = transform.Find("Viewport/Content") as RectTransform;
-            if (_mScrollRect != null) _mScrollRect.content = _mContent;
+            _mScrollRect = GetComponent<ScrollRect>();
+            _mContent = _mScrollRect.content;
         }
     }
 }

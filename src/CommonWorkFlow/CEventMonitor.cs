@@ -42,13 +42,6 @@ namespace CommonWorkFlow
             Action<string, T>[] snapshot = list.ToArray();
             for (int i = 0; i < snapshot.Length; i++)
             {
-                // a listener whose script has been destroyed hears nothing more
-                UnityEngine.Object owner = snapshot[i].Target as UnityEngine.Object;
-                if ((object)owner != null && owner == null)
-                {
-                    list.Remove(snapshot[i]);
-                    continue;
-                }
                 snapshot[i](key, obj);
             }
         }

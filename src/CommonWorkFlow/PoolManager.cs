@@ -46,7 +46,7 @@ namespace CommonWorkFlow
         public List<ProductsBall> CurrentBallsInWorld2 = new List<ProductsBall>();
 
         private readonly Queue<ProductsBall>[] _mBallPools = { new Queue<ProductsBall>(), new Queue<ProductsBall>(), new Queue<ProductsBall>() };
-        private readonly Dictionary<int, Queue<DivisionEffect>> _mEffectPools = new Dictionary<int, Queue<DivisionEffect>>();
+        private readonly Queue<DivisionEffect> _mEffectPool = new Queue<DivisionEffect>();
         private Transform _mPoolRoot;
 
         private PoolManager()
@@ -105,13 +105,12 @@ namespace CommonWorkFlow
             if (effect == null) return;
             effect.ReinitRig();
             effect.gameObject.SetActive(false);
-            Queue<DivisionEffect> pool = EffectPool(type);
-            if (!pool.Contains(effect)) pool.Enqueue(effect);
+            if (!_mEffectPool.Contains(effect)) _mEffectPool.Enqueue(effect);
         }
 
         private void PlayDivisionEffect(Vector3 position)
         {
-            Queue<DivisionEffect> pool = EffectPool(DivisionEffectType);
+            Queue<DivisionEffect> pool = _mEffectPool;
             DivisionEffect effect = null;
             while (pool.Count > 0 && effect == null)
             {
@@ -129,17 +128,6 @@ namespace CommonWorkFlow
                 effect.gameObject.SetActive(true);
             }
             effect.initRig(position);
-        }
-
-        private Queue<DivisionEffect> EffectPool(int type)
-        {
-            Queue<DivisionEffect> pool;
-            if (!_mEffectPools.TryGetValue(type, out pool))
-            {
-                pool = new Queue<DivisionEffect>();
-                _mEffectPools[type] = pool;
-            }
-            return pool;
         }
 
         /// <summary>

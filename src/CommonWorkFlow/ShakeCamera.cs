@@ -62,11 +62,5 @@ namespace CommonWorkFlow
             if (transform.position == _mShakenPosition) transform.position -= _mOffset;
             _mOffset = Vector3.zero;
         }
-
-        private void OnDisable()
-        {
-            RemoveOffset();
-            _mShakeTime = 0f;
-        }
     }
 }

@@ -134,10 +134,6 @@ public static class GameDataUtils
     /// </summary>
     public static BigInteger getBigInteger(int value, int index)
     {
-        if (value == 0 || index <= 0)
-        {
-            return new BigInteger(value.ToString(CultureInfo.InvariantCulture), 10);
-        }
         return new BigInteger(value.ToString(CultureInfo.InvariantCulture) + new string('0', index * 3), 10);
     }
 
@@ -146,7 +142,7 @@ public static class GameDataUtils
     /// </summary>
     public static int getBigIntegerIndex(BigInteger value)
     {
-        int length = Digits(value).Length;
+        int length = value.ToString().Length;
         return length <= 3 ? 0 : (length - 1) / 3;
     }
 
@@ -155,19 +151,13 @@ public static class GameDataUtils
     /// </summary>
     public static long getIntByUnit(BigInteger value, int index)
     {
-        string digits = Digits(value);
-        bool negative = IsNegative(value);
-        int keep = digits.Length - (index > 0 ? index * 3 : 0);
+        string digits = value.ToString();
+        int keep = digits.Length - index * 3;
         if (keep <= 0)
         {
             return 0;
         }
-        long result;
-        if (!long.TryParse(digits.Substring(0, keep), NumberStyles.None, CultureInfo.InvariantCulture, out result))
-        {
-            result = long.MaxValue;
-        }
-        return negative ? -result : result;
+        return long.Parse(digits.Substring(0, keep), CultureInfo.InvariantCulture);
     }
 
     /// <summary>
@@ -175,7 +165,7 @@ public static class GameDataUtils
     /// </summary>
     public static string getUnitOnePointString(BigInteger value, int decimals = 1)
     {
-        string digits = Digits(value);
+        string digits = value.ToString();
         if (digits.Length < 4)
         {
             digits = digits.PadLeft(4, '0');
@@ -185,23 +175,15 @@ public static class GameDataUtils
         int headLength = intDigits - unit * 3;
         string head = digits.Substring(0, headLength);
         string tail = digits.Substring(headLength);
-        if (decimals < 0)
-        {
-            decimals = 0;
-        }
         string fraction = (tail.Length > decimals ? tail.Substring(0, decimals) : tail).TrimEnd('0');
 
         StringBuilder sb = new StringBuilder();
-        if (IsNegative(value) && (head != "0" || fraction.Length > 0))
-        {
-            sb.Append('-');
-        }
         sb.Append(head);
         if (fraction.Length > 0)
         {
             sb.Append('.').Append(fraction);
         }
-        sb.Append(UnitName(unit));
+        sb.Append(companyUnitLst[unit]);
         return sb.ToString();
     }
 
@@ -213,39 +195,5 @@ public static class GameDataUtils
         return a * b / 1000;
     }
 
-    /// <summary>
-    /// 单位名 (BigIntergaeIndex 表: "", K, M, B, T, aa, ab ...)
-    /// </summary>
-    private static string UnitName(int unit)
-    {
-        if (unit <= 0)
-        {
-            return companyUnitLst.Count > 0 ? companyUnitLst[0] : string.Empty;
-        }
-        if (unit < companyUnitLst.Count)
-        {
-            return companyUnitLst[unit];
-        }
-        return "e" + (unit * 3);
-    }
-
-    /// <summary>
-    /// |value| 的十进制数字
-    /// </summary>
-    private static string Digits(BigInteger value)
-    {
-        string s = value.ToString();
-        if (s.StartsWith("-"))
-        {
-            s = s.Substring(1);
-        }
-        s = s.TrimStart('0');
-        return s.Length == 0 ? "0" : s;
-    }
-
-    private static bool IsNegative(BigInteger value)
-    {
-        return value < 0;
-    }
     #endregion
 }

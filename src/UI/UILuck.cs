@@ -38,11 +38,6 @@ public class UILuck : BaseView
     public void SetupLuck(RandomContentText content)
     {
         _content = content;
-        if ((object)content == null)
-        {
-            _content = default(RandomContentText);
-            return;
-        }
         _titleText.text = content.Lebel;
         _contentText.text = content.LebelText;
         _adsBtnText.text = content.Button1;
@@ -80,7 +75,7 @@ public class UILuck : BaseView
     void OnAdsBtn()
     {
         _adsBtn.interactable = false;
-        string strID = (object)_content == null ? null : _content.StrID;
+        string strID = _content.StrID;
         SDKSupervisorDemo.GADesignEvent("RandomEvent_" + strID + "_Click");
         SDKSupervisorDemo._ins.ShowADS(2, 7, () =>
         {
@@ -107,7 +102,7 @@ public class UILuck : BaseView
     {
         PanelManager.instance.CloseCurrentPanel();
         GameController._instance._mapRoot.RandomComeAgain();
-        if ((object)_content != null && "FreeMoney".Equals(_content.StrID))
+        if ("FreeMoney".Equals(_content.StrID))
         {
             GameController._instance.OpenUIGather(FreeMoney(false));
         }

@@ -36,10 +36,6 @@ public class UIRandomEventSP : BaseView
     public void SetupRandomEventSP(RandomContentText text, Sprite sprite)
     {
         _text = text;
-        if ((object)text == null)
-        {
-            return;
-        }
         _titleText.text = text.Lebel;
         _contentText.text = text.LebelText;
         _getBtnText.text = text.Button1;
@@ -51,10 +47,6 @@ public class UIRandomEventSP : BaseView
     {
         _getBtn.interactable = false;
         PanelManager.instance.CloseCurrentPanel();
-        if ((object)_text == null || _text.StrID == null)
-        {
-            return;
-        }
         SDKSupervisorDemo.GADesignEvent("RandomBuff_" + _text.StrID + "_Get");
         GameController._instance._mapRoot.AddDefineBuff(_text.StrID);
         GameController._instance._mapRoot.DispatchBuff();

@@ -125,10 +125,9 @@ public class UITruckPanel : BaseView
             int count = items[i].count;
             switch (i)
             {
-                case 0://金币：每秒收益 x duration(秒) x count
+                case 0://金币：count 小时的收益
                     BigInteger money = GameController._instance.caculateUnLuckType();
-                    money *= (BigInteger)(items[i].duration > 0 ? items[i].duration : 3600);
-                    money *= (BigInteger)count;
+                    money *= (BigInteger)(3600 * count);
                     GameDataUtils._currentMoney += money;
                     cEvent._Money = money;
                     CommonFlowEventMonitor._ins.DispatchDBEvent("UpdateTextMoney", cEvent);

@@ -181,7 +181,8 @@ namespace Game.Tests
             var money = All(run, Top + "Text_CurrentMoney");
             Assert.InRange(GameRun.Dollars(money[1]) - GameRun.Dollars(money[0]), 46_500_000, 46_700_000);   // four hours of car 1 at $3.24 a second
             Assert.Equal(new[] { "0", "20" }, All(run, Gems));
-            Assert.Equal(new[] { "LV1", "LV6" }, All(run, Vehicle + "Panel_Settings/Viewport/Content/ItemCell0/Level/Text"));
+            Assert.Equal(new[] { "LV1", "LV21" }, All(run, Vehicle + "Panel_Settings/Viewport/Content/ItemCell0/Level/Text"));
+            Assert.Equal(1, Lines(run, "GA: Event Car1_Star 1"));                     // twenty levels: the first star, once
             Assert.Equal("X2", run.Shown(List + "Buff/MultipleText"));
             Assert.Equal("0/4", run.Shown(T + "LevelText"));                         // empty again
             Assert.Equal("FREE", run.Shown(T + "Button_Load/com/Text"));

@@ -137,6 +137,7 @@ namespace Game.Tests
             template.AddComponent<FwCell>();
             FwList list = new GameObject("FwList").AddComponent<FwList>();
             list.cellObject = template;
+            list.GetComponent<ScrollRect>().content = (RectTransform)list.transform.Find("Viewport/Content");
             try
             {
                 list.CellData = new[] { "a", "b", "c" };

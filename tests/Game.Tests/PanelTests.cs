@@ -152,7 +152,7 @@ namespace Game.Tests
             Assert.Equal("False", UserKey(run, "removeAds"));
             Assert.Equal("$2.99", run.Shown(S + "ScrollView/Viewport/Content/SettingsItemCell0/Button_Buy/Text"));
             Assert.Equal("(-238, 0, 0)", Position(run, Vehicle));                  // left hand: the tabs move right
-            Assert.Equal("Left", run.Shown(S + "Hand/Button_Hand/Text"));
+            Assert.Equal("Links", run.Shown(S + "Hand/Button_Hand/Text"));
             Assert.Equal("Einstellungen", run.Shown(S + "Title"));
             Assert.Equal("AUFSTEIGEN", run.Shown(Top + "LevelUpbtn/Text_Collet"));
             Assert.Equal("BEWERTEN", run.Shown("Canvas/UIGuidedScore/Title"));    // the rating, opened from the settings

@@ -7,23 +7,15 @@ using UnityEngine;
 public static class HexColor
 {
     /// <summary>
-    /// "RRGGBB" 或 "RRGGBBAA"（可带 #）转为 Color
+    /// "RRGGBBAA" 转为 Color
     /// </summary>
     public static Color HexToColor(string hex)
     {
-        if (string.IsNullOrEmpty(hex)) return Color.white;
-        if (hex.StartsWith("#")) hex = hex.Substring(1);
-        byte r = ParseByte(hex, 0);
-        byte g = ParseByte(hex, 2);
-        byte b = ParseByte(hex, 4);
-        byte a = hex.Length >= 8 ? ParseByte(hex, 6) : (byte)255;
-        return new Color(r / 255f, g / 255f, b / 255f, a / 255f);
+        return new Color(ParseByte(hex, 0) / 255f, ParseByte(hex, 2) / 255f, ParseByte(hex, 4) / 255f, ParseByte(hex, 6) / 255f);
     }
 
     private static byte ParseByte(string hex, int start)
     {
-        byte value;
-        if (hex.Length < start + 2) return 0;
-        return byte.TryParse(hex.Substring(start, 2), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out value) ? value : (byte)0;
+        return byte.Parse(hex.Substring(start, 2), NumberStyles.HexNumber, CultureInfo.InvariantCulture);
     }
 }
