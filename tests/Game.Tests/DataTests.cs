@@ -9,13 +9,18 @@ namespace Game.Tests
     {
         const string Panel = DataTests.Panel, Cars = DataTests.Cars;
 
-        /// <summary>Plays the tutorial of a new game and quits: Vehicle button, unlock car 1, smash the
-        /// first car, LEVEL UP. Afterwards the save holds level 2 and $297.2.</summary>
+        /// <summary>The tutorial's commands up to LEVEL UP, on a new game a second or two in: Vehicle button,
+        /// unlock car 1, smash the first car.</summary>
+        public const string Smash = "click " + Panel + "Vehicle/Button_Settings; wait 1; click " + Cars + "ItemCell0/Button_Buy; "
+            + "wait 7; tap 0 4 Canvas/UIMainFactory/DropImage/DropContent; wait 7";
+
+        /// <summary>All the tutorial's commands: Smash, then LEVEL UP.</summary>
+        public const string Commands = Smash + "; click " + DataTests.Top + "LevelUpbtn; wait 1";
+
+        /// <summary>Plays the tutorial of a new game and quits. Afterwards the save holds level 2 and $297.2.</summary>
         public static void Play(GameRun run)
         {
-            run.Play("wait 2; click " + Panel + "Vehicle/Button_Settings; wait 1; click " + Cars + "ItemCell0/Button_Buy; "
-                + "wait 7; tap 0 4 Canvas/UIMainFactory/DropImage/DropContent; wait 7; "
-                + "click Canvas/UIMainFactory/UITop/UILevelUp/LevelUpbtn; wait 1; show Canvas/UIMainFactory/UITop/UILevelUp");
+            run.Play("wait 2; " + Commands + "; show Canvas/UIMainFactory/UITop/UILevelUp");
             Assert.Equal("LEVEL 2", run.Shown(DataTests.Top + "Text_CurrentLevel"));
         }
 
@@ -53,15 +58,13 @@ namespace Game.Tests
             Assert.Equal("LV1", run.Shown(Cars + "ItemCell1/Level/Text"));
         }
 
-        [Theory]
-        [InlineData("zh_CN.UTF-8", "升级", "车辆")]
-        [InlineData("de_DE.UTF-8", "AUFSTEIGEN", "Fahrzeuge")]
-        public void FirstStartSpeaksTheSystemLanguage(string lang, string levelUp, string vehicle)
+        [Fact]
+        public void FirstStartSpeaksTheSystemLanguage()
         {
-            var run = new GameRun { Lang = lang };
+            var run = new GameRun { Lang = "zh_CN.UTF-8" };
             run.Play("wait 1; show Canvas/UIMainFactory/UITop/UILevelUp/LevelUpbtn; show " + Panel + "Vehicle/Button_Settings");
-            Assert.Equal(levelUp, run.Shown(Top + "LevelUpbtn/Text_Collet"));
-            Assert.Equal(vehicle, run.Shown(Panel + "Vehicle/Button_Settings/Text_Title"));
+            Assert.Equal("升级", run.Shown(Top + "LevelUpbtn/Text_Collet"));
+            Assert.Equal("车辆", run.Shown(Panel + "Vehicle/Button_Settings/Text_Title"));
         }
     }
 

@@ -18,16 +18,7 @@ namespace Game.Tests
         const string TapCar = "tap 0 9.5 " + Ui + "DropImage/DropContent";   // the random car a frame after it appears
         const string Sure = "Canvas/UIAdsSure/Panel_Gather/";
 
-        static JsonNode User(GameRun run) => JsonNode.Parse(run.Pref("UserData"));
-        static long Money(GameRun run) => long.Parse((string)User(run)["_currentMoney"]);
-        static long InApp(GameRun run) => long.Parse((string)User(run)["jachievement"]["_TimeInApp"]);
-
-        static void EditUser(GameRun run, Action<JsonNode> edit)
-        {
-            var user = User(run);
-            edit(user);
-            run.SetPref("UserData", user.ToJsonString());
-        }
+        static long InApp(GameRun run) => long.Parse((string)run.User()["jachievement"]["_TimeInApp"]);
 
         static void SetBuff(GameRun run, int index, string id, int multi, long duration)
         {
@@ -48,7 +39,7 @@ namespace Game.Tests
         public void Job12_AchievementsShowProgressAndGatherGemsOnceThriceAndAllTwiceAfterAnAd()
         {
             var run = Tutorial.Done();   // "Income Gathered" is 1/1 after the tutorial
-            EditUser(run, u => { u["jachievement"]["_CurshedNum"] = "10"; u["jachievement"]["_TapAndBreak"] = "10"; });
+            run.EditUser(u => { u["jachievement"]["_CurshedNum"] = "10"; u["jachievement"]["_TapAndBreak"] = "10"; });
             const string A = "Canvas/UIAchievements/Panel/", C = A + "ScrollView/Viewport/Content/UIAchievementsItem";
             string show = "; wait 1; show " + A.TrimEnd('/') + "; show " + Top.TrimEnd('/');
             run.Play("wait 1; click " + Ui + "Achievements; click Canvas/UITruckPanel/Panel/CloseButton" + show
@@ -62,7 +53,7 @@ namespace Game.Tests
             Assert.Equal(new[] { "5", "20", "30" }, All(run, Gems).Skip(1));         // 5, then 3 x 5, then 2 x 5
             Assert.EndsWith("/100", All(run, C + "0/Panel/Text_Achieve").Last().Trim());   // all gathered: the next targets
             Assert.Equal(2, Lines(run, "SDK: ShowADS 2 11 watched"));
-            Assert.Equal(30, (int)User(run)["_currentDiamond"]);
+            Assert.Equal(30, (int)run.User()["_currentDiamond"]);
         }
 
         [Fact]
@@ -81,14 +72,14 @@ namespace Game.Tests
             string gather = run.Shown("Canvas/UIGather/Panel_Gather/Text_Money");
             Assert.InRange(GameRun.Dollars(gather), GameRun.Dollars(run.Shown("Canvas/UILuck/Panel/RewardText")), GameRun.Dollars(run.Shown("Canvas/UILuck/Panel/RewardText")) + 100_000);
             long before = GameRun.Dollars(run.Shown(Top + "Text_CurrentMoney"));
-            Assert.InRange(Money(run) - before - GameRun.Dollars(gather), -25_000, 25_000);   // Gather added it
+            Assert.InRange(run.Money() - before - GameRun.Dollars(gather), -25_000, 25_000);   // Gather added it
         }
 
         [Fact]
         public void Job14_TheSpBuffIconIsFreeWhileNewThenItsBuffSpeedsTimeAndRecovers()
         {
             var run = Tutorial.Done();
-            EditUser(run, u => u["randomFreetime"] = 1);
+            run.EditUser(u => u["randomFreetime"] = 1);
             long inApp = InApp(run);
             run.Play("wait 59; find RandomEventSP; wait 2; find RandomEventSP; click " + Ui + "RandomEventSP; wait 0.1; show Canvas/UIRandomEventSP; "
                 + "click Canvas/UIRandomEventSP/Panel/Button_Get; wait 5; show " + List.TrimEnd('/') + "; wait 11; show " + List.TrimEnd('/') + "; wait 20");
@@ -99,14 +90,14 @@ namespace Game.Tests
             Assert.Single(left);                                                      // gone 15 s later
             Assert.InRange(int.Parse(left[0]), 18, 21);                               // 30 s buff, time at x2
             Assert.InRange(InApp(run) - inApp, 106, 118);                             // 97 s waited, 15 of them doubled
-            Assert.Equal(2, (int)User(run)["randomFreetime"]);                        // the next one asks for an ad (job 20)
+            Assert.Equal(2, (int)run.User()["randomFreetime"]);                       // the next one asks for an ad (job 20)
         }
 
         [Fact]
         public void Job15_TheBuffListShowsEachBuffAndItsTipWhilePressed()
         {
             var run = Tutorial.Done();
-            EditUser(run, u => u["_totalStarCount"] = 1);
+            run.EditUser(u => u["_totalStarCount"] = 1);
             SetBuff(run, 0, "8Multi", 8, 12);
             SetBuff(run, 1, "CashX4", 4, 0);
             SetBuff(run, 3, "Firepower", 0, 100);
@@ -147,7 +138,7 @@ namespace Game.Tests
         public void Job17_TheDailyGiftTurnsToTheNextOfferEachDayAndItsPurchaseAnswersUnpaid()
         {
             var run = Tutorial.Done();
-            EditUser(run, u => { u["giftID"] = 2; u["giftDateTime"] = "2000101"; u["hasGoneGift"] = true; });
+            run.EditUser(u => { u["giftID"] = 2; u["giftDateTime"] = "2000101"; u["hasGoneGift"] = true; });
             var cars = JsonNode.Parse(run.Pref("LevelData")).AsArray();
             cars[1]["isLock"] = false;   // the gift shows with three cars
             cars[2]["isLock"] = false;
@@ -158,8 +149,8 @@ namespace Game.Tests
             Assert.Equal("Get", run.Shown("Canvas/UIGameGift/Panel/PurchaseButton/com/Text").Trim());   // a new day: not sold out
             Assert.Contains("Gift600_PayFail", run.Output);
             Assert.Equal("0", run.Shown(Gems));
-            Assert.Equal(0, (int)User(run)["giftID"]);
-            Assert.False((bool)User(run)["hasGoneGift"]);
+            Assert.Equal(0, (int)run.User()["giftID"]);
+            Assert.False((bool)run.User()["hasGoneGift"]);
         }
 
         [Fact]
@@ -192,7 +183,7 @@ namespace Game.Tests
         public void Job19_UnlockingCar4AsksForARatingWhoseStarsChooseTheAnswerAndCloseCounts()
         {
             var run = Tutorial.Done();
-            EditUser(run, u => { u["_currentLevel"] = 5; u["_currentMoney"] = "100000000"; });
+            run.EditUser(u => { u["_currentLevel"] = 5; u["_currentMoney"] = "100000000"; });
             const string S = "Canvas/UIGuidedScore/Panel_Scores/";
             run.Play("wait 1; click " + Vehicle + "Button_Settings; wait 1; click " + Vehicle + "Panel_Settings/Viewport/Content/ItemCell3/Button_Buy; wait 1; "
                 + "show Canvas/UIGuidedScore; click " + S + "StarsList/stars (2)/starB; find starF; show " + S.TrimEnd('/') + "; "
@@ -203,15 +194,15 @@ namespace Game.Tests
             Assert.Single(All(run, S + "Star4lest/TextTips/Text"));
             Assert.Single(All(run, S + "Star4More/TextTips/Text"));                  // five: the store
             Assert.Equal(0, Lines(run, "Canvas/UIGuidedScore ("));                  // closed
-            Assert.Equal(1, (int)User(run)["isGuidedScoreClose"]);
-            Assert.False((bool)User(run)["isHasGuidedScore"]);
+            Assert.Equal(1, (int)run.User()["isGuidedScoreClose"]);
+            Assert.False((bool)run.User()["isHasGuidedScore"]);
         }
 
         [Fact]
         public void Job20_TheAdConfirmDialogRunsTheRewardOnConfirmAndNothingOnClose()
         {
             var run = Tutorial.Done();
-            EditUser(run, u => u["randomFreetime"] = 2);   // the SP buff asks for an ad now
+            run.EditUser(u => u["randomFreetime"] = 2);   // the SP buff asks for an ad now
             run.Play("wait 61; click " + Ui + "RandomEventSP; wait 0.1; show Canvas/UIAdsSure; click " + Sure + "CloseButton/Image; wait 0.5; "
                 + "find UIRandomEventSP; find UIAdsSure; wait 120; find RandomEventSP; click " + Ui + "RandomEventSP; wait 0.1; click " + Sure + "Button_Gather; wait 0.1; "
                 + "show Canvas/UIRandomEventSP; find UIAdsSure");

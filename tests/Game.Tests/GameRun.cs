@@ -1,7 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Text.Json;
+using System.Text.Json.Nodes;
 
 namespace Game.Tests
 {
@@ -45,6 +47,20 @@ namespace Game.Tests
             return doc.RootElement.TryGetProperty(key, out var v) ? v.ToString() : "";
         }
 
+        /// <summary>The save's UserData.</summary>
+        public JsonNode User() => JsonNode.Parse(Pref("UserData"));
+
+        /// <summary>The saved money, in thousandths.</summary>
+        public long Money() => long.Parse((string)User()["_currentMoney"]);
+
+        /// <summary>Changes the save's UserData.</summary>
+        public void EditUser(Action<JsonNode> edit)
+        {
+            var user = User();
+            edit(user);
+            SetPref("UserData", user.ToJsonString());
+        }
+
         /// <summary>Changes one key of the save (as the device clock or an older save would).</summary>
         public void SetPref(string key, string value)
         {
@@ -57,6 +73,10 @@ namespace Game.Tests
         /// <summary>A shown amount ("$1.94K") in thousandths.</summary>
         public static long Dollars(string shown) => (long)(double.Parse(shown.TrimStart('$').TrimEnd('K'), System.Globalization.CultureInfo.InvariantCulture)
             * (shown.EndsWith("K") ? 1_000_000 : 1000));
+
+        /// <summary>The position `find` printed last for PATH ("" when not found).</summary>
+        public string Position(string path) =>
+            Output.Split('\n').Where(l => l.StartsWith(path + " (")).Select(l => l.Substring(path.Length).Trim()).LastOrDefault() ?? "";
 
         /// <summary>The text shown at PATH by the last `show` lines of the output ("" when absent).</summary>
         public string Shown(string path)

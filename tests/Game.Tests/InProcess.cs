@@ -40,11 +40,9 @@ namespace Game.Tests
         /// <summary>The in-process game past its tutorial.</summary>
         public static MapRoot Started()
         {
-            const string V = "Canvas/UIMainFactory/UIRL/CommodityPanelGroup/PropertyPanel/Vehicle/";
             Play("wait 1");
             if (GameDataUtils.IsinGuidance)
-                Play("click " + V + "Button_Settings; wait 1; click " + V + "Panel_Settings/Viewport/Content/ItemCell0/Button_Buy; wait 8; "
-                    + "tap 0 4 Canvas/UIMainFactory/DropImage/DropContent; wait 6; click Canvas/UIMainFactory/UITop/UILevelUp/LevelUpbtn; wait 1");
+                Play(Tutorial.Commands);
             Assert.False(GameDataUtils.IsinGuidance);
             return GameController._instance._mapRoot;
         }

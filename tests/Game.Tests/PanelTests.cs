@@ -12,49 +12,33 @@ namespace Game.Tests
         const string Ui = "Canvas/UIMainFactory/", Top = Ui + "UITop/UILevelUp/", Panel = DataTests.Panel;
         const string Gems = Top + "GemCount/Panel_Count/Text_Count";
 
-        static JsonElement User(GameRun run) => JsonDocument.Parse(run.Pref("UserData")).RootElement;
-        static string UserKey(GameRun run, string key) => User(run).TryGetProperty(key, out var v) ? v.ToString() : "";
+        static string UserKey(GameRun run, string key) => run.User()[key]?.ToString() ?? "";
         static JsonElement Car(GameRun run, int i) => JsonDocument.Parse(run.Pref("LevelData")).RootElement[i];
         static string Cell(string panel, string cell) => Panel + panel + "/Panel_Settings/Viewport/Content/" + cell + "/";
-
-        /// <summary>The position `find` printed last for PATH ("" when not found).</summary>
-        static string Position(GameRun run, string path) =>
-            run.Output.Split('\n').Where(l => l.StartsWith(path + " (")).Select(l => l.Substring(path.Length).Trim()).LastOrDefault() ?? "";
 
         /// <summary>The side panel in front: the last of the four in the last `find Button_Settings`.</summary>
         static string Front(GameRun run) =>
             run.Output.Split('\n').Last(l => l.StartsWith(Panel) && l.Contains("/Button_Settings (")).Substring(Panel.Length).Split('/')[0];
 
-        static GameRun AfterTutorial(string user = null)
-        {
-            var run = Tutorial.Done();   // car 1 at LV1 (cost $5.6, worth $1.08)
-            if (user != null)
-            {
-                var u = JsonSerializer.Deserialize<System.Collections.Generic.Dictionary<string, JsonElement>>(run.Pref("UserData"));
-                foreach (var kv in JsonSerializer.Deserialize<System.Collections.Generic.Dictionary<string, JsonElement>>(user)) u[kv.Key] = kv.Value;
-                run.SetPref("UserData", JsonSerializer.Serialize(u));
-            }
-            return run;
-        }
+        static GameRun AfterTutorial() => Tutorial.Done();   // car 1 at LV1 (cost $5.6, worth $1.08)
 
         [Fact]
         public void Job2_TheTutorialGuidesToLevelUpAndSavingStartsOnlyAfterIt()
         {
             var run = new GameRun();
-            run.Play("wait 2; find Circle; click " + Panel + "Vehicle/Button_Settings; wait 1; click " + Cell("Vehicle", "ItemCell0") + "Button_Buy; "
-                + "wait 7; tap 0 4 " + Ui + "DropImage/DropContent; wait 7; find Circle; find LevelUpbtn; show " + Top.TrimEnd('/'));
+            run.Play("wait 2; " + Tutorial.Smash + "; find Circle; find LevelUpbtn; show " + Top.TrimEnd('/'));
             // quit before LEVEL UP: the guide points at LEVEL UP, the first car paid ten times its worth
-            Assert.Equal(Position(run, Top + "LevelUpbtn"), Position(run, "Canvas/CircleGuidanceController/Circle"));
+            Assert.Equal(run.Position(Top + "LevelUpbtn"), run.Position("Canvas/CircleGuidanceController/Circle"));
             Assert.Equal("$297.2", run.Shown(Top + "Text_CurrentMoney"));
             // nothing of it is saved: the first start's data only, no quit time
             Assert.Equal("", run.Pref("QuitTime"));
             Assert.Equal("200000", UserKey(run, "_currentMoney"));
-            Assert.Equal("True", UserKey(run, "IsinGuidance"));
+            Assert.Equal("true", UserKey(run, "IsinGuidance"));
             Assert.True(Car(run, 0).GetProperty("isLock").GetBoolean());
 
             Tutorial.Play(run);   // it starts over, and ends with LEVEL UP: now it is saved
             Assert.NotEqual("", run.Pref("QuitTime"));
-            Assert.NotEqual("True", UserKey(run, "IsinGuidance"));
+            Assert.NotEqual("true", UserKey(run, "IsinGuidance"));
             Assert.Equal("297200", UserKey(run, "_currentMoney"));
             Assert.Equal("2", UserKey(run, "_currentLevel"));
             Assert.False(Car(run, 0).GetProperty("isLock").GetBoolean());
@@ -90,7 +74,8 @@ namespace Game.Tests
         public void Job6_APartUpgradeCostsMoneyChangesTheMachineAndStopsAtMax()
         {
             string teeth = Cell("Upgrades", "PartItemCel4");   // Teeth Number: 6 per saw, up to 12, $500 x3 each level
-            var run = AfterTutorial("{\"_currentMoney\":\"1000000000\"}");
+            var run = AfterTutorial();
+            run.EditUser(u => u["_currentMoney"] = "1000000000");
             run.Play("click " + Panel + "Upgrades/Button_Settings; wait 0.5; find TriangleObj(Clone)");
             Assert.Equal(12, run.Output.Split('\n').Count(l => l.Contains("/TriangleObj(Clone) (")));
             run.Play("click " + Panel + "Upgrades/Button_Settings; wait 0.5; " + string.Concat(Enumerable.Repeat("click " + teeth + "Button_Buy; ", 7))
@@ -133,7 +118,7 @@ namespace Game.Tests
             Assert.Contains("Starter_PayFail", run.Output);                        // the starter pack: unpaid
             Assert.Equal("0", run.Shown(Gems));
             Assert.Equal("", run.Shown("Canvas/UIGather/Panel_Gather/Text_Money"));
-            Assert.Equal("False", UserKey(run, "SpecitalBuy"));
+            Assert.Equal("false", UserKey(run, "SpecitalBuy"));
             run.Play("click " + Panel + "Shop/Button_Settings; wait 0.5; click " + shop + "ShopItemCell1/Button_Buy; wait 1; show " + Top.TrimEnd('/'));
             Assert.Contains("Shop_FreeGem_Ads", run.Output);
             Assert.Equal("10", run.Shown(Gems));
@@ -149,16 +134,16 @@ namespace Game.Tests
                 + "wait 0.5; click " + S + "Hand/Button_Hand; wait 0.5; find Button_Settings; click " + S + "Language/DE; wait 0.5; show Canvas/UISetting; show " + Top + "LevelUpbtn; "
                 + "click " + S + "Button_Rate; wait 0.5; show Canvas/UIGuidedScore");
             Assert.Contains("purchase of noads not paid", run.Output);
-            Assert.Equal("False", UserKey(run, "removeAds"));
+            Assert.Equal("false", UserKey(run, "removeAds"));
             Assert.Equal("$2.99", run.Shown(S + "ScrollView/Viewport/Content/SettingsItemCell0/Button_Buy/Text"));
-            Assert.Equal("(-238, 0, 0)", Position(run, Vehicle));                  // left hand: the tabs move right
+            Assert.Equal("(-238, 0, 0)", run.Position(Vehicle));                   // left hand: the tabs move right
             Assert.Equal("Left", run.Shown(S + "Hand/Button_Hand/Text"));
             Assert.Equal("Einstellungen", run.Shown(S + "Title"));
             Assert.Equal("AUFSTEIGEN", run.Shown(Top + "LevelUpbtn/Text_Collet"));
             Assert.Equal("BEWERTEN", run.Shown("Canvas/UIGuidedScore/Title"));    // the rating, opened from the settings
             Assert.DoesNotContain("Judge_Appear", run.Output);
             run.Play("wait 0.5; find Button_Settings");
-            Assert.Equal("(-238, 0, 0)", Position(run, Vehicle));                  // kept after a restart
+            Assert.Equal("(-238, 0, 0)", run.Position(Vehicle));                   // kept after a restart
             Assert.Equal("left", run.Pref("handName"));
         }
     }

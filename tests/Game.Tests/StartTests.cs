@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using Xunit;
 
 namespace Game.Tests
@@ -9,10 +8,6 @@ namespace Game.Tests
     {
         const string Top = "Canvas/UIMainFactory/UITop/UILevelUp/";
 
-        /// <summary>The position `find` printed for PATH ("" when not found).</summary>
-        static string Position(GameRun run, string path) =>
-            run.Output.Split('\n').Where(l => l.StartsWith(path + " (")).Select(l => l.Substring(path.Length).Trim()).LastOrDefault() ?? "";
-
         [Fact]
         public void NewGameStartsWithGuidanceAtLevelOneWithTwoHundredDollars()
         {
@@ -21,9 +16,9 @@ namespace Game.Tests
             Assert.Equal("LEVEL 1", run.Shown(Top + "Text_CurrentLevel"));
             Assert.Equal("$200", run.Shown(Top + "Text_CurrentMoney"));
             // the guidance circle points at the Vehicle button
-            string circle = Position(run, "Canvas/CircleGuidanceController/Circle");
+            string circle = run.Position("Canvas/CircleGuidanceController/Circle");
             Assert.NotEqual("", circle);
-            Assert.Equal(Position(run, "Canvas/UIMainFactory/UIRL/CommodityPanelGroup/PropertyPanel/Vehicle/Button_Settings"), circle);
+            Assert.Equal(run.Position("Canvas/UIMainFactory/UIRL/CommodityPanelGroup/PropertyPanel/Vehicle/Button_Settings"), circle);
         }
 
         [Fact]
@@ -35,7 +30,7 @@ namespace Game.Tests
             run.Play("show Canvas/UIMainFactory/UITop; find Circle");
             Assert.Equal("LEVEL 2", run.Shown(Top + "Text_CurrentLevel"));
             Assert.Equal("$297.2", run.Shown(Top + "Text_CurrentMoney"));
-            Assert.Equal("", Position(run, "Canvas/CircleGuidanceController/Circle"));
+            Assert.Equal("", run.Position("Canvas/CircleGuidanceController/Circle"));
             // 100 s away with car 1 unlocked ($3.236 a second): its income waits to be gathered
             Assert.Matches(@"^\$3[2-5]\d\.\d+$", run.Shown("Canvas/UIMainFactory/UITop/TopPanle/Button_Collect/Text_Money"));
         }

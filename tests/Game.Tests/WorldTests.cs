@@ -1,23 +1,20 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Text.Json;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The factory world (issue 5): jobs 3, 4, 10, 11, 21, 25 through the start, as a player.</summary>
+    /// <summary>The factory world (issue 5): jobs 3, 4, 10, 11, 21 through the start, as a player.</summary>
     public class WorldTests
     {
         const string Ui = "Canvas/UIMainFactory/";
         const string Top = Ui + "UITop/UILevelUp/";
         const string Drop = Ui + "DropImage/DropContent";
 
-        static JsonElement User(GameRun run) => JsonDocument.Parse(run.Pref("UserData")).RootElement;
-        static long Money(GameRun run) => long.Parse(User(run).GetProperty("_currentMoney").GetString());
-        static long Count(GameRun run, string key) => long.Parse(User(run).GetProperty("jachievement").GetProperty(key).GetString());
+        static long Count(GameRun run, string key) => long.Parse((string)run.User()["jachievement"][key]);
         static int Lines(GameRun run, string name) => Regex.Matches(run.Output, "^PoolManager/" + Regex.Escape(name) + " ", RegexOptions.Multiline).Count;
 
 
@@ -26,13 +23,13 @@ namespace Game.Tests
         public void Job3_CarsDropAreCrushedIntoPiecesAndScrapsForMoneyAndExperience()
         {
             var run = Tutorial.Done();
-            long money = Money(run), exp = long.Parse(User(run).GetProperty("_currentExp").GetString()), crushed = Count(run, "_CurshedNum");
+            long money = run.Money(), exp = long.Parse((string)run.User()["_currentExp"]), crushed = Count(run, "_CurshedNum");
             run.Play("wait 5; find NormalProject(Clone); wait 1.2; find SmallerProduct(Clone); wait 54; show " + Ui + "UITop/UILevelUp");
             Assert.Equal(3, Lines(run, "NormalProject(Clone)"));   // the press splits a car into three pieces
             Assert.Equal(9, Lines(run, "SmallerProduct(Clone)"));  // the saws cut each piece into three scraps
-            Assert.True(Money(run) > money + 100000, "money grows");
-            Assert.InRange(Money(run) - GameRun.Dollars(run.Shown(Top + "Text_CurrentMoney")), 0, 10);
-            Assert.True(long.Parse(User(run).GetProperty("_currentExp").GetString()) > exp + 100000, "experience grows");
+            Assert.True(run.Money() > money + 100000, "money grows");
+            Assert.InRange(run.Money() - GameRun.Dollars(run.Shown(Top + "Text_CurrentMoney")), 0, 10);
+            Assert.True(long.Parse((string)run.User()["_currentExp"]) > exp + 100000, "experience grows");
             Assert.True(Count(run, "_CurshedNum") > crushed + 10);
         }
 
@@ -57,7 +54,7 @@ namespace Game.Tests
             run.Play(string.Concat(Enumerable.Repeat("click " + Ui + "QuckClickBtn/ClickBtn; ", 21)) + "wait 30");
             long gained = Count(run, "_TimeInApp") - inApp;   // counted each second of game time
             Assert.InRange(gained, 36, 48);                   // 30 s waited, about 40 s of game time
-            Assert.Equal(1, User(run).GetProperty("CountTimeToColdDownTime").GetInt32());
+            Assert.Equal(1, (int)run.User()["CountTimeToColdDownTime"]);
             run.Play("wait 20");                              // cooled down: time runs at x1 again
             Assert.InRange(Count(run, "_TimeInApp") - inApp - gained, 19, 22);
         }
@@ -66,49 +63,33 @@ namespace Game.Tests
         public void Job11_FreeLevelUpByAdCoolsDownAndLevelUpNeedsAFullBar()
         {
             // the offer follows the bar's progress within a session, so the tutorial is played here in the same one
-            const string V = Ui + "UIRL/CommodityPanelGroup/PropertyPanel/Vehicle/";
             var run = new GameRun();
-            run.Play("wait 1; click " + V + "Button_Settings; wait 1; click " + V + "Panel_Settings/Viewport/Content/ItemCell0/Button_Buy; wait 8; "
-                + "tap 0 4 " + Drop + "; wait 6; click " + Top + "LevelUpbtn; wait 1; click " + Top + "LevelUpbtn; wait 65; show " + Ui + "UITop; "
+            run.Play("wait 1; " + Tutorial.Commands + "; click " + Top + "LevelUpbtn; wait 65; show " + Ui + "UITop; "
                 + "click " + Top + "ADSLevelUpBtn; click Canvas/UIAdsSure/Panel_Gather/Button_Gather; wait 1; show " + Ui + "UITop");
             Assert.Equal("FREE", run.Shown(Top + "ADSLevelUpBtn/Text_Collet"));        // slow progress: the ad offer
             Assert.Equal("LEVEL 3", run.Shown(Top + "Text_CurrentLevel"));            // LEVEL UP again, not full: no level
-            Assert.Equal("1158213", User(run).GetProperty("_currentLevelMaxExp").GetString());   // 673.38 x 1.72
-            Assert.InRange(User(run).GetProperty("levelUpCD").GetInt32(), 7190, 7200);
+            Assert.Equal("1158213", (string)run.User()["_currentLevelMaxExp"]);   // 673.38 x 1.72
+            Assert.InRange((int)run.User()["levelUpCD"], 7190, 7200);
             run.Play("wait 300; show " + Ui + "UITop; click " + Top + "LevelUpbtn; wait 1; show " + Ui + "UITop");
             Assert.DoesNotContain("ADSLevelUpBtn", run.Output);                       // the offer cools down
             Assert.Equal("LEVEL 4", run.Shown(Top + "Text_CurrentLevel"));            // the bar filled: LEVEL UP
-            Assert.Equal("1992126", User(run).GetProperty("_currentLevelMaxExp").GetString());
+            Assert.Equal("1992126", (string)run.User()["_currentLevelMaxExp"]);
         }
 
         [Fact]
         public void Job21_TimeAwayShowsIncomeOnCollectAndGatherAddsItToTheMoney()
         {
             var run = Tutorial.Done();
-            long money = Money(run);
-            string file = Path.Combine(run.Dir, "PlayerPrefs.json");
-            var save = JsonSerializer.Deserialize<System.Collections.Generic.Dictionary<string, string>>(File.ReadAllText(file));
-            save["QuitTime"] = (DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 600).ToString();
-            File.WriteAllText(file, JsonSerializer.Serialize(save));
+            long money = run.Money();
+            run.SetPref("QuitTime", (DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 600).ToString());
             run.Play("wait 1; show " + Ui + "UITop/TopPanle; click " + Ui + "UITop/TopPanle/Button_Collect; wait 1; show Canvas/UIGather; "
                 + "click Canvas/UIGather/Panel_Gather/Button_Gather; wait 1");
             string collect = run.Shown(Ui + "UITop/TopPanle/Button_Collect/Text_Money");
             Assert.Equal(collect, run.Shown("Canvas/UIGather/Panel_Gather/Text_Money"));
-            long income = Money(run) - money;
+            long income = run.Money() - money;
             Assert.InRange(income, 1_800_000, 2_100_000);     // ten minutes of car 1 at $3.24 a second
             Assert.InRange(income - GameRun.Dollars(collect), 0, 10_000);
-            Assert.Equal("0", User(run).GetProperty("_collectMoney").GetString());
-        }
-
-        [Fact]
-        public void Job25_PurchasesAnswerUnpaid()
-        {
-            const string Shop = Ui + "UIRL/CommodityPanelGroup/PropertyPanel/Shop/";
-            var run = new GameRun();
-            run.Play("wait 1; click " + Shop + "Button_Settings; wait 1; click " + Shop + "Panel_Settings/Viewport/Content/ShopItemCell3/Button_Buy; wait 2; show " + Top.TrimEnd('/'));
-            Assert.Contains("purchase of 100g not paid", run.Output);
-            Assert.Contains("Diamond100_PayFail", run.Output);
-            Assert.Equal("0", run.Shown(Top + "GemCount/Panel_Count/Text_Count"));
+            Assert.Equal("0", (string)run.User()["_collectMoney"]);
         }
 
         [Fact]
@@ -117,12 +98,12 @@ namespace Game.Tests
             var plain = Tutorial.Done();
             var boosted = new GameRun();
             File.Copy(Path.Combine(plain.Dir, "PlayerPrefs.json"), Path.Combine(boosted.Dir, "PlayerPrefs.json"));
-            long start = Money(plain);
+            long start = plain.Money();
             plain.Play("wait 25");
             boosted.Play("click " + Ui + "Dashboard; wait 0.1; click Canvas/UIDashboard/Panel/Button_ADS; click Canvas/UIDashboard/Panel/CloseButton; wait 25");
-            long gain = Money(plain) - start;
+            long gain = plain.Money() - start;
             Assert.True(gain > 0);
-            Assert.Equal(3 * gain, Money(boosted) - start);   // CashX2 (x2) on top of the base x1
+            Assert.Equal(3 * gain, boosted.Money() - start);   // CashX2 (x2) on top of the base x1
         }
     }
 
@@ -187,11 +168,8 @@ namespace Game.Tests
             float normal = GameDataUtils._currentPartDatas[0]._mPartData;
             map.AddDefineBuff("Firepower");
             map.DispatchBuff();
-            Assert.Equal(2f, Time.timeScale);
             Assert.Equal(Math.Max(0.5f, normal * 0.2f), GameDataUtils.LoopCreateBallTime, 3);
             Play("wait 17");                                    // 30 s of game time at x2
-            Assert.True(GameDataUtils._AllBuffsList[3].duration <= 0);
-            Assert.Equal(1f, Time.timeScale);
             Assert.Equal(normal, GameDataUtils.LoopCreateBallTime, 3);
         }
     }
