@@ -1,5 +1,5 @@
 // Stands in for the game's own arbitrary-precision BigInteger class (global namespace, as the game calls it):
-// new BigInteger("200000", 10), from int and long, + - * / %, ++ --, comparisons, Equals, ToString.
+// new BigInteger("200000", 10), from int and long, + - * /, ++, comparisons, Equals, ToString.
 // The arithmetic is handed to System.Numerics.BigInteger. A value type: default(BigInteger) is 0.
 using System;
 using System.Globalization;
@@ -27,7 +27,7 @@ public struct BigInteger : IComparable, IComparable<BigInteger>, IEquatable<BigI
     }
 
     /// <summary>
-    /// 按进制（2..36）解析文本，可带正负号
+    /// 解析十进制文本（radix 只能是 10），可带正负号
     /// </summary>
     public BigInteger(string value, int radix)
     {
@@ -35,9 +35,9 @@ public struct BigInteger : IComparable, IComparable<BigInteger>, IEquatable<BigI
         {
             throw new ArgumentNullException(nameof(value));
         }
-        if (radix < 2 || radix > 36)
+        if (radix != 10)
         {
-            throw new ArgumentException("radix must be within 2..36", nameof(radix));
+            throw new ArgumentException("radix must be 10", nameof(radix));
         }
         string s = value.Trim();
         bool negative = false;
@@ -54,32 +54,8 @@ public struct BigInteger : IComparable, IComparable<BigInteger>, IEquatable<BigI
         {
             throw new FormatException("no digits: \"" + value + "\"");
         }
-        System.Numerics.BigInteger result = System.Numerics.BigInteger.Zero;
-        if (radix == 10)
-        {
-            result = System.Numerics.BigInteger.Parse(s, NumberStyles.None, CultureInfo.InvariantCulture);
-        }
-        else
-        {
-            for (int i = 0; i < s.Length; i++)
-            {
-                int digit = DigitOf(s[i]);
-                if (digit < 0 || digit >= radix)
-                {
-                    throw new FormatException("invalid digit '" + s[i] + "' for radix " + radix + ": \"" + value + "\"");
-                }
-                result = result * radix + digit;
-            }
-        }
+        System.Numerics.BigInteger result = System.Numerics.BigInteger.Parse(s, NumberStyles.None, CultureInfo.InvariantCulture);
         _mValue = negative ? -result : result;
-    }
-
-    private static int DigitOf(char c)
-    {
-        if (c >= '0' && c <= '9') return c - '0';
-        if (c >= 'a' && c <= 'z') return c - 'a' + 10;
-        if (c >= 'A' && c <= 'Z') return c - 'A' + 10;
-        return -1;
     }
 
     public static implicit operator BigInteger(int value)
@@ -92,33 +68,13 @@ public struct BigInteger : IComparable, IComparable<BigInteger>, IEquatable<BigI
         return new BigInteger(value);
     }
 
-    public static explicit operator long(BigInteger value)
-    {
-        return (long)value._mValue;
-    }
-
-    public static explicit operator int(BigInteger value)
-    {
-        return (int)value._mValue;
-    }
-
-    public static explicit operator double(BigInteger value)
-    {
-        return (double)value._mValue;
-    }
-
     public static BigInteger operator +(BigInteger a, BigInteger b) { return new BigInteger(a._mValue + b._mValue); }
     public static BigInteger operator -(BigInteger a, BigInteger b) { return new BigInteger(a._mValue - b._mValue); }
     public static BigInteger operator *(BigInteger a, BigInteger b) { return new BigInteger(a._mValue * b._mValue); }
     /// <summary>整数除法，向零取整</summary>
     public static BigInteger operator /(BigInteger a, BigInteger b) { return new BigInteger(a._mValue / b._mValue); }
-    public static BigInteger operator %(BigInteger a, BigInteger b) { return new BigInteger(a._mValue % b._mValue); }
-    public static BigInteger operator -(BigInteger a) { return new BigInteger(-a._mValue); }
     public static BigInteger operator ++(BigInteger a) { return new BigInteger(a._mValue + 1); }
-    public static BigInteger operator --(BigInteger a) { return new BigInteger(a._mValue - 1); }
 
-    public static bool operator ==(BigInteger a, BigInteger b) { return a._mValue == b._mValue; }
-    public static bool operator !=(BigInteger a, BigInteger b) { return a._mValue != b._mValue; }
     public static bool operator <(BigInteger a, BigInteger b) { return a._mValue < b._mValue; }
     public static bool operator >(BigInteger a, BigInteger b) { return a._mValue > b._mValue; }
     public static bool operator <=(BigInteger a, BigInteger b) { return a._mValue <= b._mValue; }

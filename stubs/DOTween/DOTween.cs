@@ -57,15 +57,6 @@ namespace DG.Tweening
     /// </summary>
     public abstract class Tween
     {
-        internal bool _mKilled;
-
-        /// <summary>
-        /// 停止补间（值停在当前位置）
-        /// </summary>
-        public void Kill()
-        {
-            _mKilled = true;
-        }
     }
 
     /// <summary>
@@ -89,10 +80,6 @@ namespace DG.Tweening
         /// </summary>
         internal bool Step(float deltaTime)
         {
-            if (_mKilled)
-            {
-                return true;
-            }
             if (_mApply == null)
             {
                 _mApply = _mStart();

@@ -11,22 +11,18 @@ namespace UnityEngine.Purchasing
     public enum ProductType
     {
         Consumable,
-        NonConsumable,
         Subscription
     }
 
     public enum PurchaseProcessingResult
     {
-        Complete,
-        Pending
+        Complete
     }
 
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable,
         ProductUnavailable,
-        UserCancelled,
-        Unknown
+        UserCancelled
     }
 
     public enum InitializationFailureReason
@@ -38,9 +34,7 @@ namespace UnityEngine.Purchasing
 
     public enum FakeStoreUIMode
     {
-        Default,
-        StandardUser,
-        DeveloperUser
+        StandardUser
     }
 
     /// <summary>
@@ -203,7 +197,6 @@ namespace UnityEngine.Purchasing
     {
         ProductCollection products { get; }
         void InitiatePurchase(Product product);
-        void InitiatePurchase(string productId);
     }
 
     public interface IStoreExtension
@@ -264,18 +257,6 @@ namespace UnityEngine.Purchasing
         public ProductCollection products
         {
             get { return _mProducts; }
-        }
-
-        public void InitiatePurchase(string productId)
-        {
-            Product product = _mProducts.WithID(productId);
-            if (product == null)
-            {
-                Console.WriteLine("IAP: purchase of unknown product " + productId);
-                _mListener.OnPurchaseFailed(null, PurchaseFailureReason.ProductUnavailable);
-                return;
-            }
-            InitiatePurchase(product);
         }
 
         public void InitiatePurchase(Product product)

@@ -13,10 +13,6 @@ namespace UnityEngine.Purchasing.Security
     /// </summary>
     public class IAPSecurityException : Exception
     {
-        public IAPSecurityException()
-        {
-        }
-
         public IAPSecurityException(string message) : base(message)
         {
         }
@@ -46,20 +42,13 @@ namespace UnityEngine.Purchasing.Security
     {
         public string productID { get; private set; }
         public string transactionID { get; private set; }
-        public string orderID { get { return transactionID; } }
-        public string packageName { get; private set; }
-        public string purchaseToken { get; private set; }
         public DateTime purchaseDate { get; private set; }
-        public int purchaseState { get; private set; }
 
-        public GooglePlayReceipt(string productID, string orderID, string packageName, string purchaseToken, DateTime purchaseTime, int purchaseState)
+        public GooglePlayReceipt(string productID, string orderID, DateTime purchaseTime)
         {
             this.productID = productID;
             this.transactionID = orderID;
-            this.packageName = packageName;
-            this.purchaseToken = purchaseToken;
             this.purchaseDate = purchaseTime;
-            this.purchaseState = purchaseState;
         }
     }
 
@@ -124,17 +113,10 @@ namespace UnityEngine.Purchasing.Security
                         {
                             throw new InvalidBundleIdException("receipt for " + packageName + ", not " + _mAppIdentifier);
                         }
-                        int state = 0;
-                        JsonElement stateElement;
-                        if (p.TryGetProperty("purchaseState", out stateElement))
-                        {
-                            state = stateElement.GetInt32();
-                        }
                         DateTime time = DateTimeOffset.FromUnixTimeMilliseconds(p.GetProperty("purchaseTime").GetInt64()).UtcDateTime;
                         return new IPurchaseReceipt[]
                         {
-                            new GooglePlayReceipt(p.GetProperty("productId").GetString(), p.GetProperty("orderId").GetString(),
-                                packageName, p.GetProperty("purchaseToken").GetString(), time, state)
+                            new GooglePlayReceipt(p.GetProperty("productId").GetString(), p.GetProperty("orderId").GetString(), time)
                         };
                     }
                 }

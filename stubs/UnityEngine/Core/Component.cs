@@ -22,11 +22,7 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
 
-        public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
-
         public T[] GetComponentsInChildren<T>() { return _gameObject.GetComponentsInChildren<T>(false); }
-
-        public void SendMessage(string methodName, object value) { _gameObject.SendMessage(methodName, value); }
     }
 
     /// <summary>A component that can be enabled and disabled.</summary>
@@ -155,21 +151,19 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>A running coroutine; it may wait on another one.</summary>
+    /// <summary>A running coroutine.</summary>
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal readonly IEnumerator routine;
         internal bool finished;
-        internal object waitingOn;
         internal int resumeFrame;
-        internal double resumeTime;
         internal bool endOfFrame;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            stack.Push(routine);
+            this.routine = routine;
         }
     }
 
@@ -178,11 +172,4 @@ namespace UnityEngine
 
     /// <summary>Resumes the coroutine at the end of the frame.</summary>
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    /// <summary>Resumes the coroutine after that many seconds of game (scaled) time.</summary>
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal readonly float seconds;
-        public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
 }

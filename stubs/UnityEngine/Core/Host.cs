@@ -165,8 +165,7 @@ namespace UnityEngine
             {
                 if (co.finished || co.owner._destroyed) { co.finished = true; continue; }
                 if (co.endOfFrame != endOfFrame) continue;
-                if (co.waitingOn is Coroutine other && !other.finished) continue;
-                if (co.resumeFrame > Time.frameCount || co.resumeTime > Time.timeD + 1e-9) continue;
+                if (co.resumeFrame > Time.frameCount) continue;
                 Step(co);
             }
             _mCoroutines.RemoveAll(c => c.finished);
@@ -175,38 +174,23 @@ namespace UnityEngine
         /// <summary>Runs the coroutine to its next yield and notes what it waits for.</summary>
         private static void Step(Coroutine co)
         {
-            co.waitingOn = null;
-            co.resumeTime = 0;
             co.endOfFrame = false;
-            while (!co.finished)
+            if (co.finished) return;
+            bool more;
+            try { more = co.routine.MoveNext(); }
+            catch (Exception e)
             {
-                IEnumerator top = co.stack.Peek();
-                bool more;
-                try { more = top.MoveNext(); }
-                catch (Exception e)
-                {
-                    PrintException(e);
-                    Finish(co);
-                    return;
-                }
-                if (co.finished) return;
-                if (!more)
-                {
-                    co.stack.Pop();
-                    if (co.stack.Count == 0) { Finish(co); return; }
-                    continue;
-                }
-                object y = top.Current;
-                if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
-                co.resumeFrame = Time.frameCount + 1;
-                if (y is WaitForEndOfFrame)
-                {
-                    co.endOfFrame = true;
-                    co.resumeFrame = _mInEndOfFrame ? Time.frameCount + 1 : Time.frameCount;
-                }
-                else if (y is WaitForSeconds w) { co.resumeTime = Time.timeD + w.seconds; co.resumeFrame = 0; }
-                else if (y is Coroutine other) { co.waitingOn = other; co.resumeFrame = 0; }
+                PrintException(e);
+                Finish(co);
                 return;
+            }
+            if (co.finished) return;
+            if (!more) { Finish(co); return; }
+            co.resumeFrame = Time.frameCount + 1;
+            if (co.routine.Current is WaitForEndOfFrame)
+            {
+                co.endOfFrame = true;
+                co.resumeFrame = _mInEndOfFrame ? Time.frameCount + 1 : Time.frameCount;
             }
         }
 

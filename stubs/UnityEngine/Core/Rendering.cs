@@ -44,11 +44,7 @@ namespace UnityEngine
             foreach (var pair in source._mFloats) _mFloats[pair.Key] = pair.Value;
         }
 
-        private Material() { }
-
         public void SetFloat(string name, float value) { _mFloats[name] = value; }
-
-        public float GetFloat(string name) { return _mFloats.TryGetValue(name, out float v) ? v : 0f; }
     }
 
     /// <summary>Something drawn. Its material is its own copy once read through <c>material</c>, as in Unity.</summary>
@@ -90,8 +86,6 @@ namespace UnityEngine
     {
         private readonly string _mText;
 
-        public TextAsset() : this("") { }
-
         public TextAsset(string text) { _mText = text; }
 
         public string text { get { return _mText; } }
@@ -99,18 +93,15 @@ namespace UnityEngine
         public override string ToString() { return _mText; }
     }
 
-    /// <summary>Legacy animation: Play records the clip; nothing runs, so it is not playing afterwards.</summary>
+    /// <summary>Legacy animation: nothing runs, so it is not playing after Play.</summary>
     public sealed class Animation : Behaviour
     {
-        internal string lastPlayed;
-
         public bool isPlaying { get { return false; } }
 
         public bool Play() { return Play("default"); }
 
         public bool Play(string animation)
         {
-            lastPlayed = animation;
             return true;
         }
     }

@@ -7,7 +7,7 @@ namespace UnityEngine
     /// <summary>The clock of the player loop.</summary>
     public static class Time
     {
-        internal static double timeD, unscaledTimeD, fixedTimeD;
+        internal static double timeD, fixedTimeD;
         internal static bool inFixedStep;
         private static float _mDeltaTime;
 
@@ -26,7 +26,6 @@ namespace UnityEngine
         {
             frameCount++;
             _mDeltaTime = unscaledDt * timeScale;
-            unscaledTimeD += unscaledDt;
             timeD += _mDeltaTime;
         }
     }
@@ -55,7 +54,5 @@ namespace UnityEngine
 
         /// <summary>A float in [min, max].</summary>
         public static float Range(float min, float max) { return min + (float)Rng.NextDouble() * (max - min); }
-
-        public static float value { get { return (float)Rng.NextDouble(); } }
     }
 }

@@ -5,36 +5,30 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode2D { Force = 0, Impulse = 1 }
-
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
         public float angularVelocity;
         public float gravityScale = 1f;
-        public float mass = 1f;
         public bool isKinematic;
-        public bool simulated = true;
         private Vector2 _mForce;
 
-        internal bool IsDynamic { get { return simulated && !isKinematic; } }
+        internal bool IsDynamic { get { return !isKinematic; } }
 
-        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
+        public void AddForce(Vector2 force)
         {
-            if (mode == ForceMode2D.Impulse) velocity += force / mass;
-            else _mForce += force;
+            _mForce += force;
         }
 
         /// <summary>
-        /// One step: a dynamic body gets gravity and the forces added since the last step; every simulated
+        /// One step: a dynamic body gets gravity and the forces added since the last step; every
         /// body (kinematic ones too, as in Unity) moves by its velocity.
         /// </summary>
         internal void Integrate(float dt)
         {
-            if (!simulated) return;
             if (!isKinematic)
             {
-                velocity += (Physics2D.gravity * gravityScale + _mForce / mass) * dt;
+                velocity += (Physics2D.gravity * gravityScale + _mForce) * dt;
             }
             _mForce = Vector2.zero;
             transform.position += (Vector3)(velocity * dt);
@@ -45,7 +39,6 @@ namespace UnityEngine
 
     public abstract class Collider2D : Behaviour
     {
-        public bool isTrigger;
         public Vector2 offset;
 
         /// <summary>
@@ -134,15 +127,10 @@ namespace UnityEngine
         {
             collider = other;
         }
-
-        public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
-        public Transform transform { get { return rigidbody != null ? rigidbody.transform : collider.transform; } }
-        public GameObject gameObject { get { return transform.gameObject; } }
     }
 
     public static class Physics2D
     {
-        public const int DefaultRaycastLayers = ~(1 << 2);
         public static Vector2 gravity = new Vector2(0f, -9.81f);
 
         /// <summary>
@@ -150,7 +138,7 @@ namespace UnityEngine
         /// </summary>
         private static HashSet<(Collider2D, Collider2D)> _touching = new HashSet<(Collider2D, Collider2D)>();
 
-        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers)
+        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask)
         {
             List<Collider2D> found = new List<Collider2D>();
             foreach (Collider2D col in LiveColliders())
@@ -175,7 +163,7 @@ namespace UnityEngine
 
         /// <summary>
         /// Called by the player loop after the behaviours' FixedUpdate: moves the bodies, then sends
-        /// OnCollisionEnter2D (OnTriggerEnter2D when one is a trigger) for each pair that started to overlap.
+        /// OnCollisionEnter2D for each pair that started to overlap.
         /// </summary>
         internal static void Step(float dt)
         {
@@ -211,12 +199,10 @@ namespace UnityEngine
         /// </summary>
         private static void Enter(Collider2D self, Collider2D other)
         {
-            bool trigger = self.isTrigger || other.isTrigger;
-            string message = trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D";
-            object arg = trigger ? other : new Collision2D(other);
-            self.gameObject.SendMessage(message, arg);
+            object arg = new Collision2D(other);
+            self.gameObject.SendMessage("OnCollisionEnter2D", arg);
             Rigidbody2D body = self.attachedRigidbody;
-            if (body != null && body.gameObject != self.gameObject) body.gameObject.SendMessage(message, arg);
+            if (body != null && body.gameObject != self.gameObject) body.gameObject.SendMessage("OnCollisionEnter2D", arg);
         }
 
         /// <summary>
