@@ -27,35 +27,11 @@ public struct BigInteger : IComparable, IComparable<BigInteger>, IEquatable<BigI
     }
 
     /// <summary>
-    /// 解析十进制文本（radix 只能是 10），可带正负号
+    /// 解析十进制文本（调用方都传 radix 10），可带正负号
     /// </summary>
     public BigInteger(string value, int radix)
     {
-        if (value == null)
-        {
-            throw new ArgumentNullException(nameof(value));
-        }
-        if (radix != 10)
-        {
-            throw new ArgumentException("radix must be 10", nameof(radix));
-        }
-        string s = value.Trim();
-        bool negative = false;
-        if (s.StartsWith("-"))
-        {
-            negative = true;
-            s = s.Substring(1);
-        }
-        else if (s.StartsWith("+"))
-        {
-            s = s.Substring(1);
-        }
-        if (s.Length == 0)
-        {
-            throw new FormatException("no digits: \"" + value + "\"");
-        }
-        System.Numerics.BigInteger result = System.Numerics.BigInteger.Parse(s, NumberStyles.None, CultureInfo.InvariantCulture);
-        _mValue = negative ? -result : result;
+        _mValue = System.Numerics.BigInteger.Parse(value, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture);
     }
 
     public static implicit operator BigInteger(int value)

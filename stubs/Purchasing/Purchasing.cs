@@ -280,7 +280,7 @@ namespace UnityEngine.Purchasing
         }
 
         /// <summary>
-        /// Unity 统一收据格式：{"Store":"GooglePlay","TransactionID":..,"Payload":"{\"json\":..,\"signature\":..}"}
+        /// Unity 统一收据格式：{"Store":"GooglePlay","Payload":"{\"json\":..}"}
         /// </summary>
         private static string MakeReceipt(Product product)
         {
@@ -297,20 +297,16 @@ namespace UnityEngine.Purchasing
                 ["packageName"] = Application.identifier,
                 ["productId"] = product.definition.id,
                 ["purchaseTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
-                ["purchaseState"] = 0,
                 ["developerPayload"] = developerPayload.ToJsonString(ReceiptJson),
-                ["purchaseToken"] = "token." + product.transactionID,
                 ["autoRenewing"] = product.definition.type == ProductType.Subscription
             };
             System.Text.Json.Nodes.JsonObject payload = new System.Text.Json.Nodes.JsonObject
             {
-                ["json"] = purchase.ToJsonString(ReceiptJson),
-                ["signature"] = string.Empty
+                ["json"] = purchase.ToJsonString(ReceiptJson)
             };
             System.Text.Json.Nodes.JsonObject receipt = new System.Text.Json.Nodes.JsonObject
             {
                 ["Store"] = "GooglePlay",
-                ["TransactionID"] = product.transactionID,
                 ["Payload"] = payload.ToJsonString(ReceiptJson)
             };
             return receipt.ToJsonString(ReceiptJson);

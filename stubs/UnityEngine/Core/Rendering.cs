@@ -29,10 +29,9 @@ namespace UnityEngine
         public static Shader Find(string name) { return new Shader { name = name }; }
     }
 
-    /// <summary>Keeps its colour and the float properties set on it.</summary>
+    /// <summary>A material: its shader; float properties set on it draw nothing.</summary>
     public class Material : Object
     {
-        private readonly Dictionary<string, float> _mFloats = new Dictionary<string, float>();
         public Shader shader;
 
         public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : "Material"; }
@@ -41,10 +40,9 @@ namespace UnityEngine
         {
             name = source.name;
             shader = source.shader;
-            foreach (var pair in source._mFloats) _mFloats[pair.Key] = pair.Value;
         }
 
-        public void SetFloat(string name, float value) { _mFloats[name] = value; }
+        public void SetFloat(string name, float value) { }
     }
 
     /// <summary>Something drawn. Its material is its own copy once read through <c>material</c>, as in Unity.</summary>
@@ -106,14 +104,12 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Keeps the state played.</summary>
+    /// <summary>Plays states: nothing is drawn.</summary>
     public sealed class Animator : Behaviour
     {
-        internal string lastPlayed;
+        public void Play(string stateName) { }
 
-        public void Play(string stateName) { lastPlayed = stateName; }
-
-        public void Play(string stateName, int layer, float normalizedTime) { lastPlayed = stateName; }
+        public void Play(string stateName, int layer, float normalizedTime) { }
     }
 
     /// <summary>A particle effect: it keeps whether it was played or stopped.</summary>
