@@ -22,7 +22,6 @@ namespace CommonWorkFlow
         /// </summary>
         public LinkedList<BaseCell<T>> CurrentCells = new LinkedList<BaseCell<T>>();
 
-        protected ScrollRect _mScrollRect;
         protected RectTransform _mContent;
         private IList<T> _mCellData;
 
@@ -124,8 +123,7 @@ namespace CommonWorkFlow
         private void InitContent()
         {
             if (_mContent != null) return;
-            _mScrollRect = GetComponent<ScrollRect>();
-            _mContent = _mScrollRect.content;
+            _mContent = GetComponent<ScrollRect>().content;
         }
     }
 }

@@ -110,11 +110,10 @@ namespace CommonWorkFlow
 
         private void PlayDivisionEffect(Vector3 position)
         {
-            Queue<DivisionEffect> pool = _mEffectPool;
             DivisionEffect effect = null;
-            while (pool.Count > 0 && effect == null)
+            while (_mEffectPool.Count > 0 && effect == null)
             {
-                effect = pool.Dequeue();
+                effect = _mEffectPool.Dequeue();
             }
 
             if (effect == null)
