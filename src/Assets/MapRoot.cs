@@ -458,7 +458,7 @@ public class MapRoot : MonoBehaviour
         }
         else
         {
-            if (GameDataUtils._currentMoney - t_c.CostBase <= 0)
+            if (GameDataUtils._currentMoney - t_c.CostBase < 0)
             {
                 UnLockProduction();
                 return;
@@ -642,12 +642,29 @@ public class MapRoot : MonoBehaviour
         t_data._mlebelBtntext = CostPrice;
         t_data._mlebelPrice = SellPrice;
 
+        for (int i = 0; i < GameDataUtils._LevelPromis.Length; i++)
+        {
+            if (t_data._mPromotionLevel < GameDataUtils._LevelPromis[i] && t_data._mPromotionLevel + 10 >= GameDataUtils._LevelPromis[i])
+            {
+                string t_star = "Car" + (indexItemID + 1) + "_" + (i + 1);
+                SDKSupervisorDemo.GADesignEvent("Car" + (t_c._indexID + 1) + "_Star",  (i + 1).ToString());
+                t_c._mspriteBig = PPTextureManage.getInstance().LoadAtlasSprite(strTexGroup, t_star);
+                t_c._msprite0 = PPTextureManage.getInstance().LoadAtlasSprite(strTexGroup, t_star + "_Detail1");
+                t_c._msprite1 = PPTextureManage.getInstance().LoadAtlasSprite(strTexGroup, t_star + "_Detail2");
+                t_c._msprite2 = PPTextureManage.getInstance().LoadAtlasSprite(strTexGroup, t_star + "_Detail3");
+                GameDataUtils._totalStarCount++;
+                AddStarBuff();
+            }
+        }
+        t_data._mPromotionLevel += 10;
+
         GameDataUtils._ballOptionData[indexItemID] = t_data;
         GameDataUtils._currentBallDatas[indexItemID] = t_c;
         UpBallSellPrice(_poolManager.CurrentBallsInWorld0, indexItemID, t_c);
         UpBallSellPrice(_poolManager.CurrentBallsInWorld1, indexItemID, t_c);
         UpBallSellPrice(_poolManager.CurrentBallsInWorld2, indexItemID, t_c);
         UnLockProduction();
+        CommonFlowEventMonitor._ins.DispatchDBEvent("UpdateTopStarCount");
         CommonFlowEventMonitor._ins.DispatchDBEvent("UpdateTextMoney");
     }
 
@@ -725,7 +742,7 @@ public class MapRoot : MonoBehaviour
         OptionData t_o = GameDataUtils._PartsOptionData[indexItemID];
         CurrentPartData t_c = GameDataUtils._currentPartDatas[indexItemID];
 
-        if (GameDataUtils._currentMoney - t_c.CostBase <= 0)
+        if (GameDataUtils._currentMoney - t_c.CostBase < 0)
         {
             UnLockParts();
             return;
@@ -1410,7 +1427,7 @@ public class MapRoot : MonoBehaviour
         this.gameGiftTimeValue = 1 - (sumTime / 86399f); //剩余时间的滚动条
 
         gameGiftTime = (23 - temp_hour) + ":" + (59 - temp_minute) + ":" + (59 - temp_second);
-        string t_sdatetime = System.DateTime.Now.Year + string.Empty + System.DateTime.Now.Month + string.Empty + System.DateTime.Now.Day;
+        string t_sdatetime = System.DateTime.Now.ToString("yyyyMMdd");
         if (GameDataUtils.giftDateTime != t_sdatetime)
         {
             if (GameDataUtils.giftDateTime == string.Empty)
@@ -1856,9 +1873,9 @@ public class MapRoot : MonoBehaviour
         {
             return;
         }
-        GameDataUtils._currentLevel++;
         GameDataUtils._currentExp -= GameDataUtils._currentLevelMaxExp;
         CaculateLevelUP();
+        GameDataUtils._currentLevel++;
         GameDataUtils.unitlength = GameDataUtils.getBigIntegerIndex(GameDataUtils._currentLevelMaxExp);
     }
 

@@ -30,6 +30,15 @@ namespace CommonWorkFlow
         }
 
         /// <summary>
+        /// 移除监听
+        /// </summary>
+        internal static void RemoveEventListener(string key, Action<string, T> handler)
+        {
+            List<Action<string, T>> list;
+            if (key != null && _mListeners.TryGetValue(key, out list)) list.Remove(handler);
+        }
+
+        /// <summary>
         /// 派发事件
         /// Calls the key's listeners in the order they were added. The list is copied first: a listener may add
         /// or remove listeners, which counts from the next dispatch.
@@ -73,6 +82,14 @@ namespace CommonWorkFlow
         public void AddDBKeyEventListener(string key, Action<string, CEventObj> handler)
         {
             CEventMonitor<CEventObj>.AddEventListener(key, handler);
+        }
+
+        /// <summary>
+        /// 移除监听（界面销毁时）
+        /// </summary>
+        public void RemoveDBKeyEventListener(string key, Action<string, CEventObj> handler)
+        {
+            CEventMonitor<CEventObj>.RemoveEventListener(key, handler);
         }
 
         /// <summary>

@@ -197,7 +197,7 @@ public class UIGuidedScore : BaseView
     }
     void closeNextPlane ()
     {
-        _btnCloseAnim.Play();
+        (_star4less.gameObject.activeSelf ? _btn4lessNextAnim : _btn4moreNextAnim).Play();
         if (!_isOnSetting)
         {
             GameDataUtils.isGuidedScoreClose++;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using CommonWorkFlow;
 using SimpleJson;
 using UnityEngine;
@@ -403,10 +404,10 @@ public class DBManager : MonoBehaviour
         {
             WorldBallData tem = new WorldBallData();
             JsonObject jobj = jarr[i] as JsonObject;
-            tem.CostBase = float.Parse(jobj.GetString("CostBase")) * 1000;
-            tem.CostFactor = float.Parse(jobj.GetString("CostFactor")) * 1000;
-            tem.WorthBase = float.Parse(jobj.GetString("WorthBase")) * 1000;
-            tem.WorthFactor = float.Parse(jobj.GetString("WorthFactor")) * 1000;
+            tem.CostBase = float.Parse(jobj.GetString("CostBase"), CultureInfo.InvariantCulture) * 1000;
+            tem.CostFactor = float.Parse(jobj.GetString("CostFactor"), CultureInfo.InvariantCulture) * 1000;
+            tem.WorthBase = float.Parse(jobj.GetString("WorthBase"), CultureInfo.InvariantCulture) * 1000;
+            tem.WorthFactor = float.Parse(jobj.GetString("WorthFactor"), CultureInfo.InvariantCulture) * 1000;
             tem.index0 = int.Parse(jobj.GetString("Index0"));
             tem.index1 = int.Parse(jobj.GetString("Index1"));
             GameDataUtils._worldBallDatas.Add(tem);
@@ -656,16 +657,16 @@ public class DBManager : MonoBehaviour
         {
             WorldBallData tem = new WorldBallData();
             JsonObject jobj = jarr[i] as JsonObject;
-            tem.CostBase = float.Parse(jobj.GetString("CostBase")) * 1000;
-            tem.CostFactor = float.Parse(jobj.GetString("CostFactor")) * 1000;
+            tem.CostBase = float.Parse(jobj.GetString("CostBase"), CultureInfo.InvariantCulture) * 1000;
+            tem.CostFactor = float.Parse(jobj.GetString("CostFactor"), CultureInfo.InvariantCulture) * 1000;
             tem.index0 = int.Parse(jobj.GetString("Index"));
             tem.Name = jobj.GetString("Name");
-            tem.DataMax = float.Parse(jobj.GetString("DataMax"));
-            tem.DataMin = float.Parse(jobj.GetString("DataMin"));
+            tem.DataMax = float.Parse(jobj.GetString("DataMax"), CultureInfo.InvariantCulture);
+            tem.DataMin = float.Parse(jobj.GetString("DataMin"), CultureInfo.InvariantCulture);
             tem.LvMax = int.Parse(jobj.GetString("LvMax"));
-            tem.Inter = float.Parse(jobj.GetString("Inter"));
-            tem.TextData = float.Parse(jobj.GetString("TextData"));
-            tem.TextInter = float.Parse(jobj.GetString("TextInter"));
+            tem.Inter = float.Parse(jobj.GetString("Inter"), CultureInfo.InvariantCulture);
+            tem.TextData = float.Parse(jobj.GetString("TextData"), CultureInfo.InvariantCulture);
+            tem.TextInter = float.Parse(jobj.GetString("TextInter"), CultureInfo.InvariantCulture);
             tem.UnitStr = jobj.GetString("Unit");
             GameDataUtils._worldPartsDatas.Add(tem);
         }
@@ -702,10 +703,10 @@ public class DBManager : MonoBehaviour
 
             GameDataUtils._accelerate = new accelerate {
                 _MaxClick = int.Parse(accelerateJobj.GetString("MaxClick")),
-                _PressLimitMultiple = float.Parse(accelerateJobj.GetString("PressLimitMultiple")),
-                _CrushLimitMultiple = float.Parse(accelerateJobj.GetString("CrushLimitMultiple")),
-                _ReduceTime = float.Parse(accelerateJobj.GetString("ReduceTime")),
-                _MaxKeepTime = float.Parse(accelerateJobj.GetString("MaxKeepTime"))
+                _PressLimitMultiple = float.Parse(accelerateJobj.GetString("PressLimitMultiple"), CultureInfo.InvariantCulture),
+                _CrushLimitMultiple = float.Parse(accelerateJobj.GetString("CrushLimitMultiple"), CultureInfo.InvariantCulture),
+                _ReduceTime = float.Parse(accelerateJobj.GetString("ReduceTime"), CultureInfo.InvariantCulture),
+                _MaxKeepTime = float.Parse(accelerateJobj.GetString("MaxKeepTime"), CultureInfo.InvariantCulture)
             };
             for (int i = 0; i < Setting.Count; i++)
             {
@@ -990,6 +991,7 @@ public class DBManager : MonoBehaviour
                 oDatas._StrID = strID;
                 oDatas._reworldNum = cDatas._reworldNum;
                 oDatas._targetNum = cDatas._targetNum.ToString();
+                oDatas._unitStr = AchievementsUnitStr[strID];
                 jobj.Add("_StrID", strID);
                 jobj.Add("_mLevel", cDatas._mLevel);
                 jobj.Add("_reworldNum", cDatas._reworldNum);

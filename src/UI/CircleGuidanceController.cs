@@ -49,6 +49,7 @@ public class CircleGuidanceController : BaseView
             OnTargetClick(entry);
         });
         _targetTrigger = target.GetComponent<EventTrigger>();
+        if (_targetTrigger == null) _targetTrigger = target.gameObject.AddComponent<EventTrigger>();
         _targetTrigger.triggers.Add(entry);
         _targetEntry = entry;
     }

@@ -175,12 +175,18 @@ namespace Game.Tests
             const string P = "Canvas/UILevelUpgrade/Panel/", V = "Canvas/UIMainFactory/UIRL/CommodityPanelGroup/PropertyPanel/Vehicle/";
             InProcessGame.Started();
 
+            OptionData car = GameDataUtils._ballOptionData[0];
+            car._mPromotionLevel = 5;
+            GameDataUtils._ballOptionData[0] = car;
+            int stars = GameDataUtils._totalStarCount;
             var (sell, cost) = Open();
             GameDataUtils._currentDiamond = 5;
             Play("wait 0.1; click " + P + "Button_ADS; wait 0.1");                 // by ad: free
             Assert.Equal(sell, GameDataUtils._currentBallDatas[0].WorthBase);
             Assert.Equal(cost, GameDataUtils._ballOptionData[0]._mlebelBtntext);
             Assert.Equal(5f, GameDataUtils._currentDiamond);
+            Assert.Equal(15, GameDataUtils._ballOptionData[0]._mPromotionLevel);   // ten levels: past the first star
+            Assert.Equal(stars + 1, GameDataUtils._totalStarCount);
 
             Play("click " + V + "Button_Settings; wait 0.5");
             (BigInteger sell2, _) = Open();

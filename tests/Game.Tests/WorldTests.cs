@@ -90,6 +90,13 @@ namespace Game.Tests
             Assert.InRange(income, 1_800_000, 2_100_000);     // ten minutes of car 1 at $3.24 a second
             Assert.InRange(income - GameRun.Dollars(collect), 0, 10_000);
             Assert.Equal("0", (string)run.User()["_collectMoney"]);
+
+            // a level-one save levels up while away as LEVEL UP does: the next bar is the first level's
+            run.EditUser(u => { u["_currentLevel"] = 1; u["_currentLevelMaxExp"] = "1"; u["_currentExp"] = "0"; });
+            run.SetPref("QuitTime", (DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 600).ToString());
+            run.Play("wait 1");
+            Assert.Equal(2, (int)run.User()["_currentLevel"]);
+            Assert.Equal("673380", (string)run.User()["_currentLevelMaxExp"]);
         }
 
         [Fact]
@@ -159,6 +166,20 @@ namespace Game.Tests
             pool.EnQueueProductToPool(ProductsBallType.Big, b);
             Play("wait 0.3");
             Assert.Equal(FactoryFlowState.NormalFlow, map.MfactoryFlowState);
+        }
+
+        [Fact]
+        public void Rule_AScrapFallenBelowTheBottomGoesBackToThePoolUnpaid()
+        {
+            Started();
+            var pool = CommonWorkFlow.PoolManager._ins;
+            ProductsBall scrap = pool.DequeueProductForPool(ProductsBallType.Smaller, new Vector3(0, -6f, 0));
+            scrap.SetDataAndSpriteSm(GameDataUtils._currentBallDatas[0]);
+            BigInteger money = GameDataUtils._currentMoney;
+            typeof(ProductsBall).GetMethod("FixedUpdate", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(scrap, null);
+            Assert.False(scrap.gameObject.activeSelf);
+            Assert.DoesNotContain(scrap, pool.CurrentBallsInWorld2);
+            Assert.Equal(money.ToString(), GameDataUtils._currentMoney.ToString());
         }
 
         [Fact]

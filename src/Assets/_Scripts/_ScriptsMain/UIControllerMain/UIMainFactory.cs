@@ -900,7 +900,7 @@ public class UIMainFactory : BaseView
     {
         if (isLevelMode)
         {
-            _currentMoney.text = GameDataUtils.getUnitOnePointString(GameDataUtils._currentMoney, 2);
+            _currentMoney2.text = "$" + GameDataUtils.getUnitOnePointString(GameDataUtils._currentMoney, 2);
         }
         else
         {

@@ -47,4 +47,9 @@ public class CustonScrollCtrl : BaseController<OptionData>
         UIOptionItem item = CurrentCells.First.Value as UIOptionItem;
         return item.ButtonImage;
     }
+
+    void OnDestroy()
+    {
+        CommonFlowEventMonitor._ins.RemoveDBKeyEventListener("UpdataBallScrollItem", upBallScrollItem);
+    }
 }

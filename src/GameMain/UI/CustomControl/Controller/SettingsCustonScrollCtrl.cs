@@ -39,4 +39,9 @@ public class SettingsCustonScrollCtrl : BaseController<OptionData>
     {
         SetCellDataNotCreate(GameDataUtils._SettingsOptionData);
     }
+
+    void OnDestroy()
+    {
+        CommonFlowEventMonitor._ins.RemoveDBKeyEventListener("SettingsCustonScrollCtrl", upScrollItemData);
+    }
 }

@@ -41,4 +41,9 @@ public class ShopCustonScrollCtrl : BaseController<OptionData>
     {
         SetCellDataNotCreate(GameDataUtils._ShopOptionData);
     }
+
+    void OnDestroy()
+    {
+        CommonFlowEventMonitor._ins.RemoveDBKeyEventListener("ShopCustonScrollCtrl", upScrollItemData);
+    }
 }

@@ -147,7 +147,7 @@ public class UIAchievementsOptionItem : BaseCell<AchievementOptionData>
   
         if (item.canGather)
         {
-            ImageGrey.OnImageGrey(_normalBtnImgae);
+            _normalBtnImgae.material = null;
             _normalBtnImgae.color = new Color(1,1,1,1);
             _doubleBtnImage.material = null;
             _normalBtn.interactable = true;

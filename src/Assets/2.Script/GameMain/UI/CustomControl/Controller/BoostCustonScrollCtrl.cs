@@ -44,4 +44,9 @@ public class BoostCustonScrollCtrl : BaseController<OptionData>
         SetCellDataNotCreate(GameDataUtils._BoostOptionData);
         
     }
+
+    void OnDestroy()
+    {
+        CommonFlowEventMonitor._ins.RemoveDBKeyEventListener("UpdataBootScrollItem", upScrollItemData);
+    }
 }

@@ -42,4 +42,9 @@ public class PatrsCustonScrollCtrl : BaseController<OptionData>
         SetCellDataNotCreate(GameDataUtils._PartsOptionData);
         
     }
+
+    void OnDestroy()
+    {
+        CommonFlowEventMonitor._ins.RemoveDBKeyEventListener("UpdataPatrsScrollItem", upPatrsScrollItem);
+    }
 }

@@ -36,4 +36,9 @@ public class AchivementsCustonScrollCtrl : BaseController<AchievementOptionData>
         SetCellDataNotCreate(GameDataUtils._achievementsData);
     }
     
+
+    void OnDestroy()
+    {
+        CommonFlowEventMonitor._ins.RemoveDBKeyEventListener("UpdataAchievementsScrollItem", upScrollItem);
+    }
 }

@@ -76,7 +76,7 @@ public class ProductsBall : MonoBehaviour
 
             if (transform.position.y >= 10) return;
 
-            if (transform.position.y <= -5) isBallFallOut(); // 接起的球掉落下 重置坐标状态
+            if (transform.position.y <= -5) { isBallFallOut(); return; } // 接起的球掉落下 重置坐标状态
 
             if (_productsBallType == ProductsBallType.Big)
             {

@@ -82,7 +82,7 @@ public class ProjectSpecific : MonoBehaviour
         for (int i = 0; i < tempRandStrID.Count; i++)
         {
             currentWeight += (int)GameDataUtils._randomContent.AllWeight[tempRandStrID[i]];
-            if (rand <= currentWeight)
+            if (rand < currentWeight)
             {
                 switch (tempRandStrID[i])
                 {
