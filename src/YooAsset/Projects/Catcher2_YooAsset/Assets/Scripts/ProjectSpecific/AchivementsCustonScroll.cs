@@ -36,7 +36,6 @@ public class AchivementsCustonScrollCtrl : BaseController<AchievementOptionData>
         SetCellDataNotCreate(GameDataUtils._achievementsData);
     }
     
-
     void OnDestroy()
     {
         CommonFlowEventMonitor._ins.RemoveDBKeyEventListener("UpdataAchievementsScrollItem", upScrollItem);
