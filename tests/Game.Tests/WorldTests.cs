@@ -15,7 +15,8 @@ namespace Game.Tests
         const string Drop = Ui + "DropImage/DropContent";
 
         static long Count(GameRun run, string key) => long.Parse((string)run.User()["jachievement"][key]);
-        static int Lines(GameRun run, string name) => Regex.Matches(run.Output, "^PoolManager/" + Regex.Escape(name) + " ", RegexOptions.Multiline).Count;
+        static int Lines(GameRun run, string name) => Lines(run.Output, name);
+        static int Lines(string output, string name) => Regex.Matches(output, "^PoolManager/" + Regex.Escape(name) + " ", RegexOptions.Multiline).Count;
 
 
 
@@ -24,10 +25,14 @@ namespace Game.Tests
         {
             var run = Tutorial.Done();
             long money = run.Money(), exp = long.Parse((string)run.User()["_currentExp"]), crushed = Count(run, "_CurshedNum");
-            run.Play("wait 5; find NormalProject(Clone); wait 1.2; find SmallerProduct(Clone); wait 54; show " + Ui + "UITop/UILevelUp");
-            Assert.Equal(3, Lines(run, "NormalProject(Clone)"));   // the press splits a car into three pieces
-            Assert.Equal(9, Lines(run, "SmallerProduct(Clone)"));  // the saws cut each piece into three scraps
-            Assert.True(run.Money() > money + 100000, "money grows");
+            run.Play("wait 5; find NormalProject(Clone); wait 1.2; find SmallerProduct(Clone); wait 54; show " + Ui + "UITop/UILevelUp; "
+                + "find NormalProject(Clone); find SmallerProduct(Clone)");
+            string end = run.Output.Substring(run.Output.IndexOf(Top));   // what is still on its way at the end
+            Assert.Equal(3, Lines(run, "NormalProject(Clone)") - Lines(end, "NormalProject(Clone)"));    // the press splits a car into three pieces
+            Assert.Equal(9, Lines(run, "SmallerProduct(Clone)") - Lines(end, "SmallerProduct(Clone)"));  // the saws cut each piece into three scraps
+            // every scrap of every crushed car pays car 1's $1.08, but those still on their way
+            long paid = 9 * (Count(run, "_CurshedNum") - crushed) - Lines(end, "SmallerProduct(Clone)") - 3 * Lines(end, "NormalProject(Clone)");
+            Assert.Equal(money + paid * 1080, run.Money());
             Assert.InRange(run.Money() - GameRun.Dollars(run.Shown(Top + "Text_CurrentMoney")), 0, 10);
             Assert.True(long.Parse((string)run.User()["_currentExp"]) > exp + 100000, "experience grows");
             Assert.True(Count(run, "_CurshedNum") > crushed + 10);

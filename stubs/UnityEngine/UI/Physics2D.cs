@@ -1,6 +1,9 @@
 // A plain stand-in for Unity's 2D physics: bodies fall and move by their velocity, colliders are circles and
 // axis-aligned boxes in world coordinates, and two colliders that start to overlap get OnCollisionEnter2D.
-// There is no collision response: the game splits and collects its cars by height, not by resting them.
+// One collision response, for the belt: a dynamic body that comes down onto the top of a static box (not a
+// trigger) is set on that top, its downward speed dropped, its sideways speed kept. Nothing else responds:
+// no friction, no bounce, no side contacts; the press's jaws are triggers, the saws' teeth circles, and the
+// game splits its cars by height and by OverlapCircleAll, not by resting them.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -40,6 +43,7 @@ namespace UnityEngine
     public abstract class Collider2D : Behaviour
     {
         public Vector2 offset;
+        public bool isTrigger;
 
         /// <summary>
         /// The Rigidbody2D on this object or the nearest parent holding one (null for a static collider).
@@ -75,6 +79,11 @@ namespace UnityEngine
         /// </summary>
         internal abstract float Distance(Vector2 point);
 
+        /// <summary>
+        /// Half the shape's height in the world: from its centre down to its bottom.
+        /// </summary>
+        internal abstract float HalfHeight { get; }
+
         internal abstract bool Overlaps(Collider2D other);
     }
 
@@ -83,6 +92,8 @@ namespace UnityEngine
         public float radius = 0.5f;
 
         private float WorldRadius { get { return radius * Mathf.Max(_mScale.x, _mScale.y); } }
+
+        internal override float HalfHeight { get { return WorldRadius; } }
 
         internal override float Distance(Vector2 point)
         {
@@ -99,7 +110,9 @@ namespace UnityEngine
     {
         public Vector2 size = Vector2.one;
 
-        private Vector2 WorldHalf { get { return new Vector2(size.x * _mScale.x * 0.5f, size.y * _mScale.y * 0.5f); } }
+        internal Vector2 WorldHalf { get { return new Vector2(size.x * _mScale.x * 0.5f, size.y * _mScale.y * 0.5f); } }
+
+        internal override float HalfHeight { get { return WorldHalf.y; } }
 
         internal override float Distance(Vector2 point)
         {
@@ -180,6 +193,8 @@ namespace UnityEngine
                     Rigidbody2D a = bodies[i], b = bodies[j];
                     bool oneMoves = (a != null && a.IsDynamic) || (b != null && b.IsDynamic);
                     if (!oneMoves || a == b || !cols[i].Overlaps(cols[j])) continue;
+                    LandOnTop(cols[i], a, cols[j], b);
+                    LandOnTop(cols[j], b, cols[i], a);
                     var pair = (cols[i], cols[j]);
                     touching.Add(pair);
                     if (!_touching.Contains(pair) && !_touching.Contains((cols[j], cols[i]))) entered.Add(pair);
@@ -192,6 +207,20 @@ namespace UnityEngine
                 Enter(a, b);
                 Enter(b, a);
             }
+        }
+
+        /// <summary>
+        /// The one response: a dynamic body whose collider, centred above the top of a static box and
+        /// within its width, comes down into it is set on that top and loses its downward speed.
+        /// </summary>
+        private static void LandOnTop(Collider2D col, Rigidbody2D body, Collider2D other, Rigidbody2D otherBody)
+        {
+            if (body == null || !body.IsDynamic || otherBody != null || !(other is BoxCollider2D box) || box.isTrigger) return;
+            float top = box._mCenter.y + box.HalfHeight;
+            if (body.velocity.y >= 0 || col._mCenter.y <= top || Mathf.Abs(col._mCenter.x - box._mCenter.x) > box.WorldHalf.x) return;
+            body.transform.position += Vector3.up * (top + col.HalfHeight - col._mCenter.y);
+            body.velocity = new Vector2(body.velocity.x, 0f);
+            col.Refresh();
         }
 
         /// <summary>
