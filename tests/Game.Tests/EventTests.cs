@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The events and their panels (issue 6): jobs 12 to 20 through the start, as a player.</summary>
+    /// <summary>The events and their panels: jobs 12 to 20 through the start, as a player.</summary>
     public class EventTests
     {
         const string Ui = "Canvas/UIMainFactory/";

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The panels (issue 6): jobs 2, 5, 6, 7, 8, 9 through the start, as a player.</summary>
+    /// <summary>The panels: jobs 2, 5, 6, 7, 8, 9 through the start, as a player.</summary>
     public class PanelTests
     {
         const string Ui = "Canvas/UIMainFactory/", Top = Ui + "UITop/UILevelUp/", Panel = DataTests.Panel;

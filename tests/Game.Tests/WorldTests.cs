@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The factory world (issue 5): jobs 3, 4, 10, 11, 21 through the start, as a player.</summary>
+    /// <summary>The factory world: jobs 3, 4, 10, 11, 21 through the start, as a player.</summary>
     public class WorldTests
     {
         const string Ui = "Canvas/UIMainFactory/";
