@@ -845,12 +845,12 @@ public class MapRoot : MonoBehaviour
                 if (!isinit)
                 {
                     WorldBallData t_w = GameDataUtils._worldPartsDatas[GameDataUtils._worldPartsDatas.Count - 1];
-                    GameDataUtils.normalBallRadio += t_w.Inter;
-                    GameDataUtils.NormalBallColliderData._mPartData = GameDataUtils.normalBallRadio;
+                    GameDataUtils.normalBallRadius += t_w.Inter;
+                    GameDataUtils.NormalBallColliderData._mPartData = GameDataUtils.normalBallRadius;
                 }
                 else
                 {
-                    GameDataUtils.normalBallRadio = GameDataUtils.NormalBallColliderData._mPartData;
+                    GameDataUtils.normalBallRadius = GameDataUtils.NormalBallColliderData._mPartData;
                 }
                 upBallsGravityScale(_poolManager.CurrentBallsInWorld0);
                 upBallsGravityScale(_poolManager.CurrentBallsInWorld1);
@@ -1025,26 +1025,26 @@ public class MapRoot : MonoBehaviour
     /// </summary>
     public void ReduceAllBuffTime()
     {
-        if (GameDataUtils.timeD_value > 0)
+        if (GameDataUtils.offlineSeconds > 0)
         {
-            GameDataUtils.FastCashCD -= GameDataUtils.timeD_value;
+            GameDataUtils.FastCashCD -= GameDataUtils.offlineSeconds;
             var t_Special1_ADS = GameDataUtils._AllBuffsList[0];
-            t_Special1_ADS.duration -= GameDataUtils.timeD_value;
+            t_Special1_ADS.duration -= GameDataUtils.offlineSeconds;
             GameDataUtils._AllBuffsList[0] = t_Special1_ADS;
 
             var t_Special2_ADS = GameDataUtils._AllBuffsList[2];
-            t_Special2_ADS.duration -= GameDataUtils.timeD_value;
+            t_Special2_ADS.duration -= GameDataUtils.offlineSeconds;
             GameDataUtils._AllBuffsList[2] = t_Special2_ADS;
 
             var t_Special3_SP = GameDataUtils._AllBuffsList[3];
-            t_Special3_SP.duration -= GameDataUtils.timeD_value;
+            t_Special3_SP.duration -= GameDataUtils.offlineSeconds;
             GameDataUtils._AllBuffsList[3] = t_Special3_SP;
 
             var t_TransportTruckADS = GameDataUtils._AllBuffsList[5];
-            t_TransportTruckADS.duration -= GameDataUtils.timeD_value;
+            t_TransportTruckADS.duration -= GameDataUtils.offlineSeconds;
             GameDataUtils._AllBuffsList[5] = t_TransportTruckADS;
 
-            GameDataUtils.levelUpCD -= GameDataUtils.timeD_value;
+            GameDataUtils.levelUpCD -= GameDataUtils.offlineSeconds;
 
         }
     }

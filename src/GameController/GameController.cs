@@ -88,7 +88,7 @@ public class GameController : MonoBehaviour
     /// </summary>
     private void CaculateOfflineTime()
     {
-        GameDataUtils.timeD_value = 0;
+        GameDataUtils.offlineSeconds = 0;
         string t_quit = PlayerPrefs.GetString(QuitTimeKey);
         if (string.IsNullOrEmpty(t_quit) || GameDataUtils.IsinGuidance) return;
         long t_quitTime;
@@ -97,7 +97,7 @@ public class GameController : MonoBehaviour
         if (t_away <= 0) return;
         int t_seconds = t_away > int.MaxValue ? int.MaxValue : (int)t_away;
 
-        GameDataUtils.timeD_value = t_seconds;
+        GameDataUtils.offlineSeconds = t_seconds;
         _mapRoot.ReduceAllBuffTime();
 
         int t_incomeSeconds = t_seconds > MaxOfflineSeconds ? MaxOfflineSeconds : t_seconds;

@@ -30,7 +30,7 @@ public static class GameDataUtils
     /// <summary>看广告免费升级的冷却秒数</summary>
     public static long levelUpCD = 0;
     /// <summary>离开游戏的秒数 (回到游戏时由 GameController 设置)</summary>
-    public static long timeD_value = 0;
+    public static long offlineSeconds = 0;
     public static bool removeAds = false;
     /// <summary>新手礼包已购买</summary>
     public static bool SpecitalBuy = false;
@@ -54,7 +54,7 @@ public static class GameDataUtils
     #endregion
 
     #region 配置与列表
-    public static List<string> companyUnitLst = new List<string>();
+    public static List<string> bigNumberUnits = new List<string>();
     public static List<WorldBallData> _worldBallDatas = new List<WorldBallData>();
     public static List<WorldBallData> _worldPartsDatas = new List<WorldBallData>();
     public static JsonArray LevelArray;
@@ -63,7 +63,7 @@ public static class GameDataUtils
     public static List<OptionData> _PartsOptionData = new List<OptionData>();
     public static List<CurrentPartData> _currentPartDatas = new List<CurrentPartData>();
     /// <summary>隐藏零件: 传送带</summary>
-    public static OptionData lvdaiUp;
+    public static OptionData beltData;
     /// <summary>隐藏零件: 锯齿切分点 (_mPartData 是 y)</summary>
     public static OptionData teenthClipPosData;
     /// <summary>隐藏零件: 碎块的碰撞半径</summary>
@@ -99,7 +99,7 @@ public static class GameDataUtils
     /// <summary>车的重力倍数, 由零件 Gravity 设置</summary>
     public static float GravityFoce = 1f;
     /// <summary>碎块的碰撞半径</summary>
-    public static float normalBallRadio = 0.3f;
+    public static float normalBallRadius = 0.3f;
     #endregion
 
     #region 规则
@@ -183,7 +183,7 @@ public static class GameDataUtils
         {
             sb.Append('.').Append(fraction);
         }
-        sb.Append(companyUnitLst[unit]);
+        sb.Append(bigNumberUnits[unit]);
         return sb.ToString();
     }
 

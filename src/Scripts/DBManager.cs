@@ -16,13 +16,13 @@ public class DBManager : MonoBehaviour
     public void StartLoading()
     {
         pTextureManage = PPTextureManage.getInstance();
-        StarLoading();
+        LoadAll();
     }
 
     /// <summary>
     /// 加载各种资源
     /// </summary>
-    private void StarLoading()
+    private void LoadAll()
     {
         ChooseLanguageFirst();
         LoadlanguageInfor();
@@ -73,7 +73,7 @@ public class DBManager : MonoBehaviour
     /// <summary>
     /// 检查是否存在存档数据
     /// </summary>
-    private JsonArray isOldUser(string keyword)
+    private JsonArray GetSavedArray(string keyword)
     {
         if (PlayerPrefs.GetString(keyword) != null&&!PlayerPrefs.GetString(keyword).Equals(string.Empty))
         {
@@ -86,7 +86,7 @@ public class DBManager : MonoBehaviour
     /// <summary>
     /// 检查是否存在存档数据
     /// </summary>
-    private JsonObject isOldUserJobj(string keyword)
+    private JsonObject GetSavedObject(string keyword)
     {
         if (PlayerPrefs.GetString(keyword) != null && !PlayerPrefs.GetString(keyword).Equals(string.Empty))
         {
@@ -167,21 +167,14 @@ public class DBManager : MonoBehaviour
     {
         JsonObject json = DeserializeObjectJsonObject("Configs/Language");
         LanguageInfor lanG = new LanguageInfor();
-        JsonArray array1 = json.GetJsonArray("Vehicle");
-        JsonArray array2 = json.GetJsonArray("Upgrades");
-        JsonArray array3 = json.GetJsonArray("Boosts");
-        JsonArray array4 = json.GetJsonArray("Shop");
-        JsonArray array5 = json.GetJsonArray("Settings");
-        JsonArray array6 = json.GetJsonArray("Achievements");
-        JsonArray array7 = json.GetJsonArray("unti");
         
-        lanG.VehicleInfor = Loadinfor(array1);//搭档配置表
-        lanG.Upgrades = Loadinfor(array2);//升级配置表
-        lanG.Boosts = Loadinfor(array3);//增速配置表
-        lanG.Shop = Loadinfor(array4); //商店
-        lanG.Settings = Loadinfor(array5);//设置
-        lanG.Achievements = Loadinfor(array6);//成就
-        lanG.UnitStr = Loadinfor(array7);//单位
+        lanG.VehicleInfor = Loadinfor(json.GetJsonArray("Vehicle"));//搭档配置表
+        lanG.Upgrades = Loadinfor(json.GetJsonArray("Upgrades"));//升级配置表
+        lanG.Boosts = Loadinfor(json.GetJsonArray("Boosts"));//增速配置表
+        lanG.Shop = Loadinfor(json.GetJsonArray("Shop")); //商店
+        lanG.Settings = Loadinfor(json.GetJsonArray("Settings"));//设置
+        lanG.Achievements = Loadinfor(json.GetJsonArray("Achievements"));//成就
+        lanG.UnitStr = Loadinfor(json.GetJsonArray("unti"));//单位
         
         GameDataUtils._languageInfor = lanG;
         PlayerPrefs.SetString("mLanguage", GameDataUtils.CurrentLanguage);
@@ -209,20 +202,20 @@ public class DBManager : MonoBehaviour
         for(int i = 0; i<jarr.Count; i++)
         {
             JsonObject jobj = jarr[i] as JsonObject;
-            StatisticsData tmepStaist = new StatisticsData();
-            tmepStaist.KeyName = jobj.GetString("KeyName"); ;
-            tmepStaist.KeyValue = jobj.GetString("KeyValue");
+            StatisticsData statistic = new StatisticsData();
+            statistic.KeyName = jobj.GetString("KeyName"); ;
+            statistic.KeyValue = jobj.GetString("KeyValue");
             if (jobj.ContainsKey("Type"))
             {
-                tmepStaist.keyType = jobj.GetString("Type");
+                statistic.keyType = jobj.GetString("Type");
             }
-            if (!GameDataUtils.statisticsDatas.ContainsKey(tmepStaist.KeyName))
+            if (!GameDataUtils.statisticsDatas.ContainsKey(statistic.KeyName))
             {
-                GameDataUtils.statisticsDatas.Add(tmepStaist.KeyName ,tmepStaist);
+                GameDataUtils.statisticsDatas.Add(statistic.KeyName ,statistic);
             }
             else
             {
-                Debug.LogError("----------------------- 埋点数据错误 存在同名KeyName   "+ tmepStaist.KeyName + " -------------------------");
+                Debug.LogError("----------------------- 埋点数据错误 存在同名KeyName   "+ statistic.KeyName + " -------------------------");
             }
         }
 
@@ -232,7 +225,7 @@ public class DBManager : MonoBehaviour
     /// </summary>
     private void LoadUserData()
     {
-        JsonObject jarr = this.isOldUserJobj("UserData");
+        JsonObject jarr = this.GetSavedObject("UserData");
         if (jarr != null)
         {
             GameDataUtils._currentMoney = new BigInteger(jarr.GetString("_currentMoney"),10);
@@ -337,7 +330,7 @@ public class DBManager : MonoBehaviour
             {
                 GameDataUtils.isGuidedScoreClose = 0;
             }
-            JsonObject achievementBuriedPoint = jarr.GetJsonObject("jachievement") as JsonObject;
+            JsonObject achievementBuriedPoint = jarr.GetJsonObject("jachievement");
             GameDataUtils._achievementBuriedPoint._CurshedNum = new BigInteger(achievementBuriedPoint.GetString("_CurshedNum"),10);
             GameDataUtils._achievementBuriedPoint._TapAndBreak = new BigInteger(achievementBuriedPoint.GetString("_TapAndBreak"),10);
             GameDataUtils._achievementBuriedPoint._GatherIncome = new BigInteger(achievementBuriedPoint.GetString("_GatherIncome"), 10);
@@ -421,7 +414,7 @@ public class DBManager : MonoBehaviour
         for (int i = 0; i < jarr.Count; i++)
         {
             JsonObject jobj = jarr[i] as JsonObject;
-            GameDataUtils.companyUnitLst.Add(jobj.GetString("company"));
+            GameDataUtils.bigNumberUnits.Add(jobj.GetString("company"));
         }
     }
     /// <summary>
@@ -429,7 +422,7 @@ public class DBManager : MonoBehaviour
     /// </summary>
     private void LoadLevelData()
     {
-        JsonArray jarr = isOldUser("LevelData");
+        JsonArray jarr = GetSavedArray("LevelData");
         if (jarr!=null)
         {
             GameDataUtils.LevelArray = jarr;
@@ -572,7 +565,7 @@ public class DBManager : MonoBehaviour
     /// <param name="length">数据表长度</param>
     private void LoadData(string keyWord,List<OptionData> outOptionLists,List<WorldBallData> inWorldData,int length)
     {
-        JsonArray jarr = this.isOldUser(keyWord);
+        JsonArray jarr = this.GetSavedArray(keyWord);
         if (jarr!=null)
         {
             for (int i = 0; i < jarr.Count; i++)
@@ -603,14 +596,12 @@ public class DBManager : MonoBehaviour
                 JsonObject jobj = new JsonObject();
                 OptionData tem = new OptionData();
                 WorldBallData worldData = inWorldData[i];
-                float nextx = worldData.DataMin;
-                BigInteger bi = GameDataUtils.getBigInteger((int)worldData.CostBase, worldData.index0);
                 tem._indexID = i;
                 tem._mStrID = worldData.Name;
                 tem._mlebelData = worldData.TextData;
-                tem._mPartData = nextx;
+                tem._mPartData = worldData.DataMin;
                 tem._munitStr = worldData.UnitStr;
-                tem._mlebelBtntext = bi;
+                tem._mlebelBtntext = GameDataUtils.getBigInteger((int)worldData.CostBase, worldData.index0);
                 tem._mPromotionLevel = 0;
                 tem.isNeedGery = true;
                 tem.isLock = false;
@@ -677,10 +668,10 @@ public class DBManager : MonoBehaviour
     private void LoadPartsUserdData()
     {
         this.LoadData("PartsUserdData",GameDataUtils._PartsOptionData,GameDataUtils._worldPartsDatas,10);
-        GameDataUtils.lvdaiUp = GameDataUtils._PartsOptionData[GameDataUtils._PartsOptionData.Count - 3];
+        GameDataUtils.beltData = GameDataUtils._PartsOptionData[GameDataUtils._PartsOptionData.Count - 3];
         GameDataUtils.teenthClipPosData = GameDataUtils._PartsOptionData[GameDataUtils._PartsOptionData.Count - 2];
         GameDataUtils.NormalBallColliderData = GameDataUtils._PartsOptionData[GameDataUtils._PartsOptionData.Count - 1];
-        GameDataUtils._PartsOptionData.Remove(GameDataUtils.lvdaiUp);
+        GameDataUtils._PartsOptionData.Remove(GameDataUtils.beltData);
         GameDataUtils._PartsOptionData.Remove(GameDataUtils.teenthClipPosData);
         GameDataUtils._PartsOptionData.Remove(GameDataUtils.NormalBallColliderData);
     }
@@ -882,7 +873,7 @@ public class DBManager : MonoBehaviour
     /// </summary>
     private void loadTimeBuffs()
     {
-        JsonArray TimeBufflist = this.isOldUser("TimeBuffs");
+        JsonArray TimeBufflist = this.GetSavedArray("TimeBuffs");
         GameDataUtils._AllBuffsList[0] = new BaseBuff();
         GameDataUtils._AllBuffsList[1] = new BaseBuff();
         GameDataUtils._AllBuffsList[2] = new BaseBuff();
@@ -946,7 +937,7 @@ public class DBManager : MonoBehaviour
         LoadAchievementInfor(achLifeTimeCash, "LifeTimeCash");
         LoadAchievementInfor(achTimeInApp, "TimeInApp");
         LoadAchievementInfor(achBoostTime, "BoostTime");
-        JsonArray jd = this.isOldUser("AchievementsData");
+        JsonArray jd = this.GetSavedArray("AchievementsData");
         if (jd!=null)
         {
             for (int i = 0; i < jd.Count; i++)
@@ -1079,7 +1070,7 @@ public class DBManager : MonoBehaviour
     private void SavePartsData()
     {
         JsonArray jarr = new JsonArray();
-        GameDataUtils._PartsOptionData.Add(GameDataUtils.lvdaiUp);
+        GameDataUtils._PartsOptionData.Add(GameDataUtils.beltData);
         GameDataUtils._PartsOptionData.Add(GameDataUtils.teenthClipPosData);
         GameDataUtils._PartsOptionData.Add(GameDataUtils.NormalBallColliderData);
         for (int i = 0; i < GameDataUtils._PartsOptionData.Count; i++)
@@ -1098,7 +1089,7 @@ public class DBManager : MonoBehaviour
             jobj.Add("isUpgrades", temD.IsUpgrades);
             jarr.Add(jobj);
         }
-        GameDataUtils._PartsOptionData.Remove(GameDataUtils.lvdaiUp);
+        GameDataUtils._PartsOptionData.Remove(GameDataUtils.beltData);
         GameDataUtils._PartsOptionData.Remove(GameDataUtils.teenthClipPosData);
         GameDataUtils._PartsOptionData.Remove(GameDataUtils.NormalBallColliderData);
         PlayerPrefsCustom("PartsUserdData", jarr.ToString());

@@ -77,9 +77,9 @@ namespace Game.Tests
         public NumberDataTests()
         {
             // as DBManager.LoadBigIntIndex does
-            GameDataUtils.companyUnitLst = new List<string>();
+            GameDataUtils.bigNumberUnits = new List<string>();
             foreach (JsonObject unit in DBManager.DeserializeObjectJsonArray("Configs/BigIntergaeIndex"))
-                GameDataUtils.companyUnitLst.Add(unit.GetString("company"));
+                GameDataUtils.bigNumberUnits.Add(unit.GetString("company"));
         }
 
         [Fact]

@@ -223,7 +223,7 @@ public class ProductsBall : MonoBehaviour
         if (_productsBallType == ProductsBallType.Normal)
         {
             CircleCollider2D cirCollider2D = _collider2D as CircleCollider2D;
-            cirCollider2D.radius = GameDataUtils.normalBallRadio;
+            cirCollider2D.radius = GameDataUtils.normalBallRadius;
         }
     }
 
@@ -238,7 +238,7 @@ public class ProductsBall : MonoBehaviour
         if (_productsBallType == ProductsBallType.Normal)
         {
             CircleCollider2D cirCollider2D = _collider2D as CircleCollider2D;
-            cirCollider2D.radius = GameDataUtils.normalBallRadio;
+            cirCollider2D.radius = GameDataUtils.normalBallRadius;
         }
         isHasTrigger = false;
         isRareMetals = false;
