@@ -101,7 +101,7 @@ public class MapRoot : MonoBehaviour
 
     private int _freetoUpgradeCount;
 
-    private float tempSpeed;
+    private float speedBeforeGuidance;
     public bool guidanceBallClick = true;
     public bool guidancethreePoint = false;
 
@@ -159,7 +159,7 @@ public class MapRoot : MonoBehaviour
         if (GameDataUtils.IsinGuidance)
         {
             CommonFlowEventMonitor._ins.DispatchDBEvent("GuidanceOpenVehicle");
-            tempSpeed = _motionClip.Speed;
+            speedBeforeGuidance = _motionClip.Speed;
             _mScheduler.Schedule(() =>
            {
                _motionClip.Speed = 0f;
@@ -184,7 +184,7 @@ public class MapRoot : MonoBehaviour
 
     public void OnClickProBallInGuidance()
     {
-        _motionClip.Speed = tempSpeed;
+        _motionClip.Speed = speedBeforeGuidance;
         guidanceFigerAnim.transform.position = Vector3.one * -20;
         _mScheduler.Schedule(() =>
         {
@@ -260,13 +260,13 @@ public class MapRoot : MonoBehaviour
         {
             if (_mfactoryFlowState == FactoryFlowState.ExtrusionBlock)
             {
-                _mScheduler.Schedule(LocalLoopCreateBall, 1f * 3, "LocalLoopCreateBall");
+                _mScheduler.Schedule(LocalLoopCreateBall, 3f, "LocalLoopCreateBall");
             }
 
             if (_mfactoryFlowState == FactoryFlowState.CrushBlock)
             {
-                _mScheduler.Schedule(LocalLoopCreateBall, 1f * 3, "LocalLoopCreateBall");
-                _mScheduler.Schedule(MotionClip.LoopMotionClip, 1f * 2, "LoopMotionClip");
+                _mScheduler.Schedule(LocalLoopCreateBall, 3f, "LocalLoopCreateBall");
+                _mScheduler.Schedule(MotionClip.LoopMotionClip, 2f, "LoopMotionClip");
             }
         }
     }
@@ -276,15 +276,15 @@ public class MapRoot : MonoBehaviour
     /// </summary>
     private void WaringFlowWillBeBlock()
     {
-        int temp_index = 0;
-        int temp_index2 = 0;
+        int carsAtPress = 0;
+        int chunksAtCrusher = 0;
 
         for (int i = 0; i < _poolManager.CurrentBallsInWorld0.Count; i++)
         {
             var t_p = _poolManager.CurrentBallsInWorld0[i].transform.position;
             if (t_p.y <= 10 && Vector3.Distance(_warningLines.MWarningPoint0, t_p) < 1f)
             {
-                temp_index++;
+                carsAtPress++;
             }
         }
 
@@ -293,11 +293,11 @@ public class MapRoot : MonoBehaviour
             var t_p = _poolManager.CurrentBallsInWorld1[i].transform.position;
             if (t_p.y <= 2.85f && Vector3.Distance(_warningLines.MWarningPoint1, t_p) < 0.75f)
             {
-                temp_index2++;
+                chunksAtCrusher++;
             }
         }
 
-        if (temp_index > 1)
+        if (carsAtPress > 1)
         {
             _warningLines.ShowWarningEffect(0);
             _mfactoryFlowState = FactoryFlowState.ExtrusionBlock;
@@ -307,7 +307,7 @@ public class MapRoot : MonoBehaviour
             _mfactoryFlowState = FactoryFlowState.NormalFlow;
         }
 
-        if (temp_index2 > 3)
+        if (chunksAtCrusher > 3)
         {
             _warningLines.ShowWarningEffect(1);
             _mfactoryFlowState = FactoryFlowState.CrushBlock;
@@ -599,8 +599,8 @@ public class MapRoot : MonoBehaviour
         {
             return;
         }
-        float t_index = UnityEngine.Random.Range(0, 1f);
-        if (t_index <= 0.05f)
+        float roll = UnityEngine.Random.Range(0, 1f);
+        if (roll <= 0.05f)
         {
             _freetoUpgradeCount++;
 
@@ -690,8 +690,7 @@ public class MapRoot : MonoBehaviour
     {
         for (int i = 0; i < ballist.Count; i++)
         {
-            ProductsBall t_p = ballist[i];
-            t_p.SetGravityScale();
+            ballist[i].SetGravityScale();
         }
     }
 
@@ -700,10 +699,10 @@ public class MapRoot : MonoBehaviour
     #region Parts部分
 
     //解锁Parts部件
-    private int _maxelevelIndex = 0;
+    private int _maxLevelPartCount = 0;
     public void UnLockParts()
     {
-        _maxelevelIndex = 0;
+        _maxLevelPartCount = 0;
         UpgradeExclamationEventObj.iShow = false;
         for (int i = 0; i < GameDataUtils._PartsOptionData.Count; i++)
         {
@@ -725,12 +724,12 @@ public class MapRoot : MonoBehaviour
             {
                 t_o.isMAX = true;
                 t_o.isNeedGery = true;
-                _maxelevelIndex++;
+                _maxLevelPartCount++;
             }
             GameDataUtils._PartsOptionData[i] = t_o;
         }
 
-        if (_maxelevelIndex.Equals(GameDataUtils._PartsOptionData.Count))
+        if (_maxLevelPartCount.Equals(GameDataUtils._PartsOptionData.Count))
             UpgradeExclamationEventObj.iShow = false;
         CommonFlowEventMonitor._ins.DispatchDBEvent("UpdataPatrsScrollItem");
         CommonFlowEventMonitor._ins.DispatchDBEvent("ShowUpgradesExclamation", UpgradeExclamationEventObj);
@@ -948,14 +947,14 @@ public class MapRoot : MonoBehaviour
 
     private void AccelerateAction()
     {
-        float t_index = btnCount / GameDataUtils._accelerate._MaxClick;
-        _dPlateing.SetTeethAlpha(t_index);
-        _motionClip.SetColorAlpha(t_index);
+        float boostRatio = btnCount / GameDataUtils._accelerate._MaxClick;
+        _dPlateing.SetTeethAlpha(boostRatio);
+        _motionClip.SetColorAlpha(boostRatio);
 
-        _ballsCollector.OnGlowAlphaChange(t_index);
+        _ballsCollector.OnGlowAlphaChange(boostRatio);
 
-        _motionClip.Speed = GameDataUtils._currentPartDatas[1]._mPartData + GameDataUtils._currentPartDatas[1]._mPartData * GameDataUtils._accelerate._PressLimitMultiple * t_index;
-        Time.timeScale = 1 + t_index;
+        _motionClip.Speed = GameDataUtils._currentPartDatas[1]._mPartData + GameDataUtils._currentPartDatas[1]._mPartData * GameDataUtils._accelerate._PressLimitMultiple * boostRatio;
+        Time.timeScale = 1 + boostRatio;
         if(GameDataUtils._PartsOptionData[1]._mPromotionLevel<=4)
         {
             if(btnCount.Equals((float)GameDataUtils._accelerate._MaxClick))
@@ -1072,7 +1071,7 @@ public class MapRoot : MonoBehaviour
         tempItem.Multi = 1;
         tempItem.StrID = ("StarBuff");
         tempItem.isPermanent = true;
-        DpachBuffState(4, tempItem);
+        StackBuff(4, tempItem);
     }
 
     /// <summary>
@@ -1146,37 +1145,37 @@ public class MapRoot : MonoBehaviour
         {
             tempItem.Multi = 2;
             tempItem.isPermanent = true;
-            DpachBuffState(1, tempItem);
+            StackBuff(1, tempItem);
         }
         else if (Type.Equals("BoostX3"))//AD buff
         {
             tempItem.Multi = 3;
             tempItem.isPermanent = true;
-            DpachBuffState(1, tempItem);
+            StackBuff(1, tempItem);
         }
         else if (Type.Equals("BoostX4"))//AD buff
         {
             tempItem.Multi = 4;
             tempItem.isPermanent = true;
-            DpachBuffState(1, tempItem);
+            StackBuff(1, tempItem);
         }
         else if (Type.Equals("CashX4"))//AD buff
         {
             tempItem.Multi = 4;
             tempItem.isPermanent = true;
-            DpachBuffState(1, tempItem);
+            StackBuff(1, tempItem);
         }
         else if (Type.Equals("CashX8"))//AD buff
         {
             tempItem.Multi = 8;
             tempItem.isPermanent = true;
-            DpachBuffState(1, tempItem);
+            StackBuff(1, tempItem);
         }
         else if (Type.Equals("CashX16"))//AD buff
         {
             tempItem.Multi = 16;
             tempItem.isPermanent = true;
-            DpachBuffState(1, tempItem);
+            StackBuff(1, tempItem);
         }
 
         if (Type.Equals("SpOutPut"))//SP buff
@@ -1205,10 +1204,10 @@ public class MapRoot : MonoBehaviour
         LoopCheckBuffState3();
     }
 
-    private void DpachBuffState(int buffindex, BaseBuff _Earningbuff)
+    private void StackBuff(int buffindex, BaseBuff buff)
     {
-        _Earningbuff.Multi += GameDataUtils._AllBuffsList[buffindex].Multi;
-        GameDataUtils._AllBuffsList[buffindex] = _Earningbuff;
+        buff.Multi += GameDataUtils._AllBuffsList[buffindex].Multi;
+        GameDataUtils._AllBuffsList[buffindex] = buff;
     }
     /// <summary>
     /// 展示广告buff状态
@@ -1507,18 +1506,18 @@ public class MapRoot : MonoBehaviour
     #region 随机运球+自定义体力+自定义运送小车
     [SerializeField]
     private float _currentEventSPApper = 0f; //计时器
-    private int appearTime = 0;//记录次数生成的次数
+    private int appearCount = 0;//记录次数生成的次数
     private void LoopRandomEventSPApper()
     {
         if (!GameDataUtils.IsinGuidance)
         {
-            if (_currentEventSPApper >= GameDataUtils._randomContentSP.StartTime + GameDataUtils._randomContentSP.StartTimeMult * appearTime && GameDataUtils._AllBuffsList[3].duration <= 0)
+            if (_currentEventSPApper >= GameDataUtils._randomContentSP.StartTime + GameDataUtils._randomContentSP.StartTimeMult * appearCount && GameDataUtils._AllBuffsList[3].duration <= 0)
             {
                 if (SDKSupervisorDemo._ins.HasVideoADS)
                 {
                     CEventMonitor<CEventObj>.DisPatchEvent("AppearSpBUff");
                 }
-                appearTime++;
+                appearCount++;
             }
 
             _currentEventSPApper += 1;
@@ -1565,7 +1564,7 @@ public class MapRoot : MonoBehaviour
 
     #region Achievement
 
-    public int _totalAchGemMatch;
+    public int _totalAchievementGems;
     public void LoopCheckAchievementState()
     {
         CheckAchievementState();
@@ -1578,7 +1577,7 @@ public class MapRoot : MonoBehaviour
     public void CheckAchievementState()
     {
         AchievemrntEventObj.iShow = false;
-        _totalAchGemMatch = 0;
+        _totalAchievementGems = 0;
         for (int i = 0; i < GameDataUtils._currentAchievementsDatas.Count; i++)
         {
             CurrentAchievementData t_c = GameDataUtils._currentAchievementsDatas[i];
@@ -1655,37 +1654,37 @@ public class MapRoot : MonoBehaviour
             case "Curshed"://踩碎球的累加数量
                 if (GameDataUtils._achievementBuriedPoint._CurshedNum >= _currentData._targetNum)
                 {
-                    _totalAchGemMatch += _WorldData.ReworldNum[_currentData._mLevel];
+                    _totalAchievementGems += _WorldData.ReworldNum[_currentData._mLevel];
                 }
                 break;
             case "TapAndBreak"://点击破坏加速的累加数量
                 if (GameDataUtils._achievementBuriedPoint._TapAndBreak >= _currentData._targetNum)
                 {
-                    _totalAchGemMatch += _WorldData.ReworldNum[_currentData._mLevel];
+                    _totalAchievementGems += _WorldData.ReworldNum[_currentData._mLevel];
                 }
                 break;
             case "GatherIncome"://成就总收益
                 if (GameDataUtils._achievementBuriedPoint._GatherIncome >= _currentData._targetNum)
                 {
-                    _totalAchGemMatch += _WorldData.ReworldNum[_currentData._mLevel];
+                    _totalAchievementGems += _WorldData.ReworldNum[_currentData._mLevel];
                 }
                 break;
             case "LifeTimeCash"://相对历史收获金额的积累
                 if (GameDataUtils._achievementBuriedPoint._LifeTimeCash >= _currentData._targetNum * 1000)
                 {
-                    _totalAchGemMatch += _WorldData.ReworldNum[_currentData._mLevel];
+                    _totalAchievementGems += _WorldData.ReworldNum[_currentData._mLevel];
                 }
                 break;
             case "TimeInApp"://相对游戏运营时长积累
                 if (GameDataUtils._achievementBuriedPoint._TimeInApp >= _currentData._targetNum)
                 {
-                    _totalAchGemMatch += _WorldData.ReworldNum[_currentData._mLevel];
+                    _totalAchievementGems += _WorldData.ReworldNum[_currentData._mLevel];
                 }
                 break;
             case "BoostTime"://相对玩家乘1000的总计时长积累
                 if (GameDataUtils._achievementBuriedPoint._BoostTime >= _currentData._targetNum)
                 {
-                    _totalAchGemMatch += _WorldData.ReworldNum[_currentData._mLevel];
+                    _totalAchievementGems += _WorldData.ReworldNum[_currentData._mLevel];
                 }
                 break;
         }
@@ -1700,29 +1699,29 @@ public class MapRoot : MonoBehaviour
         {
             CurrentAchievementData t_c = GameDataUtils._currentAchievementsDatas[i];
             AchievementOptionData t_o = GameDataUtils._achievementsData[i];
-            BigInteger t_currentFORvalue = 0;
+            BigInteger progress = 0;
             switch (t_c._StrID)
             {
                 case "Curshed":
-                    t_currentFORvalue = GameDataUtils._achievementBuriedPoint._CurshedNum;
+                    progress = GameDataUtils._achievementBuriedPoint._CurshedNum;
                     break;
                 case "TapAndBreak":
-                    t_currentFORvalue = GameDataUtils._achievementBuriedPoint._TapAndBreak;
+                    progress = GameDataUtils._achievementBuriedPoint._TapAndBreak;
                     break;
                 case "GatherIncome":
-                    t_currentFORvalue = GameDataUtils._achievementBuriedPoint._GatherIncome;
+                    progress = GameDataUtils._achievementBuriedPoint._GatherIncome;
                     break;
                 case "LifeTimeCash":
-                    t_currentFORvalue = GameDataUtils._achievementBuriedPoint._LifeTimeCash;
+                    progress = GameDataUtils._achievementBuriedPoint._LifeTimeCash;
                     break;
                 case "TimeInApp":
-                    t_currentFORvalue = GameDataUtils._achievementBuriedPoint._TimeInApp;
+                    progress = GameDataUtils._achievementBuriedPoint._TimeInApp;
                     break;
                 case "BoostTime":
-                    t_currentFORvalue = GameDataUtils._achievementBuriedPoint._BoostTime;
+                    progress = GameDataUtils._achievementBuriedPoint._BoostTime;
                     break;
             }
-            if (!t_o.isMAX && t_currentFORvalue >= t_c._targetNum)
+            if (!t_o.isMAX && progress >= t_c._targetNum)
             {
                 t_c._mLevel += 1;
                 WorldAchievementsData t_w = GameDataUtils._worldAchievementsDatas[t_c._StrID];
@@ -1746,10 +1745,10 @@ public class MapRoot : MonoBehaviour
             }
         }
 
-        _totalAchGemMatch *= 2;
-        GameDataUtils._currentDiamond += _totalAchGemMatch;
+        _totalAchievementGems *= 2;
+        GameDataUtils._currentDiamond += _totalAchievementGems;
 
-        _totalAchGemMatch = 0;
+        _totalAchievementGems = 0;
         AchievemrntEventObj.GatherTypeAnim = 1;
         CommonFlowEventMonitor._ins.DispatchDBEvent("ShowCoinAnimation", AchievemrntEventObj);
         GameController._instance._mapRoot.CheckAchievementState();

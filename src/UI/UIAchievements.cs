@@ -41,7 +41,7 @@ public class UIAchievements : BaseView
     /// </summary>
     void RefreshCollectAll()
     {
-        int gems = GameController._instance._mapRoot._totalAchGemMatch;
+        int gems = GameController._instance._mapRoot._totalAchievementGems;
         _titleText.text = GameDataUtils.GetUnitLanguageStr("Achievements");
         _collectAllText.text = GameDataUtils.GetUnitLanguageStr("Gather") + " X2";
         _collectAllGemText.text = "X" + gems * 2;
@@ -65,7 +65,7 @@ public class UIAchievements : BaseView
 
     void OnCollectAllBtn()
     {
-        if (_isClick || GameController._instance._mapRoot._totalAchGemMatch <= 0)
+        if (_isClick || GameController._instance._mapRoot._totalAchievementGems <= 0)
         {
             return;
         }
