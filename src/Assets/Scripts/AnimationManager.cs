@@ -7,11 +7,11 @@ public class AnimationManager : MonoBehaviour
     public Animation _animation;
 
     public Callback _callback;
-    public Callback _callCoinback1;
-    public Callback _callCoinback2;
-    public Callback _callCoinback3;
-    public Callback _callCoinback4;
-    public Callback _callCoinback5;
+    public Callback _coinCallback1;
+    public Callback _coinCallback2;
+    public Callback _coinCallback3;
+    public Callback _coinCallback4;
+    public Callback _coinCallback5;
     void AnimationCallBack()
     {
         if (_callback != null)
@@ -22,37 +22,37 @@ public class AnimationManager : MonoBehaviour
 
     void AnimationCoinCallBack1()
     {
-        if (_callCoinback1 != null)
+        if (_coinCallback1 != null)
         {
-            _callCoinback1();
+            _coinCallback1();
         }
     }
     void AnimationCoinCallBack2()
     {
-        if (_callCoinback2 != null)
+        if (_coinCallback2 != null)
         {
-            _callCoinback2();
+            _coinCallback2();
         }
     }
     void AnimationCoinCallBack3()
     {
-        if (_callCoinback3 != null)
+        if (_coinCallback3 != null)
         {
-            _callCoinback3();
+            _coinCallback3();
         }
     }
     void AnimationCoinCallBack4()
     {
-        if (_callCoinback4 != null)
+        if (_coinCallback4 != null)
         {
-            _callCoinback4();
+            _coinCallback4();
         }
     }
     void AnimationCoinCallBack5()
     {
-        if (_callCoinback5 != null)
+        if (_coinCallback5 != null)
         {
-            _callCoinback5();
+            _coinCallback5();
         }
     }
 }

@@ -29,14 +29,14 @@ public class DPlateing : MonoBehaviour {
    
     public void OnEditorBtnClick()
     {
-        addsawPlate(sawPlate0);
-        addsawPlate(sawPlate1);
+        SetupSawPlate(sawPlate0);
+        SetupSawPlate(sawPlate1);
         GameDataUtils.LoopCreateBallTime = LoopCreateBallTime;
     }
     public void OnSetingDPlateing()
     {
-        addsawPlate(sawPlate0);
-        addsawPlate(sawPlate1);
+        SetupSawPlate(sawPlate0);
+        SetupSawPlate(sawPlate1);
 
         if (!GameController._instance._mapRoot.ForbiddenUpdateBuffInfo())
         {
@@ -45,11 +45,11 @@ public class DPlateing : MonoBehaviour {
         }
        
     }
-    private  void addsawPlate(SawPlate saw)
+    private  void SetupSawPlate(SawPlate saw)
     {
         Radio = 1.64f;
         saw.radio = Radio;
-        saw.OnSawPlateRadioChange();
+        saw.OnSawPlateRadiusChange();
         SpeedChange(saw);
         Vector3 tempVec = Vector3.right * 1.1f;
         saw.transform.localPosition = saw.isRight ? -tempVec : tempVec;

@@ -16,16 +16,16 @@ public class DropCameraScroll : UIBehaviour
     //最小值
     private float NormalTop = 1.75f;
 
-    private Vector3 _caneraVec = new Vector3(0f, 1.75f, -10);
+    private Vector3 _cameraPos = new Vector3(0f, 1.75f, -10);
     //右侧第一个位置
     private int _endPos = 12290;
 
     private float tempMax = 0;
     private float tempMin = 0;
 
-    float D_value = 0;
+    float _scrollLength = 0;
     //top改变量
-    float D_value_top = 0;
+    float _cameraTravel = 0;
 
     private bool openLerpPos = false;
     private Vector2 EndVec;
@@ -38,15 +38,14 @@ public class DropCameraScroll : UIBehaviour
         tempMax = Screen.height;
 
         tempMin = 13876;
-        D_value = tempMin;
-        D_value_top = MaxTop - NormalTop;
-        scrollRect.content.anchoredPosition = new Vector2(scrollRect.content.anchoredPosition.x, 0.98f * D_value);
+        _scrollLength = tempMin;
+        _cameraTravel = MaxTop - NormalTop;
+        scrollRect.content.anchoredPosition = new Vector2(scrollRect.content.anchoredPosition.x, 0.98f * _scrollLength);
 
-        float _curPercent = scrollRect.content.anchoredPosition.y / D_value;
+        float _curPercent = scrollRect.content.anchoredPosition.y / _scrollLength;
 
-        float _current_td = D_value_top * _curPercent;
-        _caneraVec.y = (D_value_top - _current_td * _curPercent) + NormalTop;
-        Camera.main.transform.position = _caneraVec;
+        _cameraPos.y = (_cameraTravel - _cameraTravel * _curPercent * _curPercent) + NormalTop;
+        Camera.main.transform.position = _cameraPos;
     }
 
     public ScrollRect _scrollRect
@@ -59,10 +58,9 @@ public class DropCameraScroll : UIBehaviour
     //主动滑动中
     private void OnScrolled(Vector2 pos)
     {
-        float _curPercent = scrollRect.content.anchoredPosition.y / D_value;
-        float _current_td = D_value_top * _curPercent;
-        _caneraVec.y = (D_value_top - _current_td * _curPercent) + NormalTop;
-        Camera.main.transform.position = _caneraVec;
+        float _curPercent = scrollRect.content.anchoredPosition.y / _scrollLength;
+        _cameraPos.y = (_cameraTravel - _cameraTravel * _curPercent * _curPercent) + NormalTop;
+        Camera.main.transform.position = _cameraPos;
 
     }
 

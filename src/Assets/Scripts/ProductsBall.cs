@@ -34,7 +34,7 @@ public class ProductsBall : MonoBehaviour
 
     Collider2D _collider2D;
     SpriteRenderer _msprite;
-    Vector3 TempVec;
+    Vector3 _divisionPos;
 
     MapRoot _mapRoot;
     Transform clipTrans;
@@ -53,7 +53,7 @@ public class ProductsBall : MonoBehaviour
     [HideInInspector]
     public int _mIndexID;
 
-    private bool AddFoce;
+    private bool _forceAdded;
 
     void Awake()
     {
@@ -76,7 +76,7 @@ public class ProductsBall : MonoBehaviour
 
             if (transform.position.y >= 10) return;
 
-            if (transform.position.y <= -5) { isBallFallOut(); return; } // 接起的球掉落下 重置坐标状态
+            if (transform.position.y <= -5) { OnBallFallOut(); return; } // 接起的球掉落下 重置坐标状态
 
             if (_productsBallType == ProductsBallType.Big)
             {
@@ -140,18 +140,18 @@ public class ProductsBall : MonoBehaviour
             {
                 if(transform.position.y > _mapRoot.GetMotionClipPos().y)
                 {
-                    if (AddFoce) return;
-                    AddFoce = true;
+                    if (_forceAdded) return;
+                    _forceAdded = true;
 
-                    float JourneyNum = 1000.0f;
+                    float pushForce = 1000.0f;
                     if (transform.position.x <= -2.6f)
-                        _rig.AddForce(Vector3.right * JourneyNum);
+                        _rig.AddForce(Vector3.right * pushForce);
                     else if (transform.position.x >= 2.6f)
-                        _rig.AddForce(-Vector3.right * JourneyNum);
+                        _rig.AddForce(-Vector3.right * pushForce);
 
                     GameController._instance.mLogicScheduler.Schedule(() => 
                     {
-                        AddFoce = false;
+                        _forceAdded = false;
                     }, 5.0f);
                 }
             }
@@ -178,7 +178,7 @@ public class ProductsBall : MonoBehaviour
         }
     }
 
-    public void SetDataAndSprite(CurrentBallData _data, int detalIndex = 0)
+    public void SetDataAndSprite(CurrentBallData _data, int pieceIndex = 0)
     {
         _mCurrentBallData = _data;
         _mIndexID = _data._indexID;
@@ -188,9 +188,9 @@ public class ProductsBall : MonoBehaviour
         }
         else if (_productsBallType == ProductsBallType.Normal)
         {
-            if (detalIndex == 0) _msprite.sprite = _data._msprite0;
-            else if (detalIndex == 1) _msprite.sprite = _data._msprite1;
-            else if (detalIndex == 2) _msprite.sprite = _data._msprite2;
+            if (pieceIndex == 0) _msprite.sprite = _data._msprite0;
+            else if (pieceIndex == 1) _msprite.sprite = _data._msprite1;
+            else if (pieceIndex == 2) _msprite.sprite = _data._msprite2;
 
             ActualizeRandomSPBuff();
         }
@@ -204,8 +204,7 @@ public class ProductsBall : MonoBehaviour
     {
         if (GameDataUtils._AllBuffsList[3].duration > 0 && GameDataUtils._AllBuffsList[3].StrID.Equals("RareMetals"))
         {
-            float rar = Random.Range(0, 1f);
-            if (rar <= 0.5f)
+            if (Random.Range(0, 1f) <= 0.5f)
             {
                 _msprite.sprite = null;
                 Effects.gameObject.SetActive(true);
@@ -369,7 +368,7 @@ public class ProductsBall : MonoBehaviour
     }
 
     // 气球掉落
-    private void isBallFallOut()
+    private void OnBallFallOut()
     {
         _isRecycled = false;
         PoolManager._ins.EnQueueProductToPool(_productsBallType, this);
@@ -379,29 +378,29 @@ public class ProductsBall : MonoBehaviour
     private void OnDivision()
     {
         _isRecycled = false;
-        TempVec = transform.position;
+        _divisionPos = transform.position;
 
         if (this._productsBallType == ProductsBallType.Big)
         {
-            ProductsBall bb0 = PoolManager._ins.DequeueProductForPool(ProductsBallType.Normal, TempVec, true);
-            bb0.SetDataAndSprite(_mCurrentBallData, 0);
+            ProductsBall normal0 = PoolManager._ins.DequeueProductForPool(ProductsBallType.Normal, _divisionPos, true);
+            normal0.SetDataAndSprite(_mCurrentBallData, 0);
 
-            ProductsBall bb1 = PoolManager._ins.DequeueProductForPool(ProductsBallType.Normal, TempVec, true);
-            bb1.SetDataAndSprite(_mCurrentBallData, 1);
+            ProductsBall normal1 = PoolManager._ins.DequeueProductForPool(ProductsBallType.Normal, _divisionPos, true);
+            normal1.SetDataAndSprite(_mCurrentBallData, 1);
 
-            ProductsBall bb2 = PoolManager._ins.DequeueProductForPool(ProductsBallType.Normal, TempVec, true);
-            bb2.SetDataAndSprite(_mCurrentBallData, 2);
+            ProductsBall normal2 = PoolManager._ins.DequeueProductForPool(ProductsBallType.Normal, _divisionPos, true);
+            normal2.SetDataAndSprite(_mCurrentBallData, 2);
         }
         else if (_productsBallType == ProductsBallType.Normal)
         {
-            ProductsBall bbn0 = PoolManager._ins.DequeueProductForPool(ProductsBallType.Smaller, TempVec, true);
-            bbn0.SetDataAndSpriteSm(_mCurrentBallData, isRareMetals);
+            ProductsBall small0 = PoolManager._ins.DequeueProductForPool(ProductsBallType.Smaller, _divisionPos, true);
+            small0.SetDataAndSpriteSm(_mCurrentBallData, isRareMetals);
             
-            ProductsBall bbn1 = PoolManager._ins.DequeueProductForPool(ProductsBallType.Smaller, TempVec, true);
-            bbn1.SetDataAndSpriteSm(_mCurrentBallData, isRareMetals);
+            ProductsBall small1 = PoolManager._ins.DequeueProductForPool(ProductsBallType.Smaller, _divisionPos, true);
+            small1.SetDataAndSpriteSm(_mCurrentBallData, isRareMetals);
 
-            ProductsBall bbn2 = PoolManager._ins.DequeueProductForPool(ProductsBallType.Smaller, TempVec, true);
-            bbn2.SetDataAndSpriteSm(_mCurrentBallData, isRareMetals);
+            ProductsBall small2 = PoolManager._ins.DequeueProductForPool(ProductsBallType.Smaller, _divisionPos, true);
+            small2.SetDataAndSpriteSm(_mCurrentBallData, isRareMetals);
         }
 
         // 球池回收利用
@@ -441,7 +440,7 @@ public class ProductsBall : MonoBehaviour
             if (transform.position.y <= -2.3f)
             {
                 float t = _mapRoot.DPlateing.Speed / 0.15f * 0.12f;
-                _rig.velocity = (float)_mapRoot.GarbgeDir * Vector2.right * 60f * t + Vector2.down * (1.2f+t);
+                _rig.velocity = _mapRoot.GarbgeDir * Vector2.right * 60f * t + Vector2.down * (1.2f+t);
                 _rig.gravityScale = 0;
             }
 

@@ -54,7 +54,7 @@ public class ProjectSpecific : MonoBehaviour
         int allWeight = 0;
         int currentWeight = 0;
         int rand = 0;
-        int timeVal = 0;
+        int eventNumber = 0;
         tempRandStrID.Clear();
 
         // 是否有8倍金钱buff
@@ -87,19 +87,19 @@ public class ProjectSpecific : MonoBehaviour
                 switch (tempRandStrID[i])
                 {
                     case "4Multi":
-                        timeVal = 2;
+                        eventNumber = 2;
                         randomContentText = GetRandomtex("4Multi");
-                        SDKSupervisorDemo.GADesignEvent("RandomEvent" + timeVal + "_Appear");
+                        SDKSupervisorDemo.GADesignEvent("RandomEvent" + eventNumber + "_Appear");
                         return randomContentText;
                     case "8Multi":
-                        timeVal = 4;
+                        eventNumber = 4;
                         randomContentText = GetRandomtex("8Multi");
-                        SDKSupervisorDemo.GADesignEvent("RandomEvent" + timeVal + "_Appear");
+                        SDKSupervisorDemo.GADesignEvent("RandomEvent" + eventNumber + "_Appear");
                         return randomContentText;
                     case "FreeMoney":
-                        timeVal = 3;
+                        eventNumber = 3;
                         randomContentText = GetRandomtex("FreeMoney");
-                        SDKSupervisorDemo.GADesignEvent("RandomEvent" + timeVal + "_Appear");
+                        SDKSupervisorDemo.GADesignEvent("RandomEvent" + eventNumber + "_Appear");
                         return randomContentText;
                 }
             }

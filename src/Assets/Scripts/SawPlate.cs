@@ -59,7 +59,7 @@ public class SawPlate : MonoBehaviour
 
     }
 
-    public void OnSawPlateRadioChange()
+    public void OnSawPlateRadiusChange()
     {
         _totalJourney = 2 * MPI * radio;
     }

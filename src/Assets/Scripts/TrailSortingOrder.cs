@@ -4,15 +4,15 @@ using UnityEngine;
 public class TrailSortingOrder : MonoBehaviour
 {
     /// <summary>
-    /// TrailRander组件
+    /// TrailRenderer组件
     /// </summary>
-    public TrailRenderer m_TrailRanderer;
+    public TrailRenderer m_TrailRenderer;
 
     //层级【顺序在层中】
     public int m_SortingOrder;
 
     private void Start()
     {
-        m_TrailRanderer.sortingOrder = m_SortingOrder;
+        m_TrailRenderer.sortingOrder = m_SortingOrder;
     }
 }

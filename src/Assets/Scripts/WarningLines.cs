@@ -31,9 +31,9 @@ public class WarningLines : MonoBehaviour
         }
     }
 
-    private HCTweenSpriteAlpha _mspriteRenderer0;
+    private HCTweenSpriteAlpha _lineAlphaTween0;
 
-    private HCTweenSpriteAlpha _mspriteRenderer1;
+    private HCTweenSpriteAlpha _lineAlphaTween1;
 
     private void Awake()
     {
@@ -43,14 +43,14 @@ public class WarningLines : MonoBehaviour
         MWarningPoint0 = _mWarningLine0.Find("CheckPoint").position;
         _mWarningPoint1 = _mWarningLine1.Find("CheckPoint").position;
 
-        _mspriteRenderer0 = transform.Find("SpriteUp").GetComponent<HCTweenSpriteAlpha>();
-        _mspriteRenderer1 = transform.Find("SpriteDown").GetComponent<HCTweenSpriteAlpha>();
+        _lineAlphaTween0 = transform.Find("SpriteUp").GetComponent<HCTweenSpriteAlpha>();
+        _lineAlphaTween1 = transform.Find("SpriteDown").GetComponent<HCTweenSpriteAlpha>();
     }
 
     public void ShowWarningEffect(int index)
     {
-        if (index == 0) _mspriteRenderer0.PlayForward();
-        else _mspriteRenderer1.PlayForward();
+        if (index == 0) _lineAlphaTween0.PlayForward();
+        else _lineAlphaTween1.PlayForward();
 
         HideWarningEffect(index, 2.0f);
     }
@@ -61,14 +61,14 @@ public class WarningLines : MonoBehaviour
         {
             GameController._instance.mLogicScheduler.Schedule(() =>
             {
-                _mspriteRenderer0.PlayReverse();
+                _lineAlphaTween0.PlayReverse();
             }, duration, "HideWarningEffect0");
         }
         else
         {
             GameController._instance.mLogicScheduler.Schedule(() =>
             {
-                _mspriteRenderer1.PlayReverse();
+                _lineAlphaTween1.PlayReverse();
             }, duration, "HideWarningEffect1");
         }
     }

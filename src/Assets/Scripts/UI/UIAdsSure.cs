@@ -15,7 +15,7 @@ public class UIAdsSure : BaseView
         {
                 Gather = transform.Find("Panel_Gather/Button_Gather").GetComponent<Button>();
                 Close = transform.Find("Panel_Gather/CloseButton/Image").GetComponent<Button>();
-                Close.onClick.AddListener(ClosePlane);
+                Close.onClick.AddListener(ClosePanel);
                 Gather.onClick.AddListener(SureWatchAds);
                 _tex = transform.Find("Panel_Gather/Text").GetComponent<Text>();
                 _btnTex = transform.Find("Panel_Gather/Button_Gather/com/Text").GetComponent<Text>();
@@ -30,12 +30,12 @@ public class UIAdsSure : BaseView
 
         void SureWatchAds()
         {
-                ClosePlane();
+                ClosePanel();
                 if (_cb != null)
                         _cb();
         }
 
-        void ClosePlane()
+        void ClosePanel()
         {
                 PanelManager.instance.CloseCurrentPanel();
         }

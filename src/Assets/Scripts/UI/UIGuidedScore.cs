@@ -30,7 +30,7 @@ public class UIGuidedScore : BaseView
     List<EventTrigger> _trigglers = new List<EventTrigger> ();
     List<Image> starsImages = new List<Image>();
 
-    RectTransform shouzhi;
+    RectTransform fingerGuide;
     RectTransform sendtext;
 
     private Text _lebel;
@@ -42,7 +42,7 @@ public class UIGuidedScore : BaseView
     private Text _sendLebal;
     private Text _sendBtntex;
     private Text _sendSuggestTex;
-    private Text _scoresPlaneTex;
+    private Text _scoresPanelTex;
     public UIGuidedScore ()
     {
 
@@ -74,7 +74,7 @@ public class UIGuidedScore : BaseView
         _star4less = transform.Find("Panel_Scores/Star4lest");
         _star4More = transform.Find("Panel_Scores/Star4More");
         _panelSend = transform.Find("Panel_Send");
-        shouzhi = transform.Find("shouzhi").GetComponent<RectTransform>();
+        fingerGuide = transform.Find("shouzhi").GetComponent<RectTransform>();
         sendtext = transform.Find("Panel_Scores/Text").GetComponent<RectTransform>();
         for (int index = 0; index < 5; index++)
         {
@@ -98,11 +98,11 @@ public class UIGuidedScore : BaseView
         button1BG = transform.Find("Panel_Scores/ButtonBG/Image (1)").gameObject;
         button2BG = transform.Find("Panel_Scores/ButtonBG/Image (2)").gameObject;
         sendButtonBG= transform.Find("Panel_Send/ButtonBG").gameObject;
-        _btnClose.onClick.AddListener(closePlane);
+        _btnClose.onClick.AddListener(closePanel);
         _btn4moreGoogle.onClick.AddListener(moreGoogle);
         _btn4lessSuggest.onClick.AddListener(lessSuggest);
-        _btn4moreNext.onClick.AddListener(closeNextPlane);
-        _btn4lessNext.onClick.AddListener(closeNextPlane);
+        _btn4moreNext.onClick.AddListener(closeNextPanel);
+        _btn4lessNext.onClick.AddListener(closeNextPanel);
         _btnSend.onClick.AddListener(OnSend);
 
         _lebel = transform.Find("Title").GetComponent<Text>();
@@ -114,7 +114,7 @@ public class UIGuidedScore : BaseView
         _sendLebal= transform.Find("Panel_Send/Text").GetComponent<Text>();
         _sendBtntex= transform.Find("Panel_Send/Button_Send/com/Text").GetComponent<Text>();
         _sendSuggestTex= transform.Find("Panel_Send/ImageBg/InputField/Placeholder").GetComponent<Text>();
-        _scoresPlaneTex= transform.Find("Panel_Scores/Text").GetComponent<Text>();
+        _scoresPanelTex= transform.Find("Panel_Scores/Text").GetComponent<Text>();
     }
 
     public void OnShow (bool isOnSetting = false)
@@ -128,7 +128,7 @@ public class UIGuidedScore : BaseView
         _sendLebal.text = GameDataUtils.GetUnitLanguageStr("UIGuidedScore_0");
         _sendBtntex.text = GameDataUtils.GetUnitLanguageStr("Send");
         _sendSuggestTex.text = GameDataUtils.GetUnitLanguageStr("UIGuidedScore_2");
-        _scoresPlaneTex.text = GameDataUtils.GetUnitLanguageStr("UIGuidedScore_0");
+        _scoresPanelTex.text = GameDataUtils.GetUnitLanguageStr("UIGuidedScore_0");
         _isOnSetting = isOnSetting;
         if (!_isOnSetting)
             SDKSupervisorDemo.GADesignEvent("Judge_Appear");
@@ -149,8 +149,8 @@ public class UIGuidedScore : BaseView
         _star4More.gameObject.SetActive(false);
         _panelSend.gameObject.SetActive(false);
         sendtext.gameObject.SetActive(true);
-        shouzhi.anchoredPosition = new Vector2(298.3f, 10.7f);
-        shouzhi.gameObject.SetActive(true);
+        fingerGuide.anchoredPosition = new Vector2(298.3f, 10.7f);
+        fingerGuide.gameObject.SetActive(true);
     }
 
     void OnSend ()
@@ -170,7 +170,7 @@ public class UIGuidedScore : BaseView
         _star4less.gameObject.SetActive(false);
         _star4More.gameObject.SetActive(false);
         _panelSend.gameObject.SetActive(true);
-        shouzhi.gameObject.SetActive(false);
+        fingerGuide.gameObject.SetActive(false);
     }
     void moreGoogle ()
     {
@@ -185,7 +185,7 @@ public class UIGuidedScore : BaseView
 
         RestSetOnly();
     }
-    void closePlane ()
+    void closePanel ()
     {
         _btnCloseAnim.Play();
         if (!_isOnSetting)
@@ -195,7 +195,7 @@ public class UIGuidedScore : BaseView
         }
         RestSetOnly();
     }
-    void closeNextPlane ()
+    void closeNextPanel ()
     {
         (_star4less.gameObject.activeSelf ? _btn4lessNextAnim : _btn4moreNextAnim).Play();
         if (!_isOnSetting)
@@ -208,13 +208,13 @@ public class UIGuidedScore : BaseView
 
     void RestSetOnly()
     {
-        Action cc = () =>
+        Action clearShowingFlag = () =>
         {
             GameDataUtils.isShowGuidedScore = false;
         };
 
         PanelManager.instance.CloseCurrentPanelWithAnim();
-        GameController._instance.mLogicScheduler.Schedule(cc, 0.5f, string.Empty);
+        GameController._instance.mLogicScheduler.Schedule(clearShowingFlag, 0.5f, string.Empty);
     }
     void Start ()
     {
@@ -250,7 +250,7 @@ public class UIGuidedScore : BaseView
                 starsImages[i].gameObject.SetActive(false);
         }
         sendtext.gameObject.SetActive(false);
-        shouzhi.anchoredPosition = new Vector2(196, -282);
+        fingerGuide.anchoredPosition = new Vector2(196, -282);
         if (index.Equals(4))
         {
             for (int i = 0; i < _trigglers.Count; i++)

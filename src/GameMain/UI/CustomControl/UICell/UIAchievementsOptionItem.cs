@@ -25,7 +25,7 @@ public class UIAchievementsOptionItem : BaseCell<AchievementOptionData>
     private Image _doubleBtnImage2;
     private Image PanelDiamondImage;
     private Image _GrowImgae;
-    private int aplaceID;
+    private int achieveEventNo;
 
     private String _strGather; //收集
     private String _strLoading;//加载中
@@ -78,39 +78,39 @@ public class UIAchievementsOptionItem : BaseCell<AchievementOptionData>
     {
         _CurrentItem = item;
         _mainTitle.text = GameDataUtils._languageInfor.Achievements[item._StrID];
-        BigInteger _num = 0;
+        BigInteger _target = 0;
         BigInteger _buriedPoint = 0;
         
-        _num = new BigInteger(item._targetNum, 10);
+        _target = new BigInteger(item._targetNum, 10);
         switch (item._StrID)
         {
             case "Curshed":
-                aplaceID = 1;
+                achieveEventNo = 1;
                 _buriedPoint = GameDataUtils._achievementBuriedPoint._CurshedNum;
                 break;
             case "TapAndBreak":
-                aplaceID = 2;
+                achieveEventNo = 2;
                 _buriedPoint = GameDataUtils._achievementBuriedPoint._TapAndBreak;
                 break;
             case "GatherIncome":
-                aplaceID = 3;
+                achieveEventNo = 3;
                 _buriedPoint = GameDataUtils._achievementBuriedPoint._GatherIncome;
                 break;
             case "LifeTimeCash":
-                aplaceID = 4;
+                achieveEventNo = 4;
                 _buriedPoint = GameDataUtils._achievementBuriedPoint._LifeTimeCash;
                 break;
             case "TimeInApp":
-                aplaceID = 5;
+                achieveEventNo = 5;
                 _buriedPoint = GameDataUtils._achievementBuriedPoint._TimeInApp;
                 break;
             case "BoostTime":
-                aplaceID = 6;
+                achieveEventNo = 6;
                 _buriedPoint = GameDataUtils._achievementBuriedPoint._BoostTime;
                 break;
         }
 
-        _num *= 1000;
+        _target *= 1000;
 
         if (!item._StrID.Equals("LifeTimeCash"))
         {
@@ -119,13 +119,13 @@ public class UIAchievementsOptionItem : BaseCell<AchievementOptionData>
         if (item._StrID.Equals("LifeTimeCash"))
         {
             _textAchieve.text = "$" + GameDataUtils.getUnitOnePointString(_buriedPoint, 1) + "/$" +
-                                GameDataUtils.getUnitOnePointString(_num,1);
+                                GameDataUtils.getUnitOnePointString(_target,1);
         }
         else
         {
             _textAchieve.text =
                 GameDataUtils.getUnitOnePointString(_buriedPoint) + "/" +
-                GameDataUtils.getUnitOnePointString(_num);
+                GameDataUtils.getUnitOnePointString(_target);
         }
             
         _textAchieve.text += " " + item._unitStr;
@@ -148,7 +148,7 @@ public class UIAchievementsOptionItem : BaseCell<AchievementOptionData>
         if (item.canGather)
         {
             _normalBtnImgae.material = null;
-            _normalBtnImgae.color = new Color(1,1,1,1);
+            _normalBtnImgae.color = Color.white;
             _doubleBtnImage.material = null;
             _normalBtn.interactable = true;
             _doubleBtn.interactable = true;
@@ -198,7 +198,7 @@ public class UIAchievementsOptionItem : BaseCell<AchievementOptionData>
 
         isClick = true;
         //埋点
-        SDKSupervisorDemo.GADesignEvent("Achieve" + aplaceID + "_x1Click");
+        SDKSupervisorDemo.GADesignEvent("Achieve" + achieveEventNo + "_x1Click");
         _normalBtnAnim.Play();
         GameController._instance.mLogicScheduler.Schedule(() => { isClick = false; }, 0.5f);
         
@@ -214,35 +214,35 @@ public class UIAchievementsOptionItem : BaseCell<AchievementOptionData>
 
         isClick = true;
          //埋点
-        SDKSupervisorDemo.GADesignEvent("Achieve" + aplaceID + "_x2Click");
+        SDKSupervisorDemo.GADesignEvent("Achieve" + achieveEventNo + "_x2Click");
         _doubleBtnAnim.Play();
         GameController._instance.mLogicScheduler.Schedule(() => { isClick = false; }, 0.5f);
         
         OnclickUnit(2);
     }
     //1为点击常规， 2为点击双倍
-    private void OnclickUnit(int mutil)
+    private void OnclickUnit(int clickType)
     {
         if (_CurrentItem.isMAX)
             return;
         
-        int rewordMoney = 0;
-        rewordMoney = _CurrentItem._reworldNum;
+        int rewardDiamonds = 0;
+        rewardDiamonds = _CurrentItem._reworldNum;
     
-        if (mutil == 2)
+        if (clickType == 2)
         {
             //这里触发广告
             SDKSupervisorDemo._ins.ShowADS(2,11,()=>{
                 
-                rewordMoney = rewordMoney * 3;
-                GameController._instance._mapRoot.AddDiamond(rewordMoney, _CurrentItem._StrID);
+                rewardDiamonds = rewardDiamonds * 3;
+                GameController._instance._mapRoot.AddDiamond(rewardDiamonds, _CurrentItem._StrID);
                 //埋点内容
-                SDKSupervisorDemo.GADesignEvent("Achieve" + aplaceID + "_x2Click_Ads", new string[]{"2"});
+                SDKSupervisorDemo.GADesignEvent("Achieve" + achieveEventNo + "_x2Click_Ads", new string[]{"2"});
                 //埋点结束
             });
         }
         else
-            GameController._instance._mapRoot.AddDiamond(rewordMoney, _CurrentItem._StrID);
+            GameController._instance._mapRoot.AddDiamond(rewardDiamonds, _CurrentItem._StrID);
     }
     
 }

@@ -10,12 +10,12 @@ using DG.Tweening;
 public class UIBoostOptionItem : UIOptionItem
 {
     private Sprite tipads;
-    private Sprite tipgen;
+    private Sprite tipGem;
     protected override void Awake()
     {
         base.Awake();
         tipads = pPTextureManage.LoadAtlasSprite(texStrPath, "ICON_ADS");
-        tipgen = pPTextureManage.LoadAtlasSprite(texStrPath, "gem");
+        tipGem = pPTextureManage.LoadAtlasSprite(texStrPath, "gem");
     }
 
     public override void UpdateContent(OptionData item)
@@ -63,7 +63,7 @@ public class UIBoostOptionItem : UIOptionItem
         else
         {
             _TipsImage.rectTransform.anchoredPosition = Vector2.left * 55;
-            _TipsImage.sprite = tipgen;
+            _TipsImage.sprite = tipGem;
             _TipsImage.gameObject.SetActive(true);
             ImageBtn.material = null;
             _btn.interactable = true;

@@ -54,7 +54,7 @@ public class UICarOptionItem : UIOptionItem
             if (lv < GameDataUtils._LevelPromis[0])
             {
                 _icon.sprite = item._msprite;
-                _levelfillImg.fillAmount = (float)lv / (float)GameDataUtils._LevelPromis[0];
+                _levelfillImg.fillAmount = (float)lv / GameDataUtils._LevelPromis[0];
             }
             else if (lv < GameDataUtils._LevelPromis[1])
             {
@@ -62,14 +62,14 @@ public class UICarOptionItem : UIOptionItem
                 _icon.sprite = item._msprite_lv0;
                 
                 _star0.material = null;
-                _levelfillImg.fillAmount = (float)(lv - GameDataUtils._LevelPromis[0]) / (float)(GameDataUtils._LevelPromis[1] - GameDataUtils._LevelPromis[0]);
+                _levelfillImg.fillAmount = (float)(lv - GameDataUtils._LevelPromis[0]) / (GameDataUtils._LevelPromis[1] - GameDataUtils._LevelPromis[0]);
             }
             else if (lv < GameDataUtils._LevelPromis[2])
             {
                 _icon.sprite = item._msprite_lv1;
                 _star0.material = null;
                 _star1.material = null;
-                _levelfillImg.fillAmount = (float)(lv - GameDataUtils._LevelPromis[1]) / (float)(GameDataUtils._LevelPromis[2] - GameDataUtils._LevelPromis[1]);
+                _levelfillImg.fillAmount = (float)(lv - GameDataUtils._LevelPromis[1]) / (GameDataUtils._LevelPromis[2] - GameDataUtils._LevelPromis[1]);
             }
             else
             {

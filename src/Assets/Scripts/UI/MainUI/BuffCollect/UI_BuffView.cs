@@ -25,7 +25,7 @@ public class UI_BuffView : MonoBehaviour
 
     private EventTrigger _inForBtn;
 
-    private string[] str;
+    private string[] _infoParts;
 
     private Animation infotAnim;
 
@@ -64,8 +64,8 @@ public class UI_BuffView : MonoBehaviour
                 }
                 break;
             case "Buff":
-                str = GameDataUtils.GetUnitLanguageStr("BuffInf_Boost").Split('$');
-                _BuffTexInfor.text = str[0] + GameDataUtils._AllBuffsList[1].Multi + str[1];
+                _infoParts = GameDataUtils.GetUnitLanguageStr("BuffInf_Boost").Split('$');
+                _BuffTexInfor.text = _infoParts[0] + GameDataUtils._AllBuffsList[1].Multi + _infoParts[1];
                 break;
             case "RandomEventSP":
                 if (GameDataUtils._AllBuffsList[3].StrID.Equals("Firepower"))
@@ -78,8 +78,8 @@ public class UI_BuffView : MonoBehaviour
                 }
                 break;
             case "Star":
-                str = GameDataUtils.GetUnitLanguageStr("BuffInf_Star").Split('$');
-                _BuffTexInfor.text = str[0] + GameDataUtils._totalStarCount + str[1];
+                _infoParts = GameDataUtils.GetUnitLanguageStr("BuffInf_Star").Split('$');
+                _BuffTexInfor.text = _infoParts[0] + GameDataUtils._totalStarCount + _infoParts[1];
                 break;
         }
     }
