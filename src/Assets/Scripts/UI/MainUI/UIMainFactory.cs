@@ -161,13 +161,13 @@ public class UIMainFactory : BaseView
     float fillImageTimeRate = 0.25f;
 
     //当前buff消耗时间
-    float buffallAmount;
+    float buffTotalTime;
     bool AlreadyOpenRectPanel;
     float previousExp;
     float currentExp;
     bool isOpenUIGather;
     bool inshowguidance;
-    float tempfill;
+    float expFill;
     long tempCurrentExp;
     long tempCurrentMaxExp;
     #region 重写父类方法
@@ -247,7 +247,7 @@ public class UIMainFactory : BaseView
         coinCollectEffects = transform.Find("UITop/UILevelUp/Text_CurrentMoney").GetComponentsInChildren<SingleParticleSysCtrl>();
 
         _coinAnimation = transform.Find("CoinAnimation").GetComponent<GatherAnimationController>();
-        DropCtrl = transform.transform.Find("DropImage").GetComponent<DropCameraScroll>();
+        DropCtrl = transform.Find("DropImage").GetComponent<DropCameraScroll>();
 
         _mapRoot.DropCtrl = DropCtrl;
 
@@ -518,20 +518,20 @@ public class UIMainFactory : BaseView
                 {
                     case "SpOutPut":
                         uI_BuffViews[2]._itemImage.sprite = LoadTexturePackageImage(1);
-                        buffallAmount = GameDataUtils._randomContentSP.SpOutPutTime;
+                        buffTotalTime = GameDataUtils._randomContentSP.SpOutPutTime;
                        
                         break;
                     case "Lubricant":
                         uI_BuffViews[2]._itemImage.sprite = LoadTexturePackageImage(2);
-                        buffallAmount = GameDataUtils._randomContentSP.LubricantTime;
+                        buffTotalTime = GameDataUtils._randomContentSP.LubricantTime;
                         break;
                     case "Firepower":
                         uI_BuffViews[2]._itemImage.sprite = LoadTexturePackageImage(3);
-                        buffallAmount = GameDataUtils._randomContentSP.FirepowerTime;
+                        buffTotalTime = GameDataUtils._randomContentSP.FirepowerTime;
                         break;
                     case "RareMetals":
                         uI_BuffViews[2]._itemImage.sprite = LoadTexturePackageImage(4);
-                        buffallAmount = GameDataUtils._randomContentSP.RareMetalsTime;
+                        buffTotalTime = GameDataUtils._randomContentSP.RareMetalsTime;
                         break;
                 }
             }
@@ -540,7 +540,7 @@ public class UIMainFactory : BaseView
             if (!_mapRoot.timeTextBuffSP.Equals(string.Empty))
             {
                 uI_BuffViews[2]._buffItemTimeText.text = _mapRoot.timeTextBuffSP;
-                uI_BuffViews[2]._itemImagefill.fillAmount = float.Parse(_mapRoot.timeTextBuffSP) / buffallAmount;
+                uI_BuffViews[2]._itemImagefill.fillAmount = float.Parse(_mapRoot.timeTextBuffSP) / buffTotalTime;
             }
         }
         else
@@ -796,7 +796,7 @@ public class UIMainFactory : BaseView
         mask.raycastTarget= true;
     }
 
-    private void MovingRectCheck(BaseController<OptionData> indexRectName, int indexRect, Image mask)
+    private void MovingRectCheck(BaseController<OptionData> scrollCtrl, int indexRect, Image mask)
     {
         //遮挡物移动
         if (!AlreadyOpenRectPanel)
@@ -841,9 +841,9 @@ public class UIMainFactory : BaseView
 			changeTextColor (indexRect);
 
         //先把rect变换到顶部（0）
-        indexRectName.ReductionContentRectTransform();
+        scrollCtrl.ReductionContentRectTransform();
         //顺序排在上面
-        indexRectName.transform.SetSiblingIndex(0);
+        scrollCtrl.transform.SetSiblingIndex(0);
         mask.raycastTarget= false;
     }
 
@@ -987,7 +987,7 @@ public class UIMainFactory : BaseView
     }
 
     void UpdateADSButtonState(string str, CEventObj obj) {
-        if (tempfill > 0.95f) {
+        if (expFill > 0.95f) {
             _mapRoot.enoughExp = false;
             _LevelUpBtn.gameObject.SetActive(true);
             _adsLevelUpBtn.gameObject.SetActive(false);
@@ -1004,7 +1004,7 @@ public class UIMainFactory : BaseView
             return;
         }
         GameController._instance.mLogicScheduler.UnSchedule("EXP");
-        if (tempfill > 0.95f)
+        if (expFill > 0.95f)
         {
             _mapRoot.enoughExp = false;
             _mapRoot.LoopJugdeHasADS();
@@ -1014,7 +1014,7 @@ public class UIMainFactory : BaseView
             previousExp = _FillImage.fillAmount;
             GameController._instance.mLogicScheduler.Schedule(delegate {
                 currentExp = _FillImage.fillAmount;
-                if (tempfill > 0.95f)
+                if (expFill > 0.95f)
                 {
                     _mapRoot.enoughExp = false;
                 }
@@ -1130,8 +1130,8 @@ public class UIMainFactory : BaseView
 		if (isLevelMode) {
             tempCurrentExp = GameDataUtils.getIntByUnit(GameDataUtils._currentExp, GameDataUtils.unitlength);
             tempCurrentMaxExp = GameDataUtils.getIntByUnit(GameDataUtils._currentLevelMaxExp, GameDataUtils.unitlength);
-			tempfill =(float) tempCurrentExp / tempCurrentMaxExp;
-            DOTween.To(() => _FillImage.fillAmount, (float x) => _FillImage.fillAmount = x, tempfill, fillImageTimeRate);
+			expFill =(float) tempCurrentExp / tempCurrentMaxExp;
+            DOTween.To(() => _FillImage.fillAmount, (float x) => _FillImage.fillAmount = x, expFill, fillImageTimeRate);
 
             if (_FillImage.fillAmount >= 1)
             {
@@ -1377,7 +1377,7 @@ public class UIMainFactory : BaseView
     }
     String handName = "right";
     void ChangeHandOperation(string str, CEventObj cobj) {
-        Vector2 scale = new Vector3(-1, 1, 1);
+        Vector2 scale = new Vector2(-1, 1);
         Vector2 anchorRect = new Vector2(1, 0);
         if (PlayerPrefs.GetString("handName") == null || PlayerPrefs.GetString("handName").Equals(string.Empty))
         {
@@ -1403,9 +1403,9 @@ public class UIMainFactory : BaseView
         }
     }
 
-    void UpdateOperation(Vector2 pos1Scale, Vector2 anchorRect, Vector2 anchorPos, int direction) {
-        quickClickText.transform.localScale = pos1Scale;
-        quickClickRect.localScale = pos1Scale;
+    void UpdateOperation(Vector2 quickClickScale, Vector2 anchorRect, Vector2 anchorPos, int direction) {
+        quickClickText.transform.localScale = quickClickScale;
+        quickClickRect.localScale = quickClickScale;
         quickClickRect.anchorMax = anchorRect;
         quickClickRect.anchorMin = anchorRect;
         GameGift.anchorMax= anchorRect;
@@ -1414,29 +1414,29 @@ public class UIMainFactory : BaseView
         multipleListRect.anchorMax = anchorPos;
         multipleListRect.anchorMin = anchorPos;
         multipleListRect.anchoredPosition = new Vector2(direction * -79.37811f, multipleListRect.anchoredPosition.y);
-        Vector2 rect1 = _rectBoost.transform.localPosition;
-        Vector2 rect2 = _rectShop.transform.localPosition;
-        Vector2 rect3 = _rectUpgrades.transform.localPosition;
-        Vector2 rect4 = _rectVehicle.transform.localPosition;
+        Vector2 boostPos = _rectBoost.transform.localPosition;
+        Vector2 shopPos = _rectShop.transform.localPosition;
+        Vector2 upgradesPos = _rectUpgrades.transform.localPosition;
+        Vector2 vehiclePos = _rectVehicle.transform.localPosition;
         if (direction == 1)
         {
-            _rectBoost.transform.localPosition = new Vector2(202, rect1.y);
-            _rectShop.transform.localPosition = new Vector2(422, rect2.y);
-            _rectUpgrades.transform.localPosition = new Vector2(-18, rect3.y);
-            _rectVehicle.transform.localPosition = new Vector2(-238, rect4.y);
+            _rectBoost.transform.localPosition = new Vector2(202, boostPos.y);
+            _rectShop.transform.localPosition = new Vector2(422, shopPos.y);
+            _rectUpgrades.transform.localPosition = new Vector2(-18, upgradesPos.y);
+            _rectVehicle.transform.localPosition = new Vector2(-238, vehiclePos.y);
             propertyCloseButton.transform.localPosition = new Vector2(-430, 186);
         }
         else {
-            _rectBoost.transform.localPosition = new Vector2(18.4f, rect1.y);
-            _rectShop.transform.localPosition = new Vector2(238.4f, rect2.y);
-            _rectUpgrades.transform.localPosition = new Vector2(-201.6f, rect3.y);
-            _rectVehicle.transform.localPosition = new Vector2(-421.6f, rect4.y);
+            _rectBoost.transform.localPosition = new Vector2(18.4f, boostPos.y);
+            _rectShop.transform.localPosition = new Vector2(238.4f, shopPos.y);
+            _rectUpgrades.transform.localPosition = new Vector2(-201.6f, upgradesPos.y);
+            _rectVehicle.transform.localPosition = new Vector2(-421.6f, vehiclePos.y);
             propertyCloseButton.transform.localPosition = new Vector2(440, 186);
         }
     }
 
     void InitOperation() {
-        Vector2 scale = new Vector3(-1, 1, 1);
+        Vector2 scale = new Vector2(-1, 1);
         Vector2 anchorRect = new Vector2(1, 0);
         if (PlayerPrefs.GetString("handName") == null || PlayerPrefs.GetString("handName").Equals(string.Empty))
         {
