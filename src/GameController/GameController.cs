@@ -101,7 +101,7 @@ public class GameController : MonoBehaviour
         _mapRoot.ReduceAllBuffTime();
 
         int t_incomeSeconds = t_seconds > MaxOfflineSeconds ? MaxOfflineSeconds : t_seconds;
-        BigInteger t_income = caculateUnLuckType() * t_incomeSeconds;
+        BigInteger t_income = IncomePerSecond() * t_incomeSeconds;
         if (t_income > 0)
         {
             GameDataUtils._collectMoney += t_income;
@@ -116,7 +116,7 @@ public class GameController : MonoBehaviour
     /// <summary>
     /// 已解锁车辆每秒的收益: 每辆车每隔 LoopCreateBallTime 秒产出 9 个价值 WorthBase 的碎片
     /// </summary>
-    public BigInteger caculateUnLuckType()
+    public BigInteger IncomePerSecond()
     {
         BigInteger t_total = 0;
         for (int i = 0; i < GameDataUtils._ballOptionData.Count && i < GameDataUtils._currentBallDatas.Count; i++)
@@ -152,24 +152,24 @@ public class GameController : MonoBehaviour
     /// <summary>
     /// 给物体添加 EventTrigger 事件
     /// </summary>
-    public void AddEventTrigger(Transform insObject, EventTriggerType eventType, Callback<BaseEventData> myFunction)
+    public void AddEventTrigger(Transform target, EventTriggerType eventType, Callback<BaseEventData> handler)
     {
-        EventTrigger t_trigger = insObject.GetComponent<EventTrigger>();
+        EventTrigger t_trigger = target.GetComponent<EventTrigger>();
         if (t_trigger == null)
         {
-            t_trigger = insObject.gameObject.AddComponent<EventTrigger>();
+            t_trigger = target.gameObject.AddComponent<EventTrigger>();
         }
-        AddEventTrigger(t_trigger, eventType, myFunction);
+        AddEventTrigger(t_trigger, eventType, handler);
     }
 
     /// <summary>
     /// 给 EventTrigger 添加事件
     /// </summary>
-    public void AddEventTrigger(EventTrigger trigger, EventTriggerType eventType, Callback<BaseEventData> myFunction)
+    public void AddEventTrigger(EventTrigger trigger, EventTriggerType eventType, Callback<BaseEventData> handler)
     {
         EventTrigger.Entry t_entry = new EventTrigger.Entry();
         t_entry.eventID = eventType;
-        t_entry.callback.AddListener((data) => { myFunction(data); });
+        t_entry.callback.AddListener((data) => { handler(data); });
         trigger.triggers.Add(t_entry);
     }
 

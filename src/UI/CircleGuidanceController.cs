@@ -5,14 +5,14 @@ using CommonWorkFlow.UIBase;
 using CommonWorkFlow;
 
 /// <summary>
-/// 新手引导：圆圈与手指指向一张图片，点击该图片的物体时执行一次 hasClick(点击仍会传到其按钮)
+/// 新手引导：圆圈与手指指向一张图片，点击该图片的物体时执行一次 onTargetClicked(点击仍会传到其按钮)
 /// </summary>
 public class CircleGuidanceController : BaseView
 {
     /// <summary>
     /// 目标被点击后执行一次
     /// </summary>
-    public Callback hasClick;
+    public Callback onTargetClicked;
 
     private RectTransform _circle;
     private RectTransform _hand;
@@ -34,7 +34,7 @@ public class CircleGuidanceController : BaseView
     public void SetTarget(Image target)
     {
         RemoveTargetListener();
-        hasClick = null;
+        onTargetClicked = null;
         if (target == null)
         {
             return;
@@ -64,8 +64,8 @@ public class CircleGuidanceController : BaseView
         //只执行一次，随后移除监听(点击仍会传到目标上的其它监听与按钮)
         RemoveTargetListener();
 
-        Callback cb = hasClick;
-        hasClick = null;
+        Callback cb = onTargetClicked;
+        onTargetClicked = null;
         if (cb != null)
         {
             cb();

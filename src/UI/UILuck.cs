@@ -67,8 +67,8 @@ public class UILuck : BaseView
     {
         RandomContent rc = GameDataUtils._randomContent;
         float multi = byAds && rc.FreeMoneyMulti1 > 0 ? rc.FreeMoneyMulti1 : rc.FreeMoneyMulti;
-        BigInteger money = GameController._instance.caculateUnLuckType();
-        money *= (BigInteger)(int)(rc.FreeMoneyTime * multi);
+        BigInteger money = GameController._instance.IncomePerSecond();
+        money *= (int)(rc.FreeMoneyTime * multi);
         return money;
     }
 

@@ -126,8 +126,8 @@ public class UITruckPanel : BaseView
             switch (i)
             {
                 case 0://金币：count 小时的收益
-                    BigInteger money = GameController._instance.caculateUnLuckType();
-                    money *= (BigInteger)(3600 * count);
+                    BigInteger money = GameController._instance.IncomePerSecond();
+                    money *= 3600 * count;
                     GameDataUtils._currentMoney += money;
                     cEvent._Money = money;
                     CommonFlowEventMonitor._ins.DispatchDBEvent("UpdateTextMoney", cEvent);

@@ -118,7 +118,7 @@ public class UIGameGift : BaseView
             {
                 GameController._instance._mapRoot.GameAnalyticsRecord("PaySuccess");
                 GameDataUtils._currentDiamond += _giftInfo.GemNumb;
-                BigInteger profit = GameController._instance.caculateUnLuckType();
+                BigInteger profit = GameController._instance.IncomePerSecond();
                 profit *= (BigInteger)(_giftInfo.FastCash * 24 * 60 * 60);
                 GameController._instance.OpenUIGather(profit);
                 GameController._instance._mapRoot.AddDefineBuff("BoostX" + _giftInfo.Boost);

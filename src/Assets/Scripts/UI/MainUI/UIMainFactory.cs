@@ -1098,7 +1098,7 @@ public class UIMainFactory : BaseView
         {
             if (_mapRoot.guidancethreePoint && GameDataUtils.IsinGuidance && !inshowguidance)
             {
-                GameController._instance.OpenGuidanceUICtrl(this._LevelUpBtn.image).hasClick = () =>
+                GameController._instance.OpenGuidanceUICtrl(this._LevelUpBtn.image).onTargetClicked = () =>
                 {
                     SDKSupervisorDemo.GADesignEvent("Guide_Gather1");
                 };
@@ -1117,7 +1117,7 @@ public class UIMainFactory : BaseView
                 _collectBtn.interactable = true;
                 if (_mapRoot.guidancethreePoint && GameDataUtils.IsinGuidance && !inshowguidance)
                 {
-                    GameController._instance.OpenGuidanceUICtrl(this._collectBtn.image).hasClick =() =>
+                    GameController._instance.OpenGuidanceUICtrl(this._collectBtn.image).onTargetClicked =() =>
                     {
                          SDKSupervisorDemo.GADesignEvent("Guide_Gather1");
                     };
@@ -1168,12 +1168,12 @@ public class UIMainFactory : BaseView
 
     public void GuidanceOpenVehicle(string str, CEventObj cobj) {
         CircleGuidanceController circle = GameController._instance.OpenGuidanceUICtrl(propertyPanel.transform.Find("Vehicle/Button_Settings").GetComponent<Image>());
-        circle.hasClick = () =>
+        circle.onTargetClicked = () =>
         {
                 SDKSupervisorDemo.GADesignEvent("Guide_Vehicle");
                 GameController._instance.mLogicScheduler.Schedule(() =>
                 {
-                    GameController._instance.OpenGuidanceUICtrl(vehicleScrollCtrl.GetGuidanceImage()).hasClick = () =>
+                    GameController._instance.OpenGuidanceUICtrl(vehicleScrollCtrl.GetGuidanceImage()).onTargetClicked = () =>
                     {
                         SDKSupervisorDemo.GADesignEvent("Guide_Unlock");
                         DropCtrl.LerpPos(12290);

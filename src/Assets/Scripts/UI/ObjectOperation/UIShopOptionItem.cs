@@ -150,7 +150,7 @@ public class UIShopOptionItem : UIOptionItem
                         SDKSupervisorDemo.GADesignEvent("Starter_PaySuccess");
                         GameDataUtils._currentDiamond += 100;
                         CommonFlowEventMonitor._ins.DispatchDBEvent("UpGentext", null);
-                        BigInteger gatherSum = GameController._instance.caculateUnLuckType() * 7200;
+                        BigInteger gatherSum = GameController._instance.IncomePerSecond() * 7200;
                         GameController._instance.OpenUIGather(gatherSum);
                         GameDataUtils.SpecitalBuy = true;
                         ShowDiamondAnimation();

@@ -108,7 +108,7 @@ public class UIBoostOptionItem : UIOptionItem
     public override void OnBtnClick()
     {
         base.OnBtnClick();
-        BigInteger bigMoney =  GameController._instance.caculateUnLuckType();
+        BigInteger bigMoney =  GameController._instance.IncomePerSecond();
 
         switch (_CurrentItem._mStrID)
         {
